@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Obbezo.Xam.SM.Resources
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class GlobalStyles : ResourceDictionary
+    {
+        public GlobalStyles()
+        {
+            // Without this call the dictionary stays empty and StaticResource lookups fail.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using SuaveControls.Views;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace Obbezo.Xam.SM.Resources
+{
+    /// <summary>
+    /// Interaction logic for GlobalStyles.xaml
+    /// </summary>
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class GlobalStyles : ResourceDictionary
+    {
+        public GlobalStyles()
+        {
+            InitializeComponent();
+        }
+    }
+}
