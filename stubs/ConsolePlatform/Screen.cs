@@ -1,0 +1,400 @@
+// Console platform (stand-in for the phone's platform and its screen): draws the current screen as
+// text — the top dialog or popup if one is open, else the visible page with its title, toolbar
+// items and visible elements in order, list rows drawn through their item templates and numbered —
+// and records what on it can be tapped, typed into or picked.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace ConsolePlatform
+{
+    public class Screen
+    {
+        public readonly List<string> Lines = new List<string>();
+        internal readonly List<(string Text, Action Tap)> Taps = new List<(string, Action)>();
+        internal readonly List<(List<string> Names, Action<string> Set)> Fields = new List<(List<string>, Action<string>)>();
+        internal readonly List<(string Text, Action Pick)> Rows = new List<(string, Action)>();
+        private string _lastLabel;
+
+        /// <summary>Extra places a stand-in keeps what is on screen over the page (popup stacks, open popup layouts).</summary>
+        public static readonly List<Func<IEnumerable<Element>>> Overlays = new List<Func<IEnumerable<Element>>>();
+
+        public static void Notice(string text) => Dialogs.Notice(text);
+
+        public override string ToString() => string.Join(Environment.NewLine, Lines);
+
+        internal static Screen Draw(Application app)
+        {
+            var screen = new Screen();
+            foreach (var notice in Dialogs.TakeNotices()) screen.Lines.Add("* " + notice);
+            var dialog = Dialogs.Top;
+            if (dialog != null)
+            {
+                screen.DrawDialog(dialog);
+                return screen;
+            }
+            var overlay = Overlays.SelectMany(o => o()).LastOrDefault();
+            if (overlay != null)
+            {
+                screen.Lines.Add("== popup ==");
+                screen.DrawPageOrView(overlay);
+                return screen;
+            }
+            var chain = VisibleChain(app);
+            var page = chain.LastOrDefault();
+            if (page == null)
+            {
+                screen.Lines.Add("(no page)");
+                return screen;
+            }
+            screen.DrawPageHead(chain);
+            screen.DrawPageOrView(page);
+            return screen;
+        }
+
+        /// <summary>The pages shown, from the top modal page (or the main page) down to the leaf.</summary>
+        internal static List<Page> VisibleChain(Application app)
+        {
+            var chain = new List<Page>();
+            var page = app?.NavigationProxy?.ModalStack?.LastOrDefault() ?? app?.MainPage;
+            while (page != null)
+            {
+                chain.Add(page);
+                switch (page)
+                {
+                    case MasterDetailPage md: page = md.IsPresented ? md.Master : md.Detail; break;
+                    case FlyoutPage fp: page = fp.IsPresented ? fp.Flyout : fp.Detail; break;
+                    case NavigationPage np: page = np.CurrentPage; break;
+                    case TabbedPage tp: page = tp.CurrentPage; break;
+                    case CarouselPage cp: page = cp.CurrentPage; break;
+                    default: page = null; break;
+                }
+            }
+            return chain;
+        }
+
+        private void DrawDialog(Dialog dialog)
+        {
+            Lines.Add("== dialog" + (string.IsNullOrEmpty(dialog.Title) ? "" : ": " + dialog.Title) + " ==");
+            if (!string.IsNullOrEmpty(dialog.Message)) Lines.Add("  " + dialog.Message);
+            if (dialog.IsPrompt) Lines.Add("  " + (dialog.Placeholder ?? "value") + ": [" + dialog.Value + "]");
+            Lines.Add("  " + string.Join(" ", dialog.Buttons.Select(b => "(" + b + ")")));
+        }
+
+        private void DrawPageHead(List<Page> chain)
+        {
+            var leaf = chain.Last();
+            Lines.Add("== " + (leaf.Title ?? chain.Select(p => p.Title).LastOrDefault(t => !string.IsNullOrEmpty(t)) ?? leaf.GetType().Name) + " ==");
+            var toolbar = chain.SelectMany(p => p.ToolbarItems).Where(t => t.IsEnabled).ToList();
+            if (toolbar.Count > 0)
+            {
+                Lines.Add("  toolbar: " + string.Join(" | ", toolbar.Select(t => t.Text ?? t.AutomationId ?? t.StyleId ?? "(icon)")));
+                foreach (var item in toolbar)
+                    Taps.Add((item.Text ?? item.AutomationId ?? item.StyleId ?? "", () => ((IMenuItemController)item).Activate()));
+            }
+            var tabs = chain.OfType<TabbedPage>().LastOrDefault();
+            if (tabs != null)
+            {
+                Lines.Add("  tabs: " + string.Join(" | ", tabs.Children.Select(c => c == tabs.CurrentPage ? "[" + c.Title + "]" : c.Title)));
+                foreach (var child in tabs.Children)
+                    Taps.Add((child.Title ?? "", () => tabs.CurrentPage = child));
+            }
+            var master = chain.OfType<MasterDetailPage>().Select(m => (Page)m).Concat(chain.OfType<FlyoutPage>()).LastOrDefault();
+            if (master != null) Lines.Add("  (menu: `menu` shows or hides it)");
+        }
+
+        private void DrawPageOrView(Element element)
+        {
+            if (element is ContentPage cp) Draw(cp.Content);
+            else if (element is Page page) Draw(page);
+            else Draw(element);
+        }
+
+        private void Draw(Element element)
+        {
+            if (element == null) return;
+            if (element is VisualElement ve && !ve.IsVisible) return;
+            switch (element)
+            {
+                case Label label:
+                    var text = label.FormattedText?.ToString() ?? label.Text;
+                    if (!string.IsNullOrWhiteSpace(text))
+                    {
+                        Lines.Add("  " + OneLine(text));
+                        _lastLabel = OneLine(text);
+                        AddTapGestures(label, text);
+                    }
+                    return;
+                case Button button:
+                    var caption = button.Text ?? button.StyleId ?? button.AutomationId ?? "(icon)";
+                    Lines.Add("  [ " + caption + " ]" + (button.IsEnabled ? "" : " (disabled)"));
+                    if (button.IsEnabled) Taps.Add((caption, () => button.SendClicked()));
+                    return;
+                case Entry entry:
+                    AddField(entry, entry.Placeholder, entry.IsPassword ? new string('*', (entry.Text ?? "").Length) : entry.Text,
+                        v => { entry.Text = v; entry.SendCompleted(); });
+                    return;
+                case Editor editor:
+                    AddField(editor, editor.Placeholder, editor.Text, v => { editor.Text = v; editor.SendCompleted(); });
+                    return;
+                case SearchBar search:
+                    AddField(search, search.Placeholder, search.Text, v => { search.Text = v; ((ISearchBarController)search).OnSearchButtonPressed(); });
+                    return;
+                case Switch toggle:
+                    AddToggle(toggle, toggle.IsToggled, () => toggle.IsToggled = !toggle.IsToggled);
+                    return;
+                case CheckBox check:
+                    AddToggle(check, check.IsChecked, () => check.IsChecked = !check.IsChecked);
+                    return;
+                case Picker picker:
+                    DrawPicker(picker);
+                    return;
+                case DatePicker date:
+                    AddField(date, "date", date.Date.ToString("yyyy-MM-dd"), v => { if (DateTime.TryParse(v, out var d)) date.Date = d; });
+                    return;
+                case TimePicker time:
+                    AddField(time, "time", time.Time.ToString(@"hh\:mm"), v => { if (TimeSpan.TryParse(v, out var t)) time.Time = t; });
+                    return;
+                case ActivityIndicator busy:
+                    if (busy.IsRunning) Lines.Add("  (busy)");
+                    return;
+                case ListView list:
+                    DrawListView(list);
+                    return;
+                case ItemsView items:
+                    DrawItems(items, items.ItemsSource, items.ItemTemplate, item => Select(items, item));
+                    return;
+            }
+            if (DrawThirdParty(element)) return;
+            if (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
+            {
+                var inner = new Screen();
+                inner.DrawChildren(element);
+                var text = string.Join(" ", inner.Lines.Select(l => l.Trim()));
+                if (text.Length > 0)
+                {
+                    Lines.Add("  < " + text + " >");
+                    AddTapGestures(view, text);
+                    return;
+                }
+            }
+            DrawChildren(element);
+        }
+
+        private void DrawChildren(Element element)
+        {
+            foreach (var child in ((IElementController)element).LogicalChildren.ToList())
+                Draw(child);
+        }
+
+        /// <summary>Controls of the stand-in packages, read by their property names.</summary>
+        private bool DrawThirdParty(Element element)
+        {
+            var type = element.GetType();
+            if (type.Assembly == typeof(View).Assembly) return false;
+            var itemsSource = Property(element, "ItemsSource") as IEnumerable;
+            var template = Property(element, "ItemTemplate") as DataTemplate;
+            if (template != null)
+            {
+                var pick = type.GetMethod("PickItem", new[] { typeof(object) });
+                var shown = Property(element, "DisplayItems") as IEnumerable ?? itemsSource;
+                DrawItems(element, shown, template, item => pick?.Invoke(element, new[] { item }));
+                return true;
+            }
+            var text = Property(element, "Text") as string;
+            var click = type.GetMethod("SendClicked", Type.EmptyTypes);
+            if (click != null && !(element is Layout))
+            {
+                var caption = text ?? element.StyleId ?? "(icon)";
+                var enabled = !(element is VisualElement v) || v.IsEnabled;
+                Lines.Add("  [ " + caption + " ]" + (enabled ? "" : " (disabled)"));
+                if (enabled) Taps.Add((caption, () => click.Invoke(element, null)));
+                return true;
+            }
+            var isChecked = type.GetProperty("IsChecked");
+            if (isChecked != null && isChecked.PropertyType == typeof(bool?) || isChecked?.PropertyType == typeof(bool))
+            {
+                var on = isChecked.GetValue(element) as bool? == true;
+                if (!string.IsNullOrEmpty(text)) _lastLabel = text;
+                AddToggle(element, on, () => isChecked.SetValue(element, !on));
+                return true;
+            }
+            return false;
+        }
+
+        private void DrawPicker(Picker picker)
+        {
+            var items = picker.ItemsSource != null
+                ? picker.ItemsSource.Cast<object>().Select(i => Display(picker.ItemDisplayBinding, i)).ToList()
+                : picker.Items.ToList();
+            var selected = picker.SelectedIndex >= 0 && picker.SelectedIndex < items.Count ? items[picker.SelectedIndex] : "";
+            AddField(picker, picker.Title, selected + (items.Count > 0 ? "  (one of: " + string.Join(" | ", items) + ")" : ""), v =>
+            {
+                var index = items.FindIndex(i => string.Equals(i, v, StringComparison.OrdinalIgnoreCase));
+                if (index < 0) throw new InvalidOperationException("no item '" + v + "' in " + (picker.Title ?? "the picker"));
+                picker.SelectedIndex = index;
+            });
+        }
+
+        private static string Display(BindingBase binding, object item)
+        {
+            if (binding == null) return item?.ToString();
+            var probe = new Label { BindingContext = item };
+            probe.SetBinding(Label.TextProperty, binding);
+            return probe.Text;
+        }
+
+        private void DrawListView(ListView list)
+        {
+            var header = list.Header as View;
+            if (header != null) Draw(header);
+            var templated = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+            if (list.IsGroupingEnabled)
+            {
+                for (var g = 0; g < templated.Count; g++)
+                {
+                    var group = templated.GetGroup(g);
+                    var head = group.HeaderContent != null ? CellText(group.HeaderContent) : group.Name;
+                    if (!string.IsNullOrWhiteSpace(head)) Lines.Add("  -- " + head + " --");
+                    for (var i = 0; i < group.Count; i++)
+                    {
+                        var gi = g; var ii = i; var cell = group[i];
+                        AddRow(CellText(cell), () => list.NotifyRowTapped(gi, ii, cell));
+                    }
+                }
+            }
+            else
+            {
+                for (var i = 0; i < templated.Count; i++)
+                {
+                    var index = i; var cell = templated[i];
+                    AddRow(CellText(cell), () => list.NotifyRowTapped(index, cell));
+                }
+            }
+            if (list.Footer is View footer) Draw(footer);
+        }
+
+        private string CellText(Cell cell)
+        {
+            switch (cell)
+            {
+                case TextCell text: return OneLine(string.Join(" | ", new[] { text.Text, text.Detail }.Where(t => !string.IsNullOrWhiteSpace(t))));
+                case SwitchCell sw: return (sw.On ? "[x] " : "[ ] ") + sw.Text;
+                case EntryCell entry: return entry.Label + ": [" + entry.Text + "]";
+                case ViewCell vc: return ViewText(vc.View);
+                default: return cell?.ToString();
+            }
+        }
+
+        private string ViewText(View view)
+        {
+            var inner = new Screen();
+            inner.Draw(view);
+            return string.Join(" | ", inner.Lines.Select(l => l.Trim()).Where(l => l.Length > 0));
+        }
+
+        private void DrawItems(Element owner, IEnumerable source, DataTemplate template, Action<object> select)
+        {
+            if (source == null) return;
+            foreach (var entry in source.Cast<object>().ToList())
+            {
+                // A grouped source yields groups that are themselves lists of items.
+                if (entry is IEnumerable group && !(entry is string) && (owner is ItemsView iv && IsGrouped(iv) || Property(owner, "IsGrouped") as bool? == true))
+                {
+                    Lines.Add("  -- " + entry + " --");
+                    foreach (var item in group.Cast<object>().ToList()) DrawItem(owner, item, template, select);
+                }
+                else DrawItem(owner, entry, template, select);
+            }
+        }
+
+        private static bool IsGrouped(ItemsView view) => view is GroupableItemsView g && g.IsGrouped;
+
+        private void DrawItem(Element owner, object item, DataTemplate template, Action<object> select)
+        {
+            var chosen = template is DataTemplateSelector selector ? selector.SelectTemplate(item, owner) : template;
+            View view;
+            if (chosen == null) view = new Label { Text = item?.ToString() };
+            else
+            {
+                var content = chosen.CreateContent();
+                view = content as View ?? (content as ViewCell)?.View;
+                if (view == null && content is TextCell tc)
+                    view = new Label { Text = tc.Text };
+            }
+            if (view == null) return;
+            view.BindingContext = item;
+            view.Parent = owner;
+            var text = ViewText(view);
+            AddRow(text, () =>
+            {
+                select(item);
+                foreach (var tap in TapGesturesBelow(view)) Fire(tap.Gesture, tap.View);
+            });
+        }
+
+        private static void Select(ItemsView view, object item)
+        {
+            if (view is SelectableItemsView selectable)
+            {
+                if (selectable.SelectionMode == SelectionMode.Multiple) selectable.SelectedItems.Add(item);
+                else if (selectable.SelectionMode == SelectionMode.Single) selectable.SelectedItem = item;
+            }
+        }
+
+        private static IEnumerable<(TapGestureRecognizer Gesture, View View)> TapGesturesBelow(Element element)
+        {
+            if (element is View v)
+                foreach (var g in v.GestureRecognizers.OfType<TapGestureRecognizer>()) yield return (g, v);
+            foreach (var child in ((IElementController)element).LogicalChildren)
+                foreach (var found in TapGesturesBelow(child)) yield return found;
+        }
+
+        private void AddRow(string text, Action pick)
+        {
+            Rows.Add((text, pick));
+            Lines.Add("  " + Rows.Count + ". " + text);
+        }
+
+        private void AddTapGestures(View view, string text)
+        {
+            foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>())
+                Taps.Add((OneLine(text), () => Fire(tap, view)));
+        }
+
+        private static void Fire(TapGestureRecognizer tap, View view) => tap.SendTapped(view);
+
+        private void AddField(VisualElement element, string placeholder, string value, Action<string> set)
+        {
+            var names = new List<string> { element.StyleId, element.AutomationId, placeholder, _lastLabel }
+                .Where(n => !string.IsNullOrWhiteSpace(n)).Distinct().ToList();
+            var shown = names.FirstOrDefault(n => n == placeholder) ?? names.FirstOrDefault() ?? element.GetType().Name;
+            Lines.Add("  " + shown + ": [" + value + "]" + (element.IsEnabled ? "" : " (read only)"));
+            if (element.IsEnabled) Fields.Add((names, set));
+        }
+
+        private void AddToggle(Element element, bool on, Action toggle)
+        {
+            var name = element.StyleId ?? element.AutomationId ?? _lastLabel ?? element.GetType().Name;
+            Lines.Add("  [" + (on ? "x" : " ") + "] " + name);
+            if (!(element is VisualElement v) || v.IsEnabled)
+            {
+                Taps.Add((name, toggle));
+                if (_lastLabel != null && _lastLabel != name) Taps.Add((_lastLabel, toggle));
+            }
+        }
+
+        private static object Property(object target, string name)
+        {
+            try { return target.GetType().GetProperty(name, BindingFlags.Public | BindingFlags.Instance)?.GetValue(target); }
+            catch (TargetInvocationException) { return null; }
+        }
+
+        private static string OneLine(string text) => text.Replace("\r", "").Replace("\n", " / ").Trim();
+    }
+}
