@@ -1,4 +1,4 @@
-using Obbezo.Xam.SFDC.Models.Classes.Extensions;
+using static Obbezo.Xam.SFDC.Models.Classes.Extensions;
 using Obbezo.Xam.SFDC.Models.Interfaces;
 using Obbezo.Xam.SFDC.Models.Objects.WorksOrders;
 using System;

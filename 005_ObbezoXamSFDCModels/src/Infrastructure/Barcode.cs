@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json;
 using SQLite;
-using Obbezo.Xam.SFDC.Models.Classes.GS1Parser.GS1;
+using static Obbezo.Xam.SFDC.Models.Classes.GS1Parser.GS1;
 
 namespace Obbezo.Xam.SFDC.Models.Infrastructure
 {

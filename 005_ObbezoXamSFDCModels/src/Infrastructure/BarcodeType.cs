@@ -9,6 +9,8 @@ namespace Obbezo.Xam.SFDC.Models.Infrastructure
         StockItem = 1,
         TraceableItem = 2,
         Location = 3,
-        Complex = 4
+        Complex = 4,
+        Login = 5,
+        QRPin = 6
     }
 }

@@ -11,7 +11,6 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Obbezo.Xam.SFDC.Models.Classes;
-using Obbezo.Xam.SFDC.Models.Forms.Common;
 using Obbezo.Xam.SFDC.Models.Interfaces;
 using Obbezo.Xam.SFDC.Models.Web;
 using Xamarin.Essentials;

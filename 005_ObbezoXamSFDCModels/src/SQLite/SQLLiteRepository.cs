@@ -155,5 +155,34 @@ namespace Obbezo.Xam.SFDC.Models.SQLite
                 dbConnection?.Close();
             }
         }
+
+        /// <summary>
+        /// Opens a transaction on the connection the async calls share, so every write made
+        /// through this repository until CommitTransaction or CancelTransaction belongs to it.
+        /// Transactions do not nest: a second begin before the end throws.
+        /// </summary>
+        public void BeginTransaction()
+        {
+            var connection = asyncDataContext.GetConnection();
+            using (connection.Lock())
+                connection.BeginTransaction();
+        }
+
+        public void CommitTransaction()
+        {
+            var connection = asyncDataContext.GetConnection();
+            using (connection.Lock())
+                connection.Commit();
+        }
+
+        /// <summary>
+        /// Rolls back every write made since BeginTransaction.
+        /// </summary>
+        public void CancelTransaction()
+        {
+            var connection = asyncDataContext.GetConnection();
+            using (connection.Lock())
+                connection.Rollback();
+        }
     }
 }

@@ -15,7 +15,9 @@ namespace Obbezo.Xam.SFDC.Models.Stock
             Add,
             Amend,
             StockEnquiry,
-            AssignTraceableNumber
+            AssignTraceableNumber,
+            Remove,
+            NoChecks
         }
 
         /// <summary>

@@ -12,7 +12,6 @@ using Newtonsoft.Json;
 using Obbezo.Xam.SFDC.Models.Classes;
 using Obbezo.Xam.SFDC.Models.Coordinators;
 using Obbezo.Xam.SFDC.Models.Interfaces;
-using Obbezo.Xam.SFDC.Models.Objects.Core;
 using Obbezo.Xam.SFDC.Models.Objects.WorksOrders;
 using Xamarin.Forms;
 
@@ -31,7 +30,11 @@ namespace Obbezo.Xam.SFDC.Models.Stock
             GoodsIn,
             ExistingStock,
             StocktakeGoodsIn,
-            StocktakeExistingStock
+            StocktakeExistingStock,
+            Issue,
+            Return,
+            Stocktake,
+            StocktakeCycleCount
         }
 
         public enum FunctionTypes

@@ -425,6 +425,13 @@ namespace Obbezo.Xam.SFDC.Models.Objects.WorksOrders
         [JsonIgnore, Ignore]
         public StockItem StockItem => StockQuantityRecord?.StockItem;
 
+        /// <summary>
+        /// True when every compulsory batch attribute has a value; an item without attributes has
+        /// nothing missing.
+        /// </summary>
+        [JsonIgnore, Ignore]
+        public bool AllCompulsoryAttributesHaveValues => TraceItemBatchAttributes?.Where(a => a.IsCompulsory).All(a => !string.IsNullOrWhiteSpace(a.Value)) ?? true;
+
         [JsonIgnore]
         public ICommand IncreaseQuantityCommand
         {
