@@ -11,6 +11,7 @@ namespace FormsToolkit
         void Subscribe(string message, Action<IMessagingService> callback);
         void Subscribe<T>(string message, Action<IMessagingService, T> callback);
         void Unsubscribe(string message);
+        void Unsubscribe<T>(string message);
         void SendMessage(string message);
         void SendMessage<T>(string message, T args);
     }
@@ -32,6 +33,14 @@ namespace FormsToolkit
         public void Unsubscribe(string message)
         {
             lock (_subscribers) _subscribers.Remove(message);
+        }
+
+        /// <summary>Removes the subscriptions to the message that take an argument of type T.</summary>
+        public void Unsubscribe<T>(string message)
+        {
+            lock (_subscribers)
+                if (_subscribers.TryGetValue(message, out var list))
+                    list.RemoveAll(s => s.ArgType == typeof(T));
         }
 
         public void SendMessage(string message) => Send(message, null, false);
