@@ -42,6 +42,7 @@ namespace ConsolePlatform
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
             Ui.Invoke(() => Dialogs.SubscribePageDialogs(typeof(Forms)));
+            Plugins.Init();
         }
 
         public static T Invoke<T>(Func<T> work) => Ui.Invoke(work);
@@ -158,6 +159,7 @@ namespace ConsolePlatform
                     screen.Rows[n - 1].Pick();
                     return;
                 case "answer":
+                    if (Dialogs.Top == null && Plugins.Scan(Screen.VisibleChain(app).LastOrDefault(), rest)) return;
                     if (Dialogs.Top == null) throw new InvalidOperationException("no dialog is open");
                     if (!Dialogs.Answer(rest)) throw new InvalidOperationException("the dialog has no button '" + rest + "'");
                     return;

@@ -53,6 +53,8 @@ namespace ConsolePlatform
                 return screen;
             }
             screen.DrawPageHead(chain);
+            if (page is ZXing.Net.Mobile.Forms.ZXingScannerPage)
+                screen.Lines.Add("  (camera: `answer CODE` gives it a scanned code, `back` closes it)");
             screen.DrawPageOrView(page);
             return screen;
         }
@@ -170,7 +172,7 @@ namespace ConsolePlatform
                     DrawItems(items, items.ItemsSource, items.ItemTemplate, item => Select(items, item));
                     return;
             }
-            if (DrawThirdParty(element)) return;
+            if (Plugins.Sign(element, this) || DrawThirdParty(element)) return;
             if (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
             {
                 var inner = new Screen();
@@ -368,6 +370,9 @@ namespace ConsolePlatform
         }
 
         private static void Fire(TapGestureRecognizer tap, View view) => tap.SendTapped(view);
+
+        internal void AddSettable(VisualElement element, string placeholder, string value, Action<string> set) =>
+            AddField(element, placeholder, value, set);
 
         private void AddField(VisualElement element, string placeholder, string value, Action<string> set)
         {

@@ -42,6 +42,9 @@ namespace Rg.Plugins.Popup.Pages
 
         public event EventHandler BackgroundClicked;
 
+        /// <summary>False lets the back button close the popup; a popup that keeps itself open overrides it.</summary>
+        protected override bool OnBackButtonPressed() => false;
+
         /// <summary>True when a tap outside the popup should close it.</summary>
         protected virtual bool OnBackgroundClicked() => CloseWhenBackgroundIsClicked;
 
