@@ -164,8 +164,16 @@ namespace Obbezo.Xam.SM.Models
         /// <typeparam name="T"></typeparam>
         /// <param name="entities">The entities.</param>
         /// <param name="withChildren">if set to <c>true</c> [with children].</param>
-        public void InsertAll<T>(IEnumerable<T> entities, bool withChildren = true) where T : class, new()
+        public void InsertAll<T>(IEnumerable<T> entities, bool withChildren = true, bool insertOrReplace = false) where T : class, new()
         {
+            if (insertOrReplace)
+            {
+                if (withChildren)
+                    syncTransactionContext.InsertOrReplaceAllWithChildren(entities, true);
+                else
+                    syncTransactionContext.InsertAll(entities, "OR REPLACE", runInTransaction: false);
+                return;
+            }
             if (withChildren)
                 syncTransactionContext.InsertAllWithChildren(entities, true);
             else
@@ -223,6 +231,14 @@ namespace Obbezo.Xam.SM.Models
             // CreateTable runs.
             syncTransactionContext.Execute("drop table " + typeof(T).Name);
             syncTransactionContext.CreateTable<T>();
+        }
+
+        /// <summary>
+        /// Runs a statement that returns no rows and gives the number of rows changed.
+        /// </summary>
+        public int ExecuteNonQuery(string sql, params object[] args)
+        {
+            return syncTransactionContext.Execute(sql, args);
         }
 
         /// <summary>

@@ -30,6 +30,17 @@ namespace SQLiteNetExtensions.Extensions
             });
         }
 
+        /// <summary>As InsertAllWithChildren, but a row whose key is already stored is replaced.</summary>
+        public static void InsertOrReplaceAllWithChildren(this SQLiteConnection conn, IEnumerable elements, bool recursive = false)
+        {
+            var written = new HashSet<object>(ReferenceComparer.Instance);
+            conn.RunInTransaction(() =>
+            {
+                foreach (var element in elements)
+                    conn.InsertWithChildrenRecursive(element, recursive, written, true);
+            });
+        }
+
         /// <summary>Updates the row and the foreign keys of its relationships; nothing is inserted.</summary>
         public static void UpdateWithChildren(this SQLiteConnection conn, object element)
         {
@@ -39,7 +50,7 @@ namespace SQLiteNetExtensions.Extensions
                 conn.LinkChildren(element, relationship);
         }
 
-        private static void InsertWithChildrenRecursive(this SQLiteConnection conn, object element, bool recursive, HashSet<object> written)
+        private static void InsertWithChildrenRecursive(this SQLiteConnection conn, object element, bool recursive, HashSet<object> written, bool replace = false)
         {
             if (element == null || !written.Add(element))
                 return;
@@ -48,10 +59,13 @@ namespace SQLiteNetExtensions.Extensions
             // Entities this one points to must have their keys before its foreign keys are set.
             if (recursive)
                 foreach (var relationship in relationships.Where(r => r.Kind == RelationshipKind.ManyToOne && r.Attribute.IsCascadeInsert))
-                    conn.InsertWithChildrenRecursive(relationship.Property.GetValue(element), true, written);
+                    conn.InsertWithChildrenRecursive(relationship.Property.GetValue(element), true, written, replace);
 
             PrepareRow(conn, element);
-            conn.Insert(element);
+            if (replace)
+                conn.InsertOrReplace(element);
+            else
+                conn.Insert(element);
 
             foreach (var relationship in relationships.Where(r => r.Kind == RelationshipKind.OneToMany))
             {
@@ -66,7 +80,7 @@ namespace SQLiteNetExtensions.Extensions
                         if (!relationship.Attribute.ReadOnly)
                             relationship.ForeignKey.SetValue(child, Relationship.ConvertKey(key, relationship.ForeignKey.PropertyType));
                         relationship.Inverse?.SetValue(child, element);
-                        conn.InsertWithChildrenRecursive(child, true, written);
+                        conn.InsertWithChildrenRecursive(child, true, written, replace);
                     }
                 }
                 else if (!relationship.Attribute.ReadOnly)

@@ -2,6 +2,7 @@ using FormsToolkit;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects;
 using Obbezo.Xam.SM.Models.Objects.Classes;
+using Obbezo.Xam.Common.Models.Classes;
 using Obbezo.Xam.SM.Models.Objects.Infrastructure.Enums;
 using System;
 using System.Linq;
@@ -22,9 +23,9 @@ namespace Obbezo.Xam.SM.Models.Coordinators
             {
                 case AnalysisCodeEntryTypes.Text:
 
-                    MessagingService.Current.SendMessage(MessageKeys.DisplayAskInput, new MessagingServiceAskInput
+                    MessagingService.Current.SendMessage(CommonMessageKeys.DisplayAskInput, new MessagingServiceAskInput
                     {
-                        InputType = InputType.TextInput,
+                        InputType = InputType.Default,
                         Title = "Answer Question",
                         Question = questionAnswer?.Label,
                         CurrentValue = questionAnswer.Value,
@@ -33,11 +34,11 @@ namespace Obbezo.Xam.SM.Models.Coordinators
 
                     break;
 
-                case AnalysisCodeEntryTypes.Decimal:
+                case AnalysisCodeEntryTypes.Number:
 
-                    MessagingService.Current.SendMessage(MessageKeys.DisplayAskInput, new MessagingServiceAskInput
+                    MessagingService.Current.SendMessage(CommonMessageKeys.DisplayAskInput, new MessagingServiceAskInput
                     {
-                        InputType = InputType.NumberInput,
+                        InputType = InputType.Number,
                         Title = "Answer Question",
                         Question = questionAnswer?.Label,
                         CurrentValue = questionAnswer.Value,
@@ -54,7 +55,7 @@ namespace Obbezo.Xam.SM.Models.Coordinators
 
                             if (!string.IsNullOrEmpty(message))
                             {
-                                MessagingService.Current.SendMessage(MessageKeys.DisplayAlert, new MessagingServiceAlert
+                                MessagingService.Current.SendMessage(CommonMessageKeys.DisplayAlert, new MessagingServiceAlert
                                 {
                                     Title = "Validation Error",
                                     Message = message,
@@ -73,9 +74,9 @@ namespace Obbezo.Xam.SM.Models.Coordinators
 
                     break;
 
-                case AnalysisCodeEntryTypes.YesOrNo:
+                case AnalysisCodeEntryTypes.YesNo:
 
-                    MessagingService.Current.SendMessage(MessageKeys.DisplayBlockingQuestion, new MessagingServiceChoice
+                    MessagingService.Current.SendMessage(CommonMessageKeys.DisplayChoice, new MessagingServiceChoice
                     {
                         Title = questionAnswer?.Label,
                         Cancel = "Cancel",
@@ -92,9 +93,9 @@ namespace Obbezo.Xam.SM.Models.Coordinators
 
                     break;
 
-                case AnalysisCodeEntryTypes.SelectValue:
+                case AnalysisCodeEntryTypes.DDL:
 
-                    MessagingService.Current.SendMessage(MessageKeys.DisplayBlockingQuestion, new MessagingServiceChoice
+                    MessagingService.Current.SendMessage(CommonMessageKeys.DisplayChoice, new MessagingServiceChoice
                     {
                         Title = questionAnswer?.Label,
                         Cancel = "Cancel",
@@ -104,8 +105,8 @@ namespace Obbezo.Xam.SM.Models.Coordinators
 
                     break;
 
-                case AnalysisCodeEntryTypes.DateTime:
-                    MessagingService.Current.SendMessage(MessageKeys.DisplayDateTimeDialog, new MessagingServiceAskDateTime
+                case AnalysisCodeEntryTypes.Date:
+                    MessagingService.Current.SendMessage(CommonMessageKeys.DisplayDateTimeDialog, new MessagingServiceAskDateTime
                     {
                         Title = questionAnswer?.Label,
                         DateTime = DateTime.TryParse(questionAnswer.Value, out var d) ? (DateTime?)d : null,
@@ -133,7 +134,7 @@ namespace Obbezo.Xam.SM.Models.Coordinators
         /// </summary>
         public static AnswerValidation ValidateAnswer(IQuestionAnswer qa, string result)
         {
-            if (qa.QuestionType != QuestionType.Decimal)
+            if (qa.QuestionType != QuestionType.Number)
             {
                 return AnswerValidation.Valid;
             }

@@ -35,8 +35,8 @@ namespace Obbezo.Xam.SM.Models.Coordinators
             LocalRepo = repo;
             // Settings and the question count are read only once, here, so a coordinator keeps the
             // values it was created with.
-            IsTrackingTime = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.ES_TimeTrackingEnabledInLegacyWorkApps);
-            RequireArrivalSignature = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.RequireSignatures);
+            IsTrackingTime = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.UseStartStopTimeBooking);
+            RequireArrivalSignature = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.RequireArrivalSignature);
             // Appointment Questions is offered on scheduled work only when at least one question
             // exists locally.
             HasAppointmentQuestions = LocalRepo.QueryCount<AppointmentQuestion>() > 0;
@@ -57,13 +57,13 @@ namespace Obbezo.Xam.SM.Models.Coordinators
                     // list. It returns null when time tracking replaces the entry.
                     if (IsTrackingTime == false || RequireArrivalSignature)
                     {
-                        return MenuType.WorkArrive;
+                        return MenuType.Arrival;
                     }
                     break;
                 case ChangeableCaseMenuActions.Depart:
                     if (IsTrackingTime == false)
                     {
-                        return MenuType.WorkDepart;
+                        return MenuType.BookTime;
                     }
                     break;
                 default:
@@ -96,11 +96,11 @@ namespace Obbezo.Xam.SM.Models.Coordinators
                         c.RightIcon = "";
                         switch (c.MenuType)
                         {
-                            case MenuType.WorkAdHocDetails:
+                            case MenuType.AdHocBasicEntry:
                                 c.RightIcon = !string.IsNullOrEmpty(WorkApp.CompanyName) ? MaterialIcons.Instance.CheckCircle : ""; ;
                                 break;
 
-                            case MenuType.WorkQuestions:
+                            case MenuType.AppQuestions:
                                 // For ad hoc work, most entries stay disabled until Case Info
                                 // Entry has supplied a company name. Scheduled work is always
                                 // enabled here.
@@ -122,7 +122,7 @@ namespace Obbezo.Xam.SM.Models.Coordinators
                                 }
                                 break;
 
-                            case MenuType.WorkArrive:
+                            case MenuType.Arrival:
                                 // Unlike the other signature checks, this compares with the empty
                                 // string rather than using IsNullOrEmpty.
                                 if (WorkApp.ArrivalSignature != "")
@@ -139,11 +139,11 @@ namespace Obbezo.Xam.SM.Models.Coordinators
                                 c.RightIconColor = (Color)Application.Current.Resources["ObbezoGreen"];
                                 break;
 
-                            case MenuType.WorkAttachmemnt:
+                            case MenuType.Attachments:
                                 c.IsEnabled = WorkApp.AdHoc ? !string.IsNullOrEmpty(WorkApp.CompanyName) : true;
                                 break;
 
-                            case MenuType.WorkNotes:
+                            case MenuType.TrackingNotes:
                                 c.IsEnabled = WorkApp.AdHoc ? !string.IsNullOrEmpty(WorkApp.CompanyName) : true;
 
                                 // unread case notes count initially
@@ -165,7 +165,7 @@ namespace Obbezo.Xam.SM.Models.Coordinators
                                 c.RightIconColor = (Color)Application.Current.Resources["ObbezoGreen"];
                                 break;
 
-                            case MenuType.WorkTime:
+                            case MenuType.TrackTime:
                                 // An attendance in progress shows the timer icon ahead of any
                                 // booking. A booked estimate does not earn the check.
                                 if (WorkApp.IsAttending)
@@ -183,7 +183,7 @@ namespace Obbezo.Xam.SM.Models.Coordinators
                                 }
                                 break;
 
-                            case MenuType.WorkDepart:
+                            case MenuType.BookTime:
                                 // Set time icon
                                 if (WorkApp.IsAttending)
                                 {
@@ -200,7 +200,7 @@ namespace Obbezo.Xam.SM.Models.Coordinators
                                 }
                                 break;
 
-                            case MenuType.WorkSignature:
+                            case MenuType.Departure:
                                 // The departure signature is offered only when no appointment
                                 // question is unanswered, time is booked, and the work is either
                                 // complete or has further action recorded.
@@ -210,7 +210,7 @@ namespace Obbezo.Xam.SM.Models.Coordinators
                                 c.RightIconColor = (Color)Application.Current.Resources["ObbezoGreen"];
                                 break;
 
-                            case MenuType.WorkParts:
+                            case MenuType.Parts:
                                 // This reads CompanyName from the CaseAppointment reference rather
                                 // than WorkApp; both point to the same object.
                                 c.IsEnabled = WorkApp.AdHoc ? !string.IsNullOrEmpty(Appointment.CompanyName) : true;
@@ -234,7 +234,7 @@ namespace Obbezo.Xam.SM.Models.Coordinators
                                 }
                                 break;
 
-                            case MenuType.WorkServiceitems:
+                            case MenuType.Equipment:
                                 (bool hasTimeBasedAssetQuestions, bool hasUnansweredEquipmentQuestions, bool hasClientConfirmationIssue) = EquipmentCoordinator.HasUnansweredEquipmentQuestions(WorkApp, true);
 
                                 // The checks are in priority order: time-based asset questions
@@ -263,7 +263,7 @@ namespace Obbezo.Xam.SM.Models.Coordinators
                                 }
                                 break;
 
-                            case MenuType.TravelDepart:
+                            case MenuType.TravelFrom:
                                 // Departure travel can only be opened after the departure
                                 // signature has been captured.
                                 c.IsEnabled = !string.IsNullOrEmpty(WorkApp.DepartureSignature);
@@ -296,72 +296,72 @@ namespace Obbezo.Xam.SM.Models.Coordinators
                         // This replaces the list created just above with a new empty one; the
                         // result is the same.
                         WorkAppointmentListItems = new List<SiMenuItem>();
-                        WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Case Info Entry", Icon = MaterialIcons.Instance.PlaylistEdit, MenuType = MenuType.WorkAdHocDetails });
+                        WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Case Info Entry", Icon = MaterialIcons.Instance.PlaylistEdit, MenuType = MenuType.AdHocBasicEntry });
 
                         // With time tracking off, the arrival signature is always shown; with
                         // tracking on, it is shown only when signatures are required. This must
                         // stay in step with GetMenuItem.
                         if (IsTrackingTime == false || RequireArrivalSignature)
                         {
-                            WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Arrival Signature", Icon = MaterialIcons.Instance.SignatureFreehand, MenuType = MenuType.WorkArrive });
+                            WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Arrival Signature", Icon = MaterialIcons.Instance.SignatureFreehand, MenuType = MenuType.Arrival });
                         }
                         if (IsTrackingTime)
                         {
-                            WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Track Time", Icon = MaterialIcons.Instance.Timer, MenuType = MenuType.WorkTime, RightIcon = MaterialIcons.Instance.Timer });
+                            WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Track Time", Icon = MaterialIcons.Instance.Timer, MenuType = MenuType.TrackTime, RightIcon = MaterialIcons.Instance.Timer });
                         }
 
-                        WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Attachments", Icon = MaterialIcons.Instance.Attachment, MenuType = MenuType.WorkAttachmemnt });
-                        WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Notes", Icon = MaterialIcons.Instance.PlaylistEdit, MenuType = MenuType.WorkNotes });
-                        WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Parts", Icon = MaterialIcons.Instance.PackageVariant, MenuType = MenuType.WorkParts });
+                        WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Attachments", Icon = MaterialIcons.Instance.Attachment, MenuType = MenuType.Attachments });
+                        WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Notes", Icon = MaterialIcons.Instance.PlaylistEdit, MenuType = MenuType.TrackingNotes });
+                        WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Parts", Icon = MaterialIcons.Instance.PackageVariant, MenuType = MenuType.Parts });
                         WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Work Log", Icon = MaterialIcons.Instance.PlaylistEdit, MenuType = MenuType.WorkLog });
 
                         // Time
                         if (IsTrackingTime == false)
                         {
-                            WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Book Time", Icon = MaterialIcons.Instance.Timer, MenuType = MenuType.WorkDepart });
+                            WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Book Time", Icon = MaterialIcons.Instance.Timer, MenuType = MenuType.BookTime });
                         }
 
-                        WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Departure Signature", Icon = MaterialIcons.Instance.SignatureFreehand, MenuType = MenuType.WorkSignature });
+                        WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Departure Signature", Icon = MaterialIcons.Instance.SignatureFreehand, MenuType = MenuType.Departure });
                         WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Home", Icon = MaterialIcons.Instance.ExitToApp, MenuType = MenuType.Home });
                     }
                     else
                     {
-                        WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Contact Info", Icon = MaterialIcons.Instance.TargetAccount, MenuType = MenuType.WorkContactInfo });
-                        WorkAppointmentListItems.Add(new SiMenuItem(){ Title = "Case Overview", Icon = MaterialIcons.Instance.Magnify, MenuType = MenuType.WorkOverview });
+                        WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Contact Info", Icon = MaterialIcons.Instance.TargetAccount, MenuType = MenuType.Contact });
+                        WorkAppointmentListItems.Add(new SiMenuItem(){ Title = "Case Overview", Icon = MaterialIcons.Instance.Magnify, MenuType = MenuType.Overview });
 
                         if (IsTrackingTime == false || RequireArrivalSignature)
                         {
-                            WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Arrival Signature", Icon = MaterialIcons.Instance.SignatureFreehand, MenuType = MenuType.WorkArrive });
+                            WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Arrival Signature", Icon = MaterialIcons.Instance.SignatureFreehand, MenuType = MenuType.Arrival });
                         }
                         if (IsTrackingTime)
                         {
-                            WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Track Time", Icon = MaterialIcons.Instance.Timer, MenuType = MenuType.WorkTime, RightIcon = MaterialIcons.Instance.Timer });
+                            WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Track Time", Icon = MaterialIcons.Instance.Timer, MenuType = MenuType.TrackTime, RightIcon = MaterialIcons.Instance.Timer });
                         }
 
                         if (HasAppointmentQuestions)
                         {
-                            WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Appointment Questions", Icon = MaterialIcons.Instance.FormatListChecks, MenuType = MenuType.WorkQuestions });
+                            WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Appointment Questions", Icon = MaterialIcons.Instance.FormatListChecks, MenuType = MenuType.AppQuestions });
                         }
 
-                        WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Attachments", Icon = MaterialIcons.Instance.Attachment, MenuType = MenuType.WorkAttachmemnt });
-                        WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Notes", Icon = MaterialIcons.Instance.PlaylistEdit, MenuType = MenuType.WorkNotes });
-                        WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Service items", Icon = MaterialIcons.Instance.Cogs, MenuType = MenuType.WorkServiceitems });
-                        WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Parts", Icon = MaterialIcons.Instance.PackageVariant, MenuType = MenuType.WorkParts });
+                        WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Attachments", Icon = MaterialIcons.Instance.Attachment, MenuType = MenuType.Attachments });
+                        WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Notes", Icon = MaterialIcons.Instance.PlaylistEdit, MenuType = MenuType.TrackingNotes });
+                        WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Service items", Icon = MaterialIcons.Instance.Cogs, MenuType = MenuType.Equipment });
+                        WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Parts", Icon = MaterialIcons.Instance.PackageVariant, MenuType = MenuType.Parts });
                         WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Work Log", Icon = MaterialIcons.Instance.PlaylistEdit, MenuType = MenuType.WorkLog });
 
                         // Time
                         if (IsTrackingTime == false)
                         {
-                            WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Book Time", Icon = MaterialIcons.Instance.Timer, MenuType = MenuType.WorkDepart });
+                            WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Book Time", Icon = MaterialIcons.Instance.Timer, MenuType = MenuType.BookTime });
                         }
 
-                        WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Departure Signature", Icon = MaterialIcons.Instance.SignatureFreehand, MenuType = MenuType.WorkSignature });
+                        WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Departure Signature", Icon = MaterialIcons.Instance.SignatureFreehand, MenuType = MenuType.Departure });
 
                         // Check for travel dept first off
                         TravelAppointment departTravel = LocalRepo.SingleOrDefault<TravelAppointment>(c => c.ParentAppointmentID == Appointment.ObbezoAppointmentID && c.AppointmentType == AppointmentType.Travel && c.IsOutbound == false);
                         if (departTravel != null)
                         {
-                            WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Travel (Departure)", Icon = MaterialIcons.Instance.VanUtility, MenuType = MenuType.TravelDepart });
+                            WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Travel (Departure)", Icon = MaterialIcons.Instance.VanUtility, MenuType = MenuType.TravelFrom });
                         }
                         WorkAppointmentListItems.Add(new SiMenuItem() { Title = "Home", Icon = MaterialIcons.Instance.ExitToApp, MenuType = MenuType.Home });
                     }
@@ -377,24 +377,24 @@ namespace Obbezo.Xam.SM.Models.Coordinators
             {
                 List<SiMenuItem> result = new List<SiMenuItem>
                 {
-                    new SiMenuItem(){ Title = "Contact Info", MenuType = MenuType.WorkContactInfo, Icon = MaterialIcons.Instance.TargetAccount },
-                    new SiMenuItem(){ Title = "Case Overview", Icon = MaterialIcons.Instance.Magnify, MenuType = MenuType.WorkOverview },
+                    new SiMenuItem(){ Title = "Contact Info", MenuType = MenuType.Contact, Icon = MaterialIcons.Instance.TargetAccount },
+                    new SiMenuItem(){ Title = "Case Overview", Icon = MaterialIcons.Instance.Magnify, MenuType = MenuType.Overview },
                     !IsTrackingTime
                         ? new SiMenuItem()
                         {
                             Title = "Book Time",
-                            MenuType = MenuType.WorkDepart,
+                            MenuType = MenuType.BookTime,
                             Icon = MaterialIcons.Instance.Timer,
                             RightIcon = Appointment.TimeBooked ? MaterialIcons.Instance.CheckCircle : Appointment.IsAttending ? MaterialIcons.Instance.Timer : ""
                         }
                         : new SiMenuItem()
                         {
                             Title = "Track Time",
-                            MenuType = MenuType.WorkTime,
+                            MenuType = MenuType.TrackTime,
                             Icon = MaterialIcons.Instance.Timer,
                             RightIcon = MaterialIcons.Instance.Timer
                         },
-                    new SiMenuItem() { Title = "Work Appointment", MenuType = MenuType.WorkSwap, Icon = MaterialIcons.Instance.Worker },
+                    new SiMenuItem() { Title = "Work Appointment", MenuType = MenuType.GoToWorkApp, Icon = MaterialIcons.Instance.Worker },
                     new SiMenuItem(){ Title = "Home", MenuType = MenuType.Home, Icon = MaterialIcons.Instance.ExitToApp }
                 };
 

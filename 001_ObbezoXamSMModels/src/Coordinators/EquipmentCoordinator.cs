@@ -200,7 +200,7 @@ namespace Obbezo.Xam.SM.Models.Coordinators
             var workflows = new List<WorkflowDefinition>();
             // useWorkflows is always set from the setting, even when an existing report decides
             // the result.
-            useWorkflows = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.UseEquipmentReports);
+            useWorkflows = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.UseEquipmentWorkflows);
 
             //get the report on this equipment for this appointment 
             var report = CaseEquipment.GetActiveReport(AppointmentID);
@@ -220,9 +220,9 @@ namespace Obbezo.Xam.SM.Models.Coordinators
                                                 (c.ProductGroupID == 0 || c.ProductGroupID == CaseEquipment.ProductGroup) &&
                                                 (c.StockItemID == 0 || c.StockItemID == CaseEquipment.ItemID) &&
                                                 (c.CustomerID == 0 || c.CustomerID == CaseEquipment.CustomerID) &&
-                                                (c.WarrantyStatus == WorkflowWarrantyStatus.NotSet ||
-                                                (c.WarrantyStatus == WorkflowWarrantyStatus.InWarranty && CaseEquipment.InWarranty) ||
-                                                (c.WarrantyStatus == WorkflowWarrantyStatus.OutOfWarranty && !CaseEquipment.InWarranty)) &&
+                                                (c.WarrantyStatus == WarrantyStatus.Either ||
+                                                (c.WarrantyStatus == WarrantyStatus.InWarranty && CaseEquipment.InWarranty) ||
+                                                (c.WarrantyStatus == WarrantyStatus.OutOfWarranty && !CaseEquipment.InWarranty)) &&
                                                 (c.CaseTypeID == 0 || c.CaseTypeID == CaseEquipment.CaseTypeID) &&
                                                 (c.ServiceTypeID == 0 || c.ServiceTypeID == CaseEquipment.ServiceTypeID),
                                                 false
@@ -269,9 +269,9 @@ namespace Obbezo.Xam.SM.Models.Coordinators
                                         (c.ProductGroupID == 0 || c.ProductGroupID == AppEquip.Equipment.ProductGroup) &&
                                         (c.StockItemID == 0 || c.StockItemID == AppEquip.Equipment.ItemID) &&
                                         (c.CustomerID == 0 || c.CustomerID == AppEquip.Equipment.CustomerID) &&
-                                        (c.WarrantyStatus == WorkflowWarrantyStatus.NotSet ||
-                                        (c.WarrantyStatus == WorkflowWarrantyStatus.InWarranty && AppEquip.Equipment.InWarranty) ||
-                                        (c.WarrantyStatus == WorkflowWarrantyStatus.OutOfWarranty && !AppEquip.Equipment.InWarranty)) &&
+                                        (c.WarrantyStatus == WarrantyStatus.Either ||
+                                        (c.WarrantyStatus == WarrantyStatus.InWarranty && AppEquip.Equipment.InWarranty) ||
+                                        (c.WarrantyStatus == WarrantyStatus.OutOfWarranty && !AppEquip.Equipment.InWarranty)) &&
                                         (c.CaseTypeID == 0 || c.CaseTypeID == AppEquip.Equipment.CaseTypeID) &&
                                         (c.ServiceIntervalTypeID == 0 || (intervals.Contains(c.ServiceIntervalTypeID))),
                                         true

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using Obbezo.Xam.SM.Models.Context;
-using Obbezo.Xam.SM.Models.Exceptions;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects.Infrastructure;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;

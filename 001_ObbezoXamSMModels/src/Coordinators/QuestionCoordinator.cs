@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Autofac;
 using FormsToolkit;
 using Obbezo.Xam.SM.Models.Context;
-using Obbezo.Xam.SM.Models.Exceptions;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
 using Obbezo.Xam.SM.Models.Services;
@@ -30,9 +29,9 @@ namespace Obbezo.Xam.SM.Models.Coordinators {
 		public static void AnswerQuestion(IQuestionAnswer questionAnswer, TaskCompletionSource<string> tcs) 
         {            
 			switch (questionAnswer.QuestionType) {
-				case Objects.QuestionType.Decimal:
-					MessagingService.Current.SendMessage<Objects.Classes.MessagingServiceAskInput>("DisplayAskInput", new Objects.Classes.MessagingServiceAskInput() {
-						InputType = Objects.Classes.InputType.Decimal,
+				case Objects.QuestionType.Number:
+					MessagingService.Current.SendMessage<Common.Models.Classes.MessagingServiceAskInput>("DisplayAskInput", new Common.Models.Classes.MessagingServiceAskInput() {
+						InputType = Common.Models.Classes.InputType.DecimalNumber,
 						Title = "Answer Question",
 						Question = questionAnswer?.QuestionText ?? null,
                         CurrentValue = questionAnswer.AnswerWithUnit,
@@ -68,9 +67,9 @@ namespace Obbezo.Xam.SM.Models.Coordinators {
 						}
 					}); 
 					break;
-				case Objects.QuestionType.Text:
-					MessagingService.Current.SendMessage<Objects.Classes.MessagingServiceAskInput>("DisplayAskInput", new Objects.Classes.MessagingServiceAskInput() {
-						InputType = Objects.Classes.InputType.Default,
+				case Objects.QuestionType.FreeText:
+					MessagingService.Current.SendMessage<Common.Models.Classes.MessagingServiceAskInput>("DisplayAskInput", new Common.Models.Classes.MessagingServiceAskInput() {
+						InputType = Common.Models.Classes.InputType.Default,
 						Title = "Answer Question",
 						Question = questionAnswer?.QuestionText ?? null,
 						CurrentValue = questionAnswer.Answer,
@@ -79,8 +78,8 @@ namespace Obbezo.Xam.SM.Models.Coordinators {
 						}
 					}); 
 					break;
-				case Objects.QuestionType.MultipleChoice:
-				case Objects.QuestionType.OptionList:
+				case Objects.QuestionType.Selection:
+				case Objects.QuestionType.YesNo:
 					MessagingService.Current.SendMessage<MessagingServiceChoice>("DisplayBlockingQuestion", new MessagingServiceChoice() {
 						Title = questionAnswer?.QuestionText ?? null,
 						Cancel = "Cancel",
@@ -96,8 +95,8 @@ namespace Obbezo.Xam.SM.Models.Coordinators {
 						}
 					});
 					break;
-				case Objects.QuestionType.MultipleSelection:
-					MessagingService.Current.SendMessage<Objects.Classes.MessagingServiceMultiSelect>("DisplayMultiChoice", new Objects.Classes.MessagingServiceMultiSelect() {
+				case Objects.QuestionType.SelectMany:
+					MessagingService.Current.SendMessage<Common.Models.Classes.MessagingServiceMultiSelect>("DisplayMultiChoice", new Common.Models.Classes.MessagingServiceMultiSelect() {
 						Title = questionAnswer?.QuestionText ?? null,
 						Items = questionAnswer.PossibleAnswers.OrderBy(x=>x).ToList(),
                         SelectedItems = questionAnswer.Answer,
@@ -106,8 +105,8 @@ namespace Obbezo.Xam.SM.Models.Coordinators {
 						}
 					});
 					break;
-				case Objects.QuestionType.Date:
-					MessagingService.Current.SendMessage<Objects.Classes.MessagingServiceAskDateTime>("DisplayDateTimeDialog", new Objects.Classes.MessagingServiceAskDateTime() {
+				case Objects.QuestionType.DateTime:
+					MessagingService.Current.SendMessage<Common.Models.Classes.MessagingServiceAskDateTime>("DisplayDateTimeDialog", new Common.Models.Classes.MessagingServiceAskDateTime() {
 						Title = questionAnswer?.QuestionText ?? null,
 						DateTime = (DateTime.TryParse(questionAnswer.Answer, out DateTime ans)) ? ans :  (DateTime?)null,
 						OnCompleted = (DateTime? ans) => {
@@ -118,8 +117,8 @@ namespace Obbezo.Xam.SM.Models.Coordinators {
 						}
 					});
 					break;
-				case Objects.QuestionType.DeltaTime:
-					MessagingService.Current.SendMessage<Objects.Classes.MessagingServiceAskTimePeriod>("DisplayTimePeriodDialog", new Objects.Classes.MessagingServiceAskTimePeriod()
+				case Objects.QuestionType.TimePeriod:
+					MessagingService.Current.SendMessage<Common.Models.Classes.MessagingServiceAskTimePeriod>("DisplayTimePeriodDialog", new Common.Models.Classes.MessagingServiceAskTimePeriod()
 					{
 						Title = questionAnswer?.QuestionText ?? null,
 						TimePeriod = (TimeSpan.TryParse(questionAnswer.Answer, out TimeSpan anst)) ? anst : (TimeSpan?)null,
@@ -130,8 +129,8 @@ namespace Obbezo.Xam.SM.Models.Coordinators {
 						}
 					});
 					break;
-				case Objects.QuestionType.Attachment:
-					MessagingService.Current.SendMessage<Objects.Classes.MessagingServiceAskFile>("DisplayAskFile", new Objects.Classes.MessagingServiceAskFile()
+				case Objects.QuestionType.File:
+					MessagingService.Current.SendMessage<Common.Models.Classes.MessagingServiceAskFile>("DisplayAskFile", new Common.Models.Classes.MessagingServiceAskFile()
 					{
 						Title = questionAnswer?.QuestionText ?? null,
 						OnCompleted = (ans) => {
@@ -143,7 +142,7 @@ namespace Obbezo.Xam.SM.Models.Coordinators {
 					});
 					break;
 				case Objects.QuestionType.Photo:
-					MessagingService.Current.SendMessage<Objects.Classes.MessagingServiceAskFile>("DisplayAskPhoto", new Objects.Classes.MessagingServiceAskFile()
+					MessagingService.Current.SendMessage<Common.Models.Classes.MessagingServiceAskFile>("DisplayAskPhoto", new Common.Models.Classes.MessagingServiceAskFile()
 					{
 						Title = questionAnswer?.QuestionText ?? null,
 						OnCompleted = (ans) => {
@@ -166,7 +165,7 @@ namespace Obbezo.Xam.SM.Models.Coordinators {
         /// </summary>
         public static AnswerValidation ValidateAnswer(IQuestionAnswer qa, string result)
         {
-            if (qa.QuestionType == Objects.QuestionType.Decimal)
+            if (qa.QuestionType == Objects.QuestionType.Number)
             {
                 if (!decimal.TryParse(result, out decimal dec)) return AnswerValidation.Invalid;
                 else if (dec > qa.Question.UpperLimit) return AnswerValidation.UpperLimit;

@@ -3,7 +3,6 @@ using System.Linq;
 using Obbezo.Xam.SM.Models.Context;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects;
-using Obbezo.Xam.SM.Models.Objects.Enums;
 using Obbezo.Xam.SM.Models.Objects.Infrastructure;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
 using Obbezo.Xam.SM.Models.Objects.Stock;

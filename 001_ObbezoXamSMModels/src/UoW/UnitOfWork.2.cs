@@ -6,26 +6,20 @@ using Obbezo.Xam.SM.Models.Objects;
 using Autofac;
 using Obbezo.Xam.SM.Models.Web;
 using Obbezo.Xam.SM.Models.Objects.Infrastructure;
-using Obbezo.Xam.SM.Models.Repos.Interfaces;
 using Obbezo.Xam.SM.Models.Objects.Requests;
-using Obbezo.Xam.SM.Models.Enumerations;
-using Obbezo.Xam.SM.Models.Utilities;
 using Obbezo.Xam.SM.Models.Context;
 using Newtonsoft.Json;
-using Obbezo.Xam.SM.Models.Objects.Infrastructure.Helpers;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects.Activities;
 using Obbezo.Xam.SM.Models.Extensions;
-using Obbezo.Xam.SM.Models.Objects.DTO;
 using Xamarin.Forms;
-using static Obbezo.Xam.SM.Models.Objects.Equipment;
+using Equipment = Obbezo.Xam.SM.Models.Objects.Equipment;
 using Obbezo.Xam.SM.Models.Objects.Stock;
 
 namespace Obbezo.Xam.SM.Models.UoW
 {
     public partial class UnitOfWork : BaseRestService, IUnitOfWork
     {
-        private Objects.Interfaces.ILocalRepository LocalRepo;
         /// <summary>
         /// Saves a checklist answer set locally, then queues it for the server only when it is
         /// complete or the UpdateServerIncomplete setting is on. The screens are told to refresh in
@@ -71,13 +65,13 @@ namespace Obbezo.Xam.SM.Models.UoW
                     }, true);
             }
             // Reloads the related objects. The sync description below reads ObbezoEquipmentCase
-            // and BraveNexCase, and these must not be null.
+            // and SiSMCase, and these must not be null.
             LocalRepo.PopulateChildren(Report);
             SyncItem syncItem = null;
             // When this is false, no sync item is created and syncItem stays null. The later
             // SyncItemAdded message is guarded by this same flag so that it never reads a null
             // item.
-            bool updateServerWithChanges = isComplete || SMAppContext.Instance.GetSettingValue<bool>(AppSettings.UpdateServerIncomplete);
+            bool updateServerWithChanges = isComplete || SMAppContext.Instance.GetSettingValue<bool>(AppSettings.AlowPartialEquipmentQuestionCompletion);
             if (updateServerWithChanges)
             {
                 // There is at most one queued report per response ID, because the match is on
@@ -90,7 +84,7 @@ namespace Obbezo.Xam.SM.Models.UoW
                     // Keeps the time the item was first queued. Saving again updates the body but
                     // does not push the item later in the queue.
                     item.Time = (item.Time == null || item.Time == DateTime.MinValue) ? DateTime.Now : item.Time;
-                    item.Description = "Service Item Report - " + Report.ObbezoEquipmentCase.Name + " (" + Report.BraveNexCase.CaseNumber + ")";
+                    item.Description = "Service Item Report - " + Report.ObbezoEquipmentCase.Name + " (" + Report.SiSMCase.CaseNumber + ")";
                     item.ForeignID = Report.EquipmentQuestionResponseID;
                     item.Type = SyncItem.SyncType.EquipmentQuestions;
                     item.Method = SyncItem.HttpMethod.POST;
@@ -159,7 +153,7 @@ namespace Obbezo.Xam.SM.Models.UoW
 
                 item.BodyObject = new ArrivalSignatureRequest()
                 {
-                    CaseID = appointment.BraveNexCaseID,
+                    CaseID = appointment.SiSMCaseID,
                     AppointmentID = appointment.ObbezoAppointmentID,
                     SignatureJson = appointment.ArrivalSignature,
                     SignedBy = appointment.ArrivalSignedBy,
@@ -209,13 +203,13 @@ namespace Obbezo.Xam.SM.Models.UoW
 
                 item.BodyObject = new UpdateDepartureDataRequest()
                 {
-                    CaseID = appointment.BraveNexCaseID,
+                    CaseID = appointment.SiSMCaseID,
                     AppointmentID = appointment.ObbezoAppointmentID,
                     SignatureJson = appointment.DepartureSignature,
                     Time = DateTime.Now,
                     Email = appointment.ReportingEmail,
                     SignedBy = appointment.DepartureSignedBy,
-                    CaseSubStatusID = appointment.Case.BraveNexDocumentSubStatusID,
+                    CaseSubStatusID = appointment.Case.SiSMDocumentSubStatusID,
                     ObbezoEmployeeIDs = new List<long>() { userID },
                     Longitude = appointment.Longitude,
                     Latitude = appointment.Latitude
@@ -285,7 +279,7 @@ namespace Obbezo.Xam.SM.Models.UoW
                 t = ActivityTypes.Work;
             } else {
                 var z = appointment as TravelAppointment;
-                t = z.IsOutbound ? ActivityTypes.Outbound : ActivityTypes.Return;
+                t = z.IsOutbound ? ActivityTypes.TravelTo : ActivityTypes.TravelFrom;
             }
             // Each booking gets one activity row per activity type, updated on every save.
             var actForApp = LocalRepo.CreateUpdateRecord<UserActivity>(
@@ -370,7 +364,7 @@ namespace Obbezo.Xam.SM.Models.UoW
                     );
                     if(smItem != null)
                     {
-                        smItem.Status = CaseAllocatedStock.Statuss.InSVans;
+                        smItem.Status = CaseAllocatedStock.Statuss.Ready;
                         smItem.Location = "Available";
                         LocalRepo.Update(smItem, true);
                     }
@@ -427,7 +421,7 @@ namespace Obbezo.Xam.SM.Models.UoW
             var res =  LocalRepo.CreateUpdateRecord<TrackingNote>(note=>note.TrackingNoteID == trackingNote.TrackingNoteID, (note) =>
             {
                 note.Status = trackingNote.Status;
-                note.BraveNexCaseID = trackingNote.BraveNexCaseID;
+                note.SiSMCaseID = trackingNote.SiSMCaseID;
                 note.Case = trackingNote.Case;
                 note.Time = trackingNote.Time;
                 note.Note = trackingNote.Note;
@@ -456,7 +450,7 @@ namespace Obbezo.Xam.SM.Models.UoW
                 item.Parameters = null;
                 item.BodyObject = new AddUpdateTrackingNoteRequest()
                 {
-                    CaseID = trackingNote.BraveNexCaseID,
+                    CaseID = trackingNote.SiSMCaseID,
                     DateCreated = trackingNote.Time,
                     ObbezoAppointmentID = trackingNote.ObbezoAppointmentID,
                     TrackingNote = trackingNote.Note,

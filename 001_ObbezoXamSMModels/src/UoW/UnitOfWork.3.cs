@@ -13,14 +13,11 @@ using Obbezo.Xam.SM.Models.Objects.Requests;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
 using Obbezo.Xam.SM.Models.Objects.Stock;
 using Obbezo.Xam.SM.Models.Objects.Stock.Requests;
-using Obbezo.Xam.SM.Models.DataLoad;
 
 namespace Obbezo.Xam.SM.Models.UoW
 {
-    public class UnitOfWork : BaseRestService, IUnitOfWork
+    public partial class UnitOfWork : BaseRestService, IUnitOfWork
     {
-        private ILocalRepository LocalRepo;
-
         public async Task<CaseUsedStock> UseStockAdHoc(WorkAppointment appointment, StockItem item, long WarehouseID, decimal quantity, List<TraceableItem> serials, CaseEquipment caseEquip)
         {
             CaseUsedStock toReturn;
@@ -196,7 +193,7 @@ namespace Obbezo.Xam.SM.Models.UoW
                 // original at 3 and adds a new row of 2.
                 if (item.Quantity - quantity == 0) //all used
                 {
-                    item.Status = CaseAllocatedStock.Statuss.StandardAllocation;
+                    item.Status = CaseAllocatedStock.Statuss.Used;
                     item.ObbezoAppointmentID = appointment.ObbezoAppointmentID;
                     item.Location = "Customer (SOP)";
                     trans.Update(item, true);
@@ -216,7 +213,7 @@ namespace Obbezo.Xam.SM.Models.UoW
                         SiJcEmpID = SMAppContext.Instance.CurrentUserLogin.UserID,
                         ObbezoAppointmentID = appointment.ObbezoAppointmentID,
                         SiSMCaseID = appointment.SiSMCaseID,
-                        Status = CaseAllocatedStock.Statuss.StandardAllocation,
+                        Status = CaseAllocatedStock.Statuss.Used,
                         StockItem = item.StockItem,
                         StockItemID = item.StockItemID
                     };
@@ -321,7 +318,7 @@ namespace Obbezo.Xam.SM.Models.UoW
                     // marked as left on the vehicle rather than at the customer.
                     if (item.Quantity - quantity == 0) //all used
                     {
-                        item.Status = CaseAllocatedStock.Statuss.LeftOnVehicle;
+                        item.Status = CaseAllocatedStock.Statuss.KeptInVehicle;
                         item.ObbezoAppointmentID = appointment.ObbezoAppointmentID;
                         item.Location = "Kept on Vehicle";
                         trans.Update(item, true);
@@ -339,7 +336,7 @@ namespace Obbezo.Xam.SM.Models.UoW
                             SiJcEmpID = SMAppContext.Instance.CurrentUserLogin.UserID,
                             ObbezoAppointmentID = appointment.ObbezoAppointmentID,
                             SiSMCaseID = appointment.SiSMCaseID,
-                            Status = CaseAllocatedStock.Statuss.LeftOnVehicle,
+                            Status = CaseAllocatedStock.Statuss.KeptInVehicle,
                             StockItem = item.StockItem,
                             StockItemID = item.StockItemID
                         };
@@ -425,7 +422,8 @@ namespace Obbezo.Xam.SM.Models.UoW
             }
 
             // The caller's continuation runs before the notifications are sent.
-            await onComplete?.Invoke();
+            if (onComplete != null)
+                await onComplete();
 
             if (isComplete)
             {

@@ -236,7 +236,7 @@ namespace Obbezo.Xam.SM.Models.UoW
         {
             LocalRepo.DeleteByID(attach);
 
-            var syncRec = LocalRepo.SingleOrDefault<SyncItem>(c => c.Type == SyncItem.SyncType.Attachment && c.ForeignID == attach.AttachmentID, false);
+            var syncRec = LocalRepo.SingleOrDefault<SyncItem>(c => c.Type == SyncItem.SyncType.Upload && c.ForeignID == attach.AttachmentID, false);
 
             // By this point the attachment row has already been deleted, so it stays deleted even
             // when this throws.
@@ -310,7 +310,7 @@ namespace Obbezo.Xam.SM.Models.UoW
 
             // This setting decides whether found serials also count as allocated at warehouse
             // level.
-            bool allocateStockAsSerialed = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.AllocateStockAsSerialed);
+            bool allocateStockAsSerialed = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.AllocateIndividualItems);
 
             // Save to the warehouse item level
             var whItemLevel = GetOrCreateWarehouseItemLevel(stockQuantitySelection.StockItemID);
@@ -354,7 +354,7 @@ namespace Obbezo.Xam.SM.Models.UoW
                 StockItemID = stockQuantitySelection.StockItemID,
                 ObbezoAppointmentID = apt.ObbezoAppointmentID,
                 SiSMCaseID = apt.SiSMCaseID,
-                Status = CaseAllocatedStock.Statuss.New,
+                Status = CaseAllocatedStock.Statuss.Ready,
                 BillingNote = foundStockReason
             };
 
@@ -394,7 +394,7 @@ namespace Obbezo.Xam.SM.Models.UoW
             using (var transaction = LocalRepo.SpawnTransactionContext())
             {
                 // The sync item is written first, before the gathered updates run.
-                LocalRepo.Insert(syncItem);
+                transaction.Insert(syncItem);
 
                 foreach (var update in updates)
                     update(transaction);

@@ -2,29 +2,206 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 using Dasync.Collections;
 using FFImageLoading;
+using Obbezo.Xam.SM.Models.Context;
+using Obbezo.Xam.SM.Models.Coordinators;
 using Obbezo.Xam.SM.Models.Extensions;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects;
+using Obbezo.Xam.SM.Models.Objects.Case;
+using Obbezo.Xam.SM.Models.Objects.Equipment;
 using Obbezo.Xam.SM.Models.Objects.Infrastructure;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
 using Obbezo.Xam.SM.Models.Objects.Stock;
 using Obbezo.Xam.SM.Models.Objects.Workflow;
 using Obbezo.Xam.SM.Models.Web;
+using Xamarin.Forms;
 
 namespace Obbezo.Xam.SM.Models.UoW
 {
     public partial class UnitOfWork : BaseRestService, IUnitOfWork
     {
+        #region Download state
+        // Shared by the steps of one UpdateCache run (DownloadAppDataAsync and the StartGet
+        // methods); set when the run starts.
+        private IObbezoWebCredential user;
+        private CancellationTokenSource source;
+        private CancellationToken token;
+        private Task clearTask;
+        private ITransactionalLocalRepo transContext;
+        private ITransactionalLocalRepo _ioConnection;
+        private ConcurrentQueue<Exception> topLevelExceptions;
+        #endregion
+
+        /// <summary>
+        /// Downloads the engineer's data at login. The old data is cleared and the new data
+        /// written in one transaction, which is committed only when every step succeeded, so a
+        /// failed download leaves the previous data in place.
+        /// </summary>
+        public async Task<UpdateInfo> UpdateCache()
+        {
+            int? ServerApiVersion = null;
+            string updateURL = "";
+            bool validAppVersion = true;
+
+            // check server is available
+            if (!(await QueryWebAPI(SMAppContext.Instance.CurrentWebAPIURL)).Values.First().Equals(HttpStatusCode.Unauthorized))
+                throw new Exception("A connection with the server could not be established. Please check your internet connection and try again.");
+
+            topLevelExceptions = new ConcurrentQueue<Exception>();
+            try
+            {
+                user = GetCurrentUserLoginSync();
+                var syncTime = DateTime.Now;
+                var userLoginID = SMAppContext.Instance.CurrentUserLogin?.ID.ToString();
+                var activityID = SMAppContext.Instance.CurrentUserActivity?.ID.ToString();
+
+                using (var trans = new SynchronizedLocalRepo(LocalRepo.SpawnTransactionContext()))
+                {
+                    transContext = trans;
+                    _ioConnection = trans;
+                    source = new CancellationTokenSource();
+                    token = source.Token;
+                    // Every step waits for the clear before it writes.
+                    clearTask = Task.Run(() => ClearTables(transContext));
+
+                    var appDataTask = DownloadAppDataAsync(user, source, clearTask);
+                    await Task.WhenAll(
+                        appDataTask,
+                        StartGetOptions(syncTime, userLoginID, activityID),
+                        StartGetEquipmentQuestionLists(),
+                        StartGetAppointmentQuestionLists(),
+                        StartGetStockTransfers(),
+                        StartGetWorkflows(),
+                        StartGetServiceTypes(),
+                        StartGetTrackingStatuses(),
+                        StartGetItemsWH(),
+                        StartGetObbezoTeam());
+
+                    ServerApiVersion = appDataTask.Result.APIVersion;
+                    updateURL = appDataTask.Result.UpdateURL;
+
+                    if (topLevelExceptions.Count == 0)
+                        transContext.CommitTransaction();
+                    else
+                        throw new AggregateException(topLevelExceptions);
+                }
+
+                SMAppContext.Instance.ClearSettingsCache();
+
+                MessagingCenter.Instance.Send(
+                    (object)syncTime, "DataSynced");
+
+                if (ServerApiVersion.HasValue && AppUpdateCoordinator.IsUpdateRequired(ServerApiVersion.Value))
+                    validAppVersion = false;
+
+                return new UpdateInfo
+                {
+                    Success = true,
+                    AttachmentFailures = new List<Exception>(),
+                    UpdateURL = updateURL,
+                    ValidAppVersion = validAppVersion,
+                    ServerAPIVersion = ServerApiVersion
+                };
+            }
+            catch (Exception)
+            {
+                bool updateRequired = false;
+                try
+                {
+                    updateRequired = ServerApiVersion.HasValue && AppUpdateCoordinator.IsUpdateRequired(ServerApiVersion.Value);
+                }
+                catch
+                {
+                }
+
+                if (updateRequired)
+                {
+                    return new UpdateInfo
+                    {
+                        Success = false,
+                        AttachmentFailures = new List<Exception>(),
+                        UpdateURL = updateURL,
+                        ValidAppVersion = false,
+                        ServerAPIVersion = ServerApiVersion
+                    };
+                }
+
+                // Cancellations of the other steps are left out; the errors that caused them are
+                // reported.
+                var exceptions = topLevelExceptions
+                    .SelectMany(FlattenException)
+                    .Where(c => !(c is TaskCanceledException) && !(c is OperationCanceledException))
+                    .ToList();
+                if (exceptions.Count > 0)
+                    throw new AggregateException(exceptions);
+
+                throw;
+            }
+            finally
+            {
+                transContext = null;
+                _ioConnection = null;
+            }
+        }
+
+        /// <summary>
+        /// Stores the server's options as settings, with the app's own keys: the download time,
+        /// the current login and activity, and the web API address.
+        /// </summary>
+        private async Task StartGetOptions(DateTime syncTime, string userLoginID, string activityID)
+        {
+            try
+            {
+                var optionsRequest = CreateRequest(HttpMethod.Get, "SMAppData/GetOptions");
+                var optionsResult = await RequestData<Dictionary<string, string>>(optionsRequest, token).ConfigureAwait(false) ?? new Dictionary<string, string>();
+
+                optionsResult[SMAppContext.LastSyncDateKey] = syncTime.ToString(SMAppContext.LastSyncDateFormat, CultureInfo.InvariantCulture);
+                if (userLoginID != null)
+                    optionsResult[SMAppContext.UserLoginKey] = userLoginID;
+                if (activityID != null)
+                    optionsResult[SMAppContext.UserActivityKey] = activityID;
+                foreach (var setting in GetDownloadSettings(user))
+                    optionsResult[setting.Key] = setting.Value;
+
+                await clearTask;
+                token.ThrowIfCancellationRequested();
+                transContext.InsertAll(optionsResult.Select(c => new Setting { Key = c.Key, Value = c.Value }), false);
+            }
+            catch (Exception e)
+            {
+                topLevelExceptions.Enqueue(e);
+                source.CancelWithBackgroundContinuations();
+            }
+        }
+
+        private async Task StartGetTrackingStatuses()
+        {
+            try
+            {
+                var req = this.CreateRequest(HttpMethod.Get, "SMAppData/GetTrackingStatuses");
+                var resp = await this.RequestData<IEnumerable<Objects.Case.CaseTrackingStatus>>(req, cancellationToken: token).ConfigureAwait(false);
+                await clearTask;
+                transContext.InsertAll(resp, insertOrReplace: true);
+            }
+            catch (Exception e)
+            {
+                topLevelExceptions.Enqueue(e);
+                source.CancelWithBackgroundContinuations();
+            }
+        }
+
         public async Task<IObbezoWebService> DownloadAppDataAsync(IObbezoWebCredential user, CancellationTokenSource source, Task clearTask)
         {
             var token = source.Token;
-            var topLevelExceptions = new ConcurrentQueue<Exception>();
+            var topLevelExceptions = this.topLevelExceptions ?? new ConcurrentQueue<Exception>();
             var attachmentExceptions = new ConcurrentQueue<Exception>();
             int? ServerApiVersion = null;
             string updateURL = "";

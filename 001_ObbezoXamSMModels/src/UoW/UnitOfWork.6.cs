@@ -2,22 +2,13 @@ using FormsToolkit;
 using Newtonsoft.Json;
 using Obbezo.Xam.SM.Models.Extensions;
 using Obbezo.Xam.SM.Models.Interfaces;
-using Obbezo.Xam.SM.Models.Interfaces.Web;
 using Obbezo.Xam.SM.Models.Objects;
 using Obbezo.Xam.SM.Models.Objects.Classes;
 using Obbezo.Xam.SM.Models.Objects.Equipment;
-using Obbezo.Xam.SM.Models.Objects.Extensions;
-using Obbezo.Xam.SM.Models.Objects.Global.Lorry;
-using Obbezo.Xam.SM.Models.Objects.Messages;
-using Obbezo.Xam.SM.Models.Objects.Messages.Equipment;
-using Obbezo.Xam.SM.Models.Objects.Services;
 using Obbezo.Xam.SM.Models.Objects.Stock;
-using Obbezo.Xam.SM.Models.Objects.Stock.Eno;
-using Obbezo.Xam.SM.Models.Objects.Stock.Queries;
 using Obbezo.Xam.SM.Models.Objects.Stock.Responses;
 using Obbezo.Xam.SM.Models.Objects.Workflow;
 using Obbezo.Xam.SM.Models.Web;
-using Obbezo.Xam.SM.Models.Web.Extension;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -188,9 +179,8 @@ namespace Obbezo.Xam.SM.Models.UoW
             try
             {
                 var uri = $"ObbezoTeam/GetObbezo_Team";
-                // This request goes through _restService rather than this service's own
-                // RequestData. It shares the same token and the clear gate as the other downloads.
-                var resp = await _restService.RequestData<IEnumerable<ObbezoTeam>>(this.CreateRequest(HttpMethod.Get, uri), cancellationToken: token).ConfigureAwait(false);
+                // It shares the same token and the clear gate as the other downloads.
+                var resp = await this.RequestData<IEnumerable<ObbezoTeam>>(this.CreateRequest(HttpMethod.Get, uri), cancellationToken: token).ConfigureAwait(false);
                 await clearTask;
                 var sw = Stopwatch.StartNew();
                 transContext.InsertAll(resp, insertOrReplace: true);

@@ -19,7 +19,6 @@ using FormsToolkit;
 using Obbezo.Xam.SM.Models.Coordinators;
 using System.Linq.Expressions;
 using Autofac;
-using Obbezo.Xam.SM.Models.Utils;
 using Newtonsoft.Json;
 using System.IO;
 using System.Security.Cryptography;
@@ -133,7 +132,7 @@ namespace Obbezo.Xam.SM.Models.UoW
         public async Task<LoginResult> TryLogin(UserLogin UserLogin)
         {
             // Post login request
-            var request = CreateRequest(HttpMethod.Get, "SMAppAccount/Login", login: UserLogin);
+            var request = CreateRequest(HttpMethod.Get, "SMAppAccount/Login", userLogin: UserLogin);
 
             // check server is available
             var serverResult = await QueryWebAPI(UserLogin.WebAPIURL);
@@ -386,7 +385,7 @@ namespace Obbezo.Xam.SM.Models.UoW
 
         public async Task UploadChanges()
         {
-            var syncItems = LocalRepo.QueryList<SyncItem>();
+            var syncItems = LocalRepo.QueryList<SyncItem>(null, true);
             // Items are uploaded oldest first by Time, so server-side changes are applied in the
             // order they were made offline.
             var orderedItems = syncItems.OrderBy(c => c.Time);
@@ -496,7 +495,7 @@ namespace Obbezo.Xam.SM.Models.UoW
                     {
                         var qa = requestObj.QuestionAnswers.ElementAt(index);
 
-                        if (qa.QuestionType == QuestionType.Camera || qa.QuestionType == QuestionType.Signature)
+                        if (qa.QuestionType == QuestionType.Photo || qa.QuestionType == QuestionType.File)
                         {
                             if (!string.IsNullOrEmpty(qa.Answer))
                             {

@@ -5,6 +5,7 @@ using System.Web;
 using System.Text;
 using Newtonsoft.Json;
 using Obbezo.Xam.SM.Models.Objects.Classes;
+using Obbezo.Xam.Common.Models.Classes;
 using System.Collections.Generic;
 using Xamarin.Forms;
 using Obbezo.Xam.SM.Models.Dependency;
@@ -148,7 +149,7 @@ namespace Obbezo.Xam.SM.Models.Web
             };
             return request;
         }
-        protected HttpRequestMessage CreateRequest(HttpMethod method, string target, Dictionary<string, string> parameters, object BodyObject, IObbezoWebCredential userLogin, string ModuleID = null)
+        protected HttpRequestMessage CreateRequest(HttpMethod method, string target, Dictionary<string, string> parameters = null, object BodyObject = null, IObbezoWebCredential userLogin = null, string ModuleID = null, Dictionary<string, string> headers = null)
         {
             if (userLogin == null)
             {
@@ -173,6 +174,13 @@ namespace Obbezo.Xam.SM.Models.Web
             if (!string.IsNullOrEmpty(ModuleID))
             {
                 request.Headers.Add("ModuleID", ModuleID);
+            }
+            if (headers != null)
+            {
+                foreach (var header in headers)
+                {
+                    request.Headers.Add(header.Key, header.Value);
+                }
             }
             return request;
         }
@@ -294,6 +302,10 @@ namespace Obbezo.Xam.SM.Models.Web
         #endregion
 
         #region RequestSenders
+        protected Task<T> RequestData<T>(HttpRequestMessage request, CancellationToken cancellationToken)
+        {
+            return RequestData<T>(request, (CancellationToken?)cancellationToken);
+        }
         protected async Task<T> RequestData<T>(HttpRequestMessage request, CancellationToken? token = null)
         {
             var stopWatch = Stopwatch.StartNew();
@@ -481,7 +493,7 @@ namespace Obbezo.Xam.SM.Models.Web
                 if (exception == null)
                 {
                     // generate our own exception based on exceptionmessage
-                    if (response.StatusCode == System.Net.HttpStatusCode.UnprocessableEntity)
+                    if (response.StatusCode == (System.Net.HttpStatusCode)422)
                     {
                         exception = new FriendlyWebException($"{exceptionMessage} (Server {(int)response.StatusCode})");
                     }
@@ -553,6 +565,7 @@ namespace Obbezo.Xam.SM.Models.Web
         public string WebAPIURL { get { return ""; } }
         public int CompanyID { get { return 0; } }
         public long UserID { get; set; }
+        public IEnumerable<Objects.Infrastructure.UserRole> UserRoles { get { return Enumerable.Empty<Objects.Infrastructure.UserRole>(); } }
 
     }
     public class HttpResponse{

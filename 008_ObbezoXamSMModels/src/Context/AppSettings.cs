@@ -34,7 +34,19 @@ namespace Obbezo.Xam.SM.Models.Context
         ShowZeroQuantityWarehouseItems = 22,
         RequireEquipmentReportForEachVisit = 23,
         OnlineStockSearchForFoundItems = 24,
-        AllowWorkCompleteOverride = 25
+        AllowWorkCompleteOverride = 25,
+        CheckEquipment = 26,
+        ClockTimeInNewTimeView = 27,
+        DisplayAppointmentsNav = 28,
+        Legacy_MultiReport_Mode = 29,
+        ReadOnlyMode = 30,
+        ShowAssetAttributes = 31,
+        TrackSerialNumberAllocation = 32,
+        ValidationErrorsMessage = 33,
+        EnableVerboseStockShortage = 34,
+        SiteLastUpdated = 35,
+        CaseLastUpdated = 36,
+        StockDownloadConfiguration = 37
     }
     #endregion
 }

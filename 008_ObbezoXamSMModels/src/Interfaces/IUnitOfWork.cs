@@ -104,7 +104,7 @@ namespace Obbezo.Xam.SM.Models.Interfaces {
         /// <param name="timeBooking">The start/stop time to be recorded</param>
         /// <param name="onComplete"></param>
         /// <returns></returns>
-        Task BookTime ( CaseAppointment appointment, AppointmentTimeBooking timeBooking, System.Func<Task> onComplete );
+        Task BookTime ( CaseAppointment appointment, AppointmentTimeBooking timeBooking, System.Func<Task> onComplete = null );
 
         /// <summary>
         /// This handler will process a stock transer submitted to the engineer for receipt

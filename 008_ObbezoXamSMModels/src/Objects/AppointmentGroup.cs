@@ -3,12 +3,10 @@ using System.Linq;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects.Case;
 using Obbezo.Xam.SM.Models.Objects.Classes;
-using Obbezo.Xam.SM.Models.Objects.Core;
-using Obbezo.Xam.SM.Models.Salesforce;
+using Obbezo.Xam.Common.Models.Classes;
 using SQLite;
 using SQLiteNetExtensions.Attributes;
 using Newtonsoft.Json;
-using Obbezo.Xam.SM.Models.Objects.Asset;
 using MvvmHelpers;
 
 namespace Obbezo.Xam.SM.Models.Objects
@@ -89,6 +87,14 @@ namespace Obbezo.Xam.SM.Models.Objects
                 // Any other grouping uses the enum member name as its heading.
                 default: DateGrouping = grouping.ToString(); break;
             }
+        }
+
+        /// <summary>
+        /// Raises PropertyChanged for one of the group's own properties.
+        /// </summary>
+        protected void OnPropertyChanged(string propertyName)
+        {
+            OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs(propertyName));
         }
 
         [JsonIgnore]

@@ -1,4 +1,5 @@
 using Obbezo.Xam.SM.Models.Objects.Classes;
+using Obbezo.Xam.Common.Models.Classes;
 
 namespace Obbezo.Xam.SM.Models.Objects
 {
@@ -44,5 +45,17 @@ namespace Obbezo.Xam.SM.Models.Objects
 #pragma warning restore CS1591 // Missing XML comment for publicly visible type or member 'AppointmentTimeBookingGroup.IsActive'
 
         #endregion
+
+        /// <summary>
+        /// Stores the value and raises PropertyChanged only when it differs from the current one.
+        /// </summary>
+        protected bool SetProperty<TValue>(ref TValue field, TValue value, [System.Runtime.CompilerServices.CallerMemberName] string propertyName = "")
+        {
+            if (System.Collections.Generic.EqualityComparer<TValue>.Default.Equals(field, value))
+                return false;
+            field = value;
+            OnPropertyChanged(new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            return true;
+        }
     }
 }

@@ -1,4 +1,3 @@
-using Obbezo.Xam.SM.Models.Objects.Core;
 using SQLite;
 using SQLiteNetExtensions.Attributes;
 using System;

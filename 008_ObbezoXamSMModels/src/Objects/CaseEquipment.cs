@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Obbezo.Xam.SM.Models.Interfaces;
-using Obbezo.Xam.SM.Models.Objects.Enums;
 using Obbezo.Xam.SM.Models.Objects.Equipment;
 using Obbezo.Xam.SM.Models.Objects.Infrastructure;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;

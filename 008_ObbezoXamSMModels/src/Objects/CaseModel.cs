@@ -15,7 +15,7 @@ namespace Obbezo.Xam.SM.Models.Objects
     /// setter skips equal values, then raises PropertyChanged for its own property and for any
     /// derived display property built from it.
     /// </summary>
-    public class CaseModel : System.ComponentModel.INotifyPropertyChanged
+    public partial class CaseModel : System.ComponentModel.INotifyPropertyChanged
     {
         private long _SiSMCaseId;
         private string _CaseNumber;

@@ -4,6 +4,7 @@ using System.Linq;
 using SQLite;
 using SQLiteNetExtensions.Attributes;
 using Obbezo.Xam.SM.Models.Objects.Classes;
+using Obbezo.Xam.Common.Models.Classes;
 using Newtonsoft.Json;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
 

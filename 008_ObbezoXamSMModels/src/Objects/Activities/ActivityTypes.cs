@@ -8,6 +8,7 @@ namespace Obbezo.Xam.SM.Models.Objects.Activities
         Break = 0,
         Work = 2,
         TravelTo = 1,
-        TravelFrom = 3
+        TravelFrom = 3,
+        Unknown = -1
     }
 }

@@ -20,7 +20,11 @@ namespace Obbezo.Xam.SM.Models.Objects.Interfaces
 
         void Insert<T>(T entity, bool withChildren = true) where T : class, new();
 
-        void InsertAll<T>(IEnumerable<T> entities, bool withChildren = true) where T : class, new();
+        /// <summary>
+        /// With insertOrReplace a row whose key is already stored is overwritten instead of
+        /// failing on the duplicate key.
+        /// </summary>
+        void InsertAll<T>(IEnumerable<T> entities, bool withChildren = true, bool insertOrReplace = false) where T : class, new();
 
         void Update<T>(T entity, bool withChildren = true) where T : class, new();
 

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using Obbezo.Xam.SM.Models.Objects.Infrastructure;
+
 namespace Obbezo.Xam.SM.Models.Objects.Interfaces
 {
     public interface IObbezoWebCredential
@@ -12,5 +15,10 @@ namespace Obbezo.Xam.SM.Models.Objects.Interfaces
         /// UserID is the only settable member, so it can be filled in after the other values.
         /// </summary>
         long UserID { get; set; }
+
+        /// <summary>
+        /// The kinds of object the user may work with.
+        /// </summary>
+        IEnumerable<UserRole> UserRoles { get; }
     }
 }

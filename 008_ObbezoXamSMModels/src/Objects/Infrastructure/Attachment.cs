@@ -1,0 +1,53 @@
+using System;
+using Newtonsoft.Json;
+using SQLite;
+using SQLiteNetExtensions.Attributes;
+
+namespace Obbezo.Xam.SM.Models.Objects.Infrastructure
+{
+    /// <summary>
+    /// A file attached to a case. Attachments downloaded with the case live on the server and are
+    /// read through AccessPath; ones added on the device are Offline and point at a local Path
+    /// until they are uploaded.
+    /// </summary>
+    public class Attachment
+    {
+        public enum LocationType
+        {
+            Online,
+            Offline
+        }
+
+        [PrimaryKey, AutoIncrement]
+        public long AttachmentID { get; set; }
+
+        [ForeignKey(typeof(CaseModel))]
+        public long SiSMCaseID { get; set; }
+
+        public LocationType Location { get; set; }
+
+        /// <summary>
+        /// The local file of an attachment added on the device.
+        /// </summary>
+        public string Path { get; set; }
+
+        /// <summary>
+        /// The server address of a downloaded attachment.
+        /// </summary>
+        public string AccessPath { get; set; }
+
+        public string FileName { get; set; }
+
+        public string FileType { get; set; }
+
+        public string ContentType { get; set; }
+
+        public DateTime? LastModified { get; set; }
+
+        [Ignore, JsonIgnore]
+        public bool IsImage => ContentType?.StartsWith("image", StringComparison.OrdinalIgnoreCase) ?? false;
+
+        [Ignore, JsonIgnore]
+        public bool IsLocal => Location == LocationType.Offline;
+    }
+}
