@@ -43,6 +43,7 @@ namespace ConsolePlatform
             DependencyService.Register<ISystemResourcesProvider, SystemResourcesProvider>();
             Ui.Invoke(() => Dialogs.SubscribePageDialogs(typeof(Forms)));
             Plugins.Init();
+            SyncfusionControls.Init();
         }
 
         public static T Invoke<T>(Func<T> work) => Ui.Invoke(work);

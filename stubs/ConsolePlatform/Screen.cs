@@ -21,6 +21,8 @@ namespace ConsolePlatform
         internal readonly List<(string Text, Action Pick)> Rows = new List<(string, Action)>();
         private string _lastLabel;
 
+        internal string LastLabel { set => _lastLabel = value; }
+
         /// <summary>Extra places a stand-in keeps what is on screen over the page (popup stacks, open popup layouts).</summary>
         public static readonly List<Func<IEnumerable<Element>>> Overlays = new List<Func<IEnumerable<Element>>>();
 
@@ -172,7 +174,7 @@ namespace ConsolePlatform
                     DrawItems(items, items.ItemsSource, items.ItemTemplate, item => Select(items, item));
                     return;
             }
-            if (Plugins.Sign(element, this) || DrawThirdParty(element)) return;
+            if (Plugins.Sign(element, this) || SyncfusionControls.Draw(element, this) || DrawThirdParty(element)) return;
             if (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
             {
                 var inner = new Screen();
@@ -370,6 +372,31 @@ namespace ConsolePlatform
         }
 
         private static void Fire(TapGestureRecognizer tap, View view) => tap.SendTapped(view);
+
+        internal void DrawElement(Element element) => Draw(element);
+
+        internal string TextOf(View view) => view == null ? "" : ViewText(view);
+
+        internal void AddTap(string text, Action tap)
+        {
+            if (!string.IsNullOrEmpty(text)) Taps.Add((text, tap));
+        }
+
+        internal void AddButton(VisualElement element, string text, Action tap)
+        {
+            var caption = text ?? element.StyleId ?? element.AutomationId ?? "(icon)";
+            Lines.Add("  [ " + caption + " ]" + (element.IsEnabled ? "" : " (disabled)"));
+            if (element.IsEnabled) Taps.Add((caption, tap));
+        }
+
+        internal void AddToggleOf(Element element, string text, bool on, Action toggle)
+        {
+            if (!string.IsNullOrEmpty(text)) _lastLabel = text;
+            AddToggle(element, on, toggle);
+        }
+
+        internal void DrawRows(Element owner, IEnumerable source, DataTemplate template, Action<object> pick) =>
+            DrawItems(owner, source, template, pick);
 
         internal void AddSettable(VisualElement element, string placeholder, string value, Action<string> set) =>
             AddField(element, placeholder, value, set);

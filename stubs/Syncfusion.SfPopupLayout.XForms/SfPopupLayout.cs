@@ -6,6 +6,7 @@
 // For the console platform: while IsOpen, PopupView (header, Content, footer) is on top; its
 // accept and close buttons call Dismiss().
 using System;
+using System.Collections.Generic;
 using Xamarin.Forms;
 
 namespace Syncfusion.XForms.PopupLayout
@@ -30,7 +31,15 @@ namespace Syncfusion.XForms.PopupLayout
             BindableProperty.Create(nameof(IsOpen), typeof(bool), typeof(SfPopupLayout), false, BindingMode.TwoWay,
                 propertyChanged: (b, o, n) => ((SfPopupLayout)b).OnIsOpenChanged((bool)n));
 
+        private static readonly List<SfPopupLayout> _openLayouts = new List<SfPopupLayout>();
+
         public event EventHandler<PopupLayoutEventArgs> Opened;
+
+        /// <summary>The popup layouts open now, oldest first: what the console platform shows on top of the page.</summary>
+        public static IReadOnlyList<SfPopupLayout> OpenLayouts
+        {
+            get { lock (_openLayouts) return _openLayouts.ToArray(); }
+        }
 
         public PopupView PopupView
         {
@@ -85,6 +94,12 @@ namespace Syncfusion.XForms.PopupLayout
 
         private void OnIsOpenChanged(bool isOpen)
         {
+            lock (_openLayouts)
+            {
+                _openLayouts.Remove(this);
+                if (isOpen)
+                    _openLayouts.Add(this);
+            }
             if (!isOpen)
                 return;
             PopupView.CreateContent();

@@ -1,0 +1,127 @@
+// Console platform (stand-in for the phone's screen and touch): draws the Syncfusion stand-in
+// controls and takes taps, typing and picks for them.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Syncfusion.ListView.XForms;
+using Syncfusion.SfPicker.XForms;
+using Syncfusion.SfSchedule.XForms;
+using Syncfusion.XForms.Accordion;
+using Syncfusion.XForms.Buttons;
+using Syncfusion.XForms.ComboBox;
+using Syncfusion.XForms.PopupLayout;
+using Syncfusion.XForms.TabView;
+using Syncfusion.XForms.TextInputLayout;
+using Xamarin.Forms;
+
+namespace ConsolePlatform
+{
+    internal static class SyncfusionControls
+    {
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<SfSchedule, object> Shown =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<SfSchedule, object>();
+
+        public static void Init()
+        {
+            Screen.Overlays.Add(() => SfPopupLayout.OpenLayouts.Select(l => (Element)l.PopupView));
+        }
+
+        /// <summary>Draws a Syncfusion control; false when the element is none.</summary>
+        public static bool Draw(Element element, Screen screen)
+        {
+            switch (element)
+            {
+                case SfListView list:
+                    screen.DrawRows(list, list.DataSource.DisplayItems, list.ItemTemplate, list.RaiseItemTapped);
+                    return true;
+                case ToggleButton toggle:
+                    screen.AddToggleOf(toggle, toggle.Text, toggle.IsChecked == true, () => toggle.RaiseClicked());
+                    return true;
+                case SfButton button:
+                    screen.AddButton(button, button.Text, () => button.RaiseClicked());
+                    return true;
+                case SfSwitch sw:
+                    screen.AddToggleOf(sw, null, sw.IsOn == true, () => sw.IsOn = sw.IsOn != true);
+                    return true;
+                case SfSegmentedControl segments:
+                    var items = (segments.ItemsSource ?? new object[0]).Cast<object>().ToList();
+                    screen.Lines.Add("  segments: " + string.Join(" | ", items.Select((s, i) => i == segments.SelectedIndex ? "[" + s + "]" : s?.ToString())));
+                    for (var i = 0; i < items.Count; i++)
+                    {
+                        var index = i;
+                        screen.AddTap(items[i]?.ToString(), () => segments.SelectedIndex = index);
+                    }
+                    return true;
+                case SfComboBox combo:
+                    var choices = (combo.DataSource ?? new object[0]).Cast<object>().ToList();
+                    var names = choices.Select(c => Member(c, combo.DisplayMemberPath)).ToList();
+                    screen.AddSettable(combo, combo.Watermark, Member(combo.SelectedItem, combo.DisplayMemberPath) + (names.Count > 0 ? "  (one of: " + string.Join(" | ", names) + ")" : ""), v =>
+                    {
+                        var index = names.FindIndex(n => string.Equals(n, v, StringComparison.OrdinalIgnoreCase));
+                        if (index < 0) throw new InvalidOperationException("no item '" + v + "' in the list");
+                        combo.SelectedItem = choices[index];
+                    });
+                    return true;
+                case SfPicker picker:
+                    var options = (picker.ItemsSource as IEnumerable ?? new object[0]).Cast<object>().ToList();
+                    screen.AddSettable(picker, picker.HeaderText, picker.SelectedItem + (options.Count > 0 ? "  (one of: " + string.Join(" | ", options) + ")" : ""), v =>
+                    {
+                        var chosen = options.FirstOrDefault(o => string.Equals(o?.ToString(), v, StringComparison.OrdinalIgnoreCase));
+                        if (chosen == null) throw new InvalidOperationException("no item '" + v + "' in the picker");
+                        picker.SelectedItem = chosen;
+                    });
+                    screen.AddButton(picker, "OK", () => picker.RaiseOkButtonClicked());
+                    screen.AddButton(picker, "Cancel", () => picker.RaiseCancelButtonClicked());
+                    return true;
+                case SfSchedule schedule:
+                    // A phone lays the calendar out once, showing this month; a console never lays out.
+                    if (Shown.TryGetValue(schedule, out _) == false)
+                    {
+                        Shown.Add(schedule, schedule);
+                        Device.BeginInvokeOnMainThread(() => schedule.RaiseVisibleDatesChanged(DateTime.Today));
+                    }
+                    screen.DrawRows(schedule, (schedule.DataSource ?? new object[0]).Cast<object>().ToList(), null, schedule.RaiseMonthInlineAppointmentTapped);
+                    return true;
+                case SfTabView tabs:
+                    screen.Lines.Add("  tabs: " + string.Join(" | ", tabs.Items.Select((t, i) => i == tabs.SelectedIndex ? "[" + t.Title + "]" : t.Title)));
+                    for (var i = 0; i < tabs.Items.Count; i++)
+                    {
+                        var index = i;
+                        screen.AddTap(tabs.Items[i].Title, () => tabs.SelectedIndex = index);
+                    }
+                    if (tabs.SelectedIndex >= 0 && tabs.SelectedIndex < tabs.Items.Count)
+                        screen.DrawElement(tabs.Items[tabs.SelectedIndex].Content);
+                    return true;
+                case SfAccordion accordion:
+                    foreach (var item in accordion.Items)
+                    {
+                        var header = screen.TextOf(item.Header);
+                        screen.Lines.Add("  " + (item.IsExpanded ? "v " : "> ") + header);
+                        var it = item;
+                        screen.AddTap(header, () => it.IsExpanded = !it.IsExpanded);
+                        if (item.IsExpanded) screen.DrawElement(item.Content);
+                    }
+                    return true;
+                case SfTextInputLayout input:
+                    screen.LastLabel = input.Hint;
+                    screen.DrawElement(input.InputView);
+                    return true;
+                case PopupView popup:
+                    if (popup.ShowHeader && !string.IsNullOrEmpty(popup.HeaderTitle)) screen.Lines.Add("  " + popup.HeaderTitle);
+                    screen.DrawElement(popup.Content);
+                    if (popup.ShowFooter && popup.Parent is SfPopupLayout layout)
+                        screen.AddButton(popup, popup.AcceptButtonText, () => layout.Dismiss());
+                    return true;
+            }
+            return false;
+        }
+
+        private static string Member(object item, string path)
+        {
+            if (item == null) return "";
+            if (string.IsNullOrEmpty(path)) return item.ToString();
+            return item.GetType().GetProperty(path)?.GetValue(item)?.ToString() ?? "";
+        }
+    }
+}
