@@ -54,9 +54,9 @@ namespace Obbezo.Xam.SFDC
         /// </summary>
         protected virtual void RegisterDependencies(ContainerBuilder cb)
         {
-            // AppContext is registered per resolve here, while the Holiday page reads the static
-            // AppContext.Instance; the two are separate objects.
-            cb.RegisterType<Models.Context.AppContext>();
+            // AppContext's constructor is private: it is a process singleton, so a resolve hands
+            // out the same AppContext.Instance the pages read.
+            cb.Register(c => Models.Context.AppContext.Instance);
             cb.RegisterType<SetupConnectionVM>();
             cb.RegisterType<ConnectToAPIVM>();
             cb.RegisterType<LoginCoordinator>();
@@ -83,6 +83,8 @@ namespace Obbezo.Xam.SFDC
             cb.RegisterType<JobCostingDetailVM>();
             cb.RegisterType<HolidayVM>();
             cb.RegisterType<SerialRequiredScanVM>();
+            cb.RegisterType<ProjectActivityListVM>();
+            cb.RegisterType<BluetoothDevicesVM>();
         }
     }
 }

@@ -66,7 +66,8 @@ namespace ConsolePlatform
             }
         }
 
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+        public IIsolatedStorageFile GetUserStoreForApplication() =>
+            new FolderStorage(Path.Combine(Environment.GetEnvironmentVariable("OBBEZO_DATA") ?? "data", "store"));
 
         public void OpenUriAction(Uri uri) => Screen.Notice("open " + uri);
 
@@ -76,6 +77,34 @@ namespace ConsolePlatform
 
         public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) =>
             new SizeRequest(new Size(100, 20));
+    }
+
+    /// <summary>The app's own file store (an image cache, for one), in a folder of the data folder.</summary>
+    internal class FolderStorage : IIsolatedStorageFile
+    {
+        private readonly string _root;
+
+        public FolderStorage(string root)
+        {
+            _root = root;
+            Directory.CreateDirectory(root);
+        }
+
+        private string Full(string path) => Path.Combine(_root, path.TrimStart('/', '\\'));
+
+        public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) => Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) =>
+            Task.FromResult<Stream>(new FileStream(Full(path), mode, access));
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) =>
+            Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
     }
 
     /// <summary>Animations finish at their first signal: a console has no frames to show.</summary>

@@ -126,8 +126,8 @@ namespace ConsolePlatform
             switch (element)
             {
                 case Label label:
-                    var text = label.FormattedText?.ToString() ?? label.Text;
-                    if (!string.IsNullOrWhiteSpace(text))
+                    var text = OneLine(label.FormattedText?.ToString() ?? label.Text ?? "");
+                    if (text.Length > 0)
                     {
                         Lines.Add("  " + OneLine(text));
                         _lastLabel = OneLine(text);
@@ -405,7 +405,7 @@ namespace ConsolePlatform
         {
             var names = new List<string> { element.StyleId, element.AutomationId, placeholder, _lastLabel }
                 .Where(n => !string.IsNullOrWhiteSpace(n)).Distinct().ToList();
-            var shown = names.FirstOrDefault(n => n == placeholder) ?? names.FirstOrDefault() ?? element.GetType().Name;
+            var shown = new[] { placeholder, _lastLabel }.FirstOrDefault(n => !string.IsNullOrWhiteSpace(n)) ?? names.FirstOrDefault() ?? element.GetType().Name;
             Lines.Add("  " + shown + ": [" + value + "]" + (element.IsEnabled ? "" : " (read only)"));
             if (element.IsEnabled) Fields.Add((names, set));
         }
@@ -427,6 +427,8 @@ namespace ConsolePlatform
             catch (TargetInvocationException) { return null; }
         }
 
-        private static string OneLine(string text) => text.Replace("\r", "").Replace("\n", " / ").Trim();
+        /// <summary>One line of text, without the icon-font glyphs (private-use characters) a phone draws as pictures.</summary>
+        private static string OneLine(string text) =>
+            new string(text.Replace("\r", "").Replace("\n", " / ").Where(c => c < '\uE000' || c > '\uF8FF').ToArray()).Trim();
     }
 }

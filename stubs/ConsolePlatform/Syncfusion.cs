@@ -36,10 +36,10 @@ namespace ConsolePlatform
                     screen.DrawRows(list, list.DataSource.DisplayItems, list.ItemTemplate, list.RaiseItemTapped);
                     return true;
                 case ToggleButton toggle:
-                    screen.AddToggleOf(toggle, toggle.Text, toggle.IsChecked == true, () => toggle.RaiseClicked());
+                    screen.AddToggleOf(toggle, string.IsNullOrEmpty(toggle.Text) ? screen.TextOf(toggle.Content) : toggle.Text, toggle.IsChecked == true, () => toggle.RaiseClicked());
                     return true;
                 case SfButton button:
-                    screen.AddButton(button, button.Text, () => button.RaiseClicked());
+                    screen.AddButton(button, string.IsNullOrEmpty(button.Text) ? screen.TextOf(button.Content) : button.Text, () => button.RaiseClicked());
                     return true;
                 case SfSwitch sw:
                     screen.AddToggleOf(sw, null, sw.IsOn == true, () => sw.IsOn = sw.IsOn != true);

@@ -3,7 +3,7 @@ using Xamarin.Forms;
 
 namespace Obbezo.Xam.SFDC.Converters
 {
-    internal class NegativeBooleanConverter : IValueConverter
+    public class NegativeBooleanConverter : IValueConverter
     {
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {

@@ -7,11 +7,11 @@ using Obbezo.Xam.SFDC.Models.Infrastructure;
 using Obbezo.Xam.SFDC.Models.Interfaces;
 using Obbezo.Xam.SFDC.Models.Objects;
 using Obbezo.Xam.SFDC.Models.Objects.JobCosting;
-using Obbezo.Xam.SFDC.Models.Variables;
 using Obbezo.Xam.SFDC.ViewModels.Base;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using static Obbezo.Xam.SFDC.Models.Enumerations.LoadAction.LoadAction;
+using AppContext = Obbezo.Xam.SFDC.Models.Context.AppContext;
 
 namespace Obbezo.Xam.SFDC.ViewModels
 {

@@ -7,13 +7,9 @@ using Obbezo.Xam.SFDC.Models.Enumerations;
 using Obbezo.Xam.SFDC.Models.Interfaces;
 using Obbezo.Xam.SFDC.Models.Objects;
 using Obbezo.Xam.SFDC.Models.Objects.Machines;
-using Obbezo.Xam.SFDC.Models.Variables;
-using Obbezo.Xam.SFDC.Validations;
 using Obbezo.Xam.SFDC.ViewModels.Base;
 using Obbezo.Xam.SFDC.Views;
-using Obbezo.Xam.SFDC.Xamarin;
 using static Obbezo.Xam.SFDC.Models.Enumerations.LoadAction.LoadAction;
-using static Obbezo.Xam.SFDC.Models.Variables.Responses;
 
 namespace Obbezo.Xam.SFDC.ViewModels
 {

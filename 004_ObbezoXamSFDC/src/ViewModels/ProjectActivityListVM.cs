@@ -4,7 +4,6 @@ using System.Linq;
 using Obbezo.Xam.SFDC.Models.Infrastructure;
 using Obbezo.Xam.SFDC.Models.Interfaces;
 using Obbezo.Xam.SFDC.Models.Objects.JobCosting;
-using Obbezo.Xam.SFDC.Models.Objects.User;
 using Obbezo.Xam.SFDC.Views;
 using Xamarin.Forms;
 
@@ -68,7 +67,7 @@ namespace Obbezo.Xam.SFDC.ViewModels
         {
             // Filters the current list, not a fresh load, so a second scan narrows what the
             // previous scan left.
-            OperationsList = new ObservableCollection<JobCostingOperation>(OperationsList.Where(x => x.ObbezoTeamID == teamID));
+            OperationsList = new ObservableCollection<JobCostingOperation>(OperationsList.Where(x => x.ObbezoTeam == teamID.ToString()));
         }
 
         public async void SelectItem(JobCostingOperation operation)

@@ -1,7 +1,6 @@
 using System;
 using Obbezo.Xam.SFDC.Classses;
 using Obbezo.Xam.SFDC.Controls;
-using Obbezo.Xam.SFDC.Extensions;
 using Obbezo.Xam.SFDC.Models;
 using Obbezo.Xam.SFDC.Models.Infrastructure;
 using Obbezo.Xam.SFDC.ViewModels;

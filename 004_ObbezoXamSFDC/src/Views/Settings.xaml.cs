@@ -2,11 +2,7 @@ namespace Obbezo.Xam.SFDC.Views
 {
     using Acr.UserDialogs;
     using Plugin.Media.Abstractions;
-    using Obbezo.Xam.SFDC.Common;
     using Obbezo.Xam.SFDC.Controls;
-    using Obbezo.Xam.SFDC.Extensions;
-    using Obbezo.Xam.SFDC.Models.Common;
-    using Obbezo.Xam.SFDC.Services.RESTful;
     using Obbezo.Xam.SFDC.ViewModels.Infrastructure;
     using Xamarin.Forms;
     using Xamarin.Forms.Xaml;
@@ -59,6 +55,23 @@ namespace Obbezo.Xam.SFDC.Views
             layout.Children.Add(descriptionLabel);
 
             return layout;
+        }
+
+        /// <summary>
+        /// Saves the settings; the view model validates them, checks the server version and then
+        /// moves on to the PIN page.
+        /// </summary>
+        void Save_Clicked(object sender, System.EventArgs e)
+        {
+            ViewModel.SaveClose();
+        }
+
+        /// <summary>
+        /// A newly chosen default project loads its project items to choose from.
+        /// </summary>
+        async void Project_SelectionChanged(object sender, Syncfusion.XForms.ComboBox.SelectionChangedEventArgs e)
+        {
+            await ViewModel.CollectProjectItems();
         }
 
         Style FindStyle(string key)

@@ -7,6 +7,8 @@ using Obbezo.Xam.SFDC.Models.Context;
 using Xamarin.Essentials;
 using Xamarin.Forms.Internals;
 using Obbezo.Xam.SFDC.Models.Infrastructure;
+using MvvmHelpers;
+using AppContext = Obbezo.Xam.SFDC.Models.Context.AppContext;
 
 namespace Obbezo.Xam.SFDC.ViewModels.Architecture
 {
@@ -116,6 +118,23 @@ namespace Obbezo.Xam.SFDC.ViewModels.Architecture
                     return;
                 _menuItems = value;
                 OnPropertyChanged(nameof(MenuItems));
+            }
+        }
+
+        bool _IsLoading;
+        /// <summary>
+        /// True while the menu items are being built.
+        /// </summary>
+        public bool IsLoading
+        {
+            get { return _IsLoading; }
+            set
+            {
+                if (_IsLoading == value)
+                    return;
+
+                _IsLoading = value;
+                OnPropertyChanged();
             }
         }
 

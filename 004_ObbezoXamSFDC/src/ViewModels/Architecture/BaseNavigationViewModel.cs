@@ -9,6 +9,7 @@ using Obbezo.Xam.SFDC.Core;
 using Obbezo.Xam.SFDC.Models.Interfaces;
 using Obbezo.Xam.SFDC.Views;
 using Xamarin.Forms;
+using MvvmHelpers;
 
 namespace Obbezo.Xam.SFDC.ViewModels.Architecture
 {
@@ -135,7 +136,7 @@ namespace Obbezo.Xam.SFDC.ViewModels.Architecture
             }
         }
 
-        protected void RequestAlert(string title, string message, string cancelText, string sound)
+        protected void RequestAlert(string title, string message, string cancelText = "OK", string sound = null)
         {
             MessagingService.Current.SendMessage("DisplayAlert", new MessagingServiceAlert { Title = title, Message = message, Cancel = cancelText });
             MessagingService.Current.SendMessage("PlaySound", sound);

@@ -1,5 +1,6 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
+using MvvmHelpers;
 
 namespace Obbezo.Xam.SFDC.ViewModels.Architecture
 {

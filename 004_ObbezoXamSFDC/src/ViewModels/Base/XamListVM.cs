@@ -3,7 +3,6 @@ using FormsToolkit;
 using Obbezo.Xam.SFDC.Classses;
 using Obbezo.Xam.SFDC.Models.Infrastructure;
 using Obbezo.Xam.SFDC.Models.Interfaces;
-using Obbezo.Xam.SFDC.UI.Views;
 using Obbezo.Xam.SFDC.ViewModels.Architecture;
 using Xamarin.Forms;
 

@@ -2,7 +2,6 @@ using Plugin.Media;
 using Obbezo.Sage200.SFDC.WebAPI;
 using Obbezo.Xam.SFDC.Models.Context;
 using Obbezo.Xam.SFDC.Models.Objects;
-using Obbezo.Xam.SFDC.Services;
 using Obbezo.Xam.SFDC.ViewModels.Base;
 using Obbezo.Xam.SFDC.Views;
 using System;
@@ -24,7 +23,6 @@ using System.Net.Http;
 using Obbezo.Xam.SFDC.Models.Objects.JobCosting;
 using Obbezo.Sage200.SFDC.WebAPI.Models;
 using Obbezo.Sage200.SFDC.WebAPI.Models.Operations;
-using Obbezo.Sage200.SFDC.WebAPI.Models.Messages;
 using Obbezo.Xam.SFDC.Models.WorksOrders;
 using AppContext = Obbezo.Xam.SFDC.Models.Context.AppContext;
 
@@ -276,6 +274,7 @@ namespace Obbezo.Xam.SFDC.ViewModels.Dashboard
                 UserWorkToAvailable = Preferences.Get("UserWorkToOnly", false);
             }
             MultiModeAvailable = !Preferences.Get("DisableMultiMode", false);
+            HolidayAvailable = Preferences.Get("EnableHoliday", false);
 
             if (Preferences.Get("TALicenseStringEnabled", false))
             {

@@ -14,7 +14,6 @@ using Acr.UserDialogs;
 using Obbezo.Xam.SFDC.Models.Interfaces;
 using Obbezo.Xam.SFDC.Views.Menus;
 using Obbezo.Xam.SFDC.Views.Dashboard;
-using Obbezo.Xam.SFDC.Views.Attendance;
 using System.Linq;
 using Obbezo.Xam.SFDC.Views;
 using System.Drawing;

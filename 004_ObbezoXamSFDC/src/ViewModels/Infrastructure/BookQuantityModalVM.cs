@@ -1,5 +1,4 @@
 using Obbezo.Xam.SFDC.Models.Interfaces;
-using Obbezo.Xam.SFDC.Models.Objects.Messages.Response;
 using Obbezo.Xam.SFDC.ViewModels.Base;
 using Obbezo.Xam.SFDC.ViewModels.Infrastructure;
 

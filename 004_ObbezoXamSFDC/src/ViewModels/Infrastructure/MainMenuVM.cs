@@ -1,6 +1,7 @@
 using Obbezo.Xam.SFDC.ViewModels.Architecture;
 using Obbezo.Xam.SFDC.Views;
 using Xamarin.Forms;
+using MvvmHelpers;
 
 namespace Obbezo.Xam.SFDC.ViewModels.Infrastructure
 {

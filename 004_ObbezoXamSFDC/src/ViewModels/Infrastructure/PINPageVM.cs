@@ -2,7 +2,6 @@ using Obbezo.Xam.SFDC.Models.Coordinators;
 using Obbezo.Xam.SFDC.Models.Infrastructure;
 using Obbezo.Xam.SFDC.Models.Interfaces;
 using Obbezo.Xam.SFDC.Models.Objects;
-using Obbezo.Xam.SFDC.Models.Objects.Messages.Request;
 using Obbezo.Xam.SFDC.Models.Objects.TimeAttendance;
 using Obbezo.Xam.SFDC.ViewModels.Base;
 using Obbezo.Xam.SFDC.Views;

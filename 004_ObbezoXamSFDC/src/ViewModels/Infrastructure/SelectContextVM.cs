@@ -8,6 +8,8 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
+using Xamarin.Essentials;
+using AppContext = Obbezo.Xam.SFDC.Models.Context.AppContext;
 
 namespace Obbezo.Xam.SFDC.ViewModels.Infrastructure
 {
@@ -33,6 +35,25 @@ namespace Obbezo.Xam.SFDC.ViewModels.Infrastructure
         protected override async Task<IEnumerable<UserLogin>> LoadDataInternal()
         {
             return await LocalRepo.QueryList<UserLogin>();
+        }
+
+        /// <summary>
+        /// The chosen saved login's company and web API URL become the current ones, as when a
+        /// connection is set up, and sign-in goes on at the PIN page.
+        /// </summary>
+        public override ICommand ItemSelectedCommand
+        {
+            get
+            {
+                return new Command<UserLogin>(async (login) =>
+                {
+                    await AppContext.Instance.SetCurrentCompanyID(login.CompanyID.ToString());
+                    await AppContext.Instance.SetCurrentWebAPIURL(login.WebAPIURL);
+                    Preferences.Set("CompanyID", login.CompanyID);
+
+                    await App.PushPinPage();
+                });
+            }
         }
 
         public ICommand DeleteContextCommand

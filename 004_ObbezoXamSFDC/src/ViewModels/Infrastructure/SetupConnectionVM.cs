@@ -6,7 +6,6 @@ using FormsToolkit;
 using System.Windows.Input;
 using Xamarin.Essentials;
 using System.Threading.Tasks;
-using Obbezo.Xam.SFDC.Services;
 using Obbezo.Xam.SFDC.ViewModels.Base;
 using Obbezo.Xam.SFDC.Models.Objects.Infrastructure;
 using System.Collections.Generic;

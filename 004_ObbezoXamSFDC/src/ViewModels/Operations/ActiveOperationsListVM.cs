@@ -10,6 +10,7 @@ using Obbezo.Xam.SFDC.Models.Context;
 using Obbezo.Xam.SFDC.Views;
 using Obbezo.Xam.SFDC.Models.Objects.JobCosting;
 using Xamarin.Essentials;
+using AppContext = Obbezo.Xam.SFDC.Models.Context.AppContext;
 
 namespace Obbezo.Xam.SFDC.ViewModels.Operations
 {

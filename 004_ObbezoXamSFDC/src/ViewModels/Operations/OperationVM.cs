@@ -1,8 +1,6 @@
 using Xamarin.Forms;
 using Obbezo.Xam.SFDC.Models.Context;
 using Obbezo.Xam.SFDC.Models.WorksOrders;
-using Obbezo.Xam.SFDC.Models.Sage200;
-using Obbezo.Xam.SFDC.Models.Badging;
 using Obbezo.Xam.SFDC.Views;
 using Plugin.Media.Abstractions;
 using Obbezo.Xam.SFDC.ViewModels.Base;
@@ -10,9 +8,7 @@ using System.Runtime.Serialization.Json;
 using ZXing.Mobile;
 using Xamarin.Essentials;
 using Obbezo.Xam.SFDC.Views.WorksOrder;
-using Obbezo.Xam.SFDC.Models.BOM;
 using Obbezo.Xam.SFDC.Models;
-using Obbezo.Xam.SFDC.Models.Printing;
 using Obbezo.Xam.SFDC.Models.Interfaces;
 
 namespace Obbezo.Xam.SFDC.ViewModels.Operations

@@ -6,20 +6,17 @@ using System.Linq;
 using System;
 using Autofac;
 using Obbezo.Xam.SFDC.Models.Objects.WorksOrders;
-using Obbezo.Xam.SFDC.Models.Objects.Stock;
 using Obbezo.Xam.SFDC.Models.Context;
 using Obbezo.Xam.SFDC.Models.WorksOrders;
-using Obbezo.Xam.SFDC.Models.Sage200;
 using Obbezo.Xam.SFDC.Models.Objects;
 using Obbezo.Xam.SFDC.Views;
-using Obbezo.Xam.SFDC.Views.MoveStock;
 using Obbezo.Xam.SFDC.Models;
 using Obbezo.Xam.SFDC.ViewModels.Base;
 using Xamarin.Essentials;
 using Obbezo.Xam.SFDC.Views.WorksOrder;
 using Obbezo.Xam.SFDC.Models.Interfaces;
 using Rg.Plugins.Popup.Services;
-using Obbezo.Xam.SFDC.Models.Operations;
+using AppContext = Obbezo.Xam.SFDC.Models.Context.AppContext;
 
 namespace Obbezo.Xam.SFDC.ViewModels.Operations
 {

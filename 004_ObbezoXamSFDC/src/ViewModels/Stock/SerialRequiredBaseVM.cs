@@ -4,7 +4,6 @@ using Obbezo.Xam.SFDC.Models;
 using Obbezo.Xam.SFDC.Models.Classes;
 using Obbezo.Xam.SFDC.Models.Infrastructure;
 using Obbezo.Xam.SFDC.Models.Interfaces;
-using Obbezo.Xam.SFDC.Models.Objects.SFDC;
 using Obbezo.Xam.SFDC.Models.Objects.WorksOrders;
 using Obbezo.Xam.SFDC.Models.Stock;
 using System;
@@ -915,9 +914,9 @@ namespace Obbezo.Xam.SFDC.ViewModels.Stock
                 // the success sound is skipped.
                 switch (barcode.Type)
                 {
-                    case BarcodeType.StockItems:
+                    case BarcodeType.StockItem:
                         throw new Exception("You have scanned a Stock Item barcode, please re-scan the batch/serial number of the last item.");
-                    case BarcodeType.Locations:
+                    case BarcodeType.Location:
                         throw new Exception("You have scanned a Location barcode, please re-scan the batch/serial number of the last item.");
                 }
 

@@ -5,12 +5,10 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 using Obbezo.Xam.SFDC.Models.Objects.WorksOrders;
 using Obbezo.Xam.SFDC.Models.Context;
-using Obbezo.Xam.SFDC.Models.Sage200;
 using Obbezo.Xam.SFDC.Classses;
 using Obbezo.Xam.SFDC.Models.Stock;
 using Acr.UserDialogs;
 using System.Collections;
-using Obbezo.Xam.SFDC.Models.Objects.Stock;
 using Obbezo.Xam.SFDC.Models.Interfaces;
 
 namespace Obbezo.Xam.SFDC.ViewModels.Stock

@@ -6,9 +6,9 @@ using Obbezo.Xam.SFDC.Controls;
 using Obbezo.Xam.SFDC.Models.Context;
 using Obbezo.Xam.SFDC.Models.Infrastructure;
 using Obbezo.Xam.SFDC.ViewModels.Dashboard;
-using Obbezo.Xam.SFDC.Views.TimeAttendance;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using AppContext = Obbezo.Xam.SFDC.Models.Context.AppContext;
 
 
 namespace Obbezo.Xam.SFDC.Views.Dashboard

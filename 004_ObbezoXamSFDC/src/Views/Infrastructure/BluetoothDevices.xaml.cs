@@ -4,7 +4,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Obbezo.Xam.SFDC.Views.Infrastructure
 {
-    [XamlFilePath("Views\\Infrastructure\\BluetoothDevices.xaml")]
     public partial class BluetoothDevices : ViewPage<BluetoothDevicesVM>
     {
         #region Constructors

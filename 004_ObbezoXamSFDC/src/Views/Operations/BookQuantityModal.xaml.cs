@@ -6,8 +6,6 @@ using Syncfusion.SfComboBox.XForms;
 using Syncfusion.SfPopupLayout.XForms;
 
 using Obbezo.Xam.SFDC.Models;
-using Obbezo.Xam.SFDC.Services;
-using Obbezo.Xam.SFDC.Controls.Delegates;
 
 namespace Obbezo.Xam.SFDC.Views.Operations
 {
