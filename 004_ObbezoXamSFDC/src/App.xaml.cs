@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using Autofac;
 using Obbezo.Xam.SFDC.Classses;
 using Obbezo.Xam.SFDC.Models;
+using Obbezo.Xam.SFDC.Models.Infrastructure;
 using Obbezo.Xam.SFDC.Models.Interfaces;
 using Obbezo.Xam.SFDC.Views;
 using Obbezo.Xam.SFDC.Views.Dashboard;
@@ -388,6 +389,10 @@ namespace Obbezo.Xam.SFDC
                             if (scanHandler != null)
                             {
                                 var barcode = await AppContainer.Container.Resolve<IBarcodeService>().Resolve(result.Text, null);
+                                // A QR code the barcode service does not know is a login QR code
+                                // (a web API URL on the connection pages, a PIN or tag at sign-in).
+                                if (barcode.Type == BarcodeType.Unknown && result.BarcodeFormat == ZXing.BarcodeFormat.QR_CODE)
+                                    barcode.Type = BarcodeType.QRPin;
                                 await scanHandler.HandleScan(barcode);
                             }
                         }

@@ -104,6 +104,10 @@ namespace WebApi
             builder.Services.AddSingleton(store);
 
             var app = builder.Build();
+            // The apps may be given the server's address with its virtual directory, as the SFDC
+            // connection page builds it (http://server/Obbezo.Sage200.WebAPI/api/).
+            app.UsePathBase("/Obbezo.Sage200.WebAPI");
+            app.UseRouting();
             var log = app.Services.GetRequiredService<ILoggerFactory>().CreateLogger("WebApi");
             app.Use(async (context, next) =>
             {

@@ -37,18 +37,21 @@ namespace Obbezo.Xam.SFDC.Models.Coordinators
         {
             Boolean result = false;
             SFDCUser userLogin = await DataService.GetEmployee(login.WebAPIURL, login.pin.ToString(), companyID);
-            if (userLogin != null && (userLogin.PIN.ToString() == login.pin || userLogin.TAG == login.pin))
+            if (userLogin != null && ((long.TryParse(login.pin, out var typedPin) && userLogin.PIN == typedPin) || userLogin.TAG == login.pin))
             {
                 login.ID = Convert.ToInt32(userLogin.ID); //get login ID
                 login.Username = userLogin.FullName;
                 login.UserID = Convert.ToInt32(userLogin.EmployeeNumber); //ID saved in SQL
                 login.LicenseInfo = userLogin.LicenseInfo;
                 login.LicenseExpiry = Convert.ToDateTime(userLogin.LicenseExpiry);
+                login.TALicenseExpiry = userLogin.TALicenseExpiry;
                 login.WebAPIURL = login.WebAPIURL; //Base URL
                 login.CompanyID = companyID;
                 login.SiJcRoleID = userLogin.SiJcRoleID;
                 login.AuthToken = GetAuthToken("API_USERNAME", "API_PASSWORD");
-                await LocalRepo.Update<UserLogin>(login,true);
+                var savedID = login.ID;
+                if (await LocalRepo.SingleOrDefault<UserLogin>(c => c.ID == savedID) == null) await LocalRepo.Insert<UserLogin>(login, true);
+                else await LocalRepo.Update<UserLogin>(login,true);
                 AppContext.Instance.CurrentUserLogin = login; //Set current Userlogin in the AppContext
                 AppContext.Instance.CurrentWebAPILogin = login.WebAPIURL; //set login in Appcontext
                 AppContext.Instance.CurrentCompanyID = companyID.ToString(); // save CurrentCompany

@@ -19,6 +19,7 @@ namespace Obbezo.Xam.SFDC.Models.Infrastructure
         private string companyName;
         private string licenseInfo;
         private DateTime licenseExpiry;
+        private DateTime taLicenseExpiry;
         #endregion
 
         // Binding Variables
@@ -44,7 +45,7 @@ namespace Obbezo.Xam.SFDC.Models.Infrastructure
         private string _licenseInfo { get => licenseInfo; set { if (!string.Equals(licenseInfo, value, StringComparison.Ordinal)) { licenseInfo = value; OnPropertyChanged(nameof(LicenseInfo)); OnPropertyChanged(nameof(_licenseInfo)); } } }
         #endregion
 
-        [AutoIncrement, PrimaryKey]
+        [PrimaryKey]
         public long ID { get { return _ID; } set { if (_ID != value) { _ID = value; OnPropertyChanged(nameof(ID)); } } }
         public long SiJcRoleID { get { return _siJcRoleID; } set { if (_siJcRoleID != value) { _siJcRoleID = value; OnPropertyChanged(nameof(SiJcRoleID)); } } }
 
@@ -116,6 +117,7 @@ namespace Obbezo.Xam.SFDC.Models.Infrastructure
                 }
             }
         }
+        public DateTime TALicenseExpiry { get => taLicenseExpiry; set { if (taLicenseExpiry != value) { taLicenseExpiry = value; OnPropertyChanged(nameof(TALicenseExpiry)); } } }
         public string LicenseInfo
         {
             get => _licenseInfo;

@@ -559,7 +559,7 @@ namespace Obbezo.Xam.SFDC.ViewModels.Infrastructure
             // setup.
             if (taStatus.Contains("Expired") && !Preferences.Get("DisableTAMode", false))
             {
-                RequestAlert("License Has Expired", $"Time & Attendance license expired on {userLogin.LicenseExpiry.ToString()}\n Please contact your Obbezo Administrator.", "OK");
+                RequestAlert("License Has Expired", $"Time & Attendance license expired on {userLogin.TALicenseExpiry.ToString()}\n Please contact your Obbezo Administrator.", "OK");
             }
             if (sfdcStatus.Contains("Expired") && !Preferences.Get("DisableSFMode", false))
             {

@@ -156,9 +156,8 @@ namespace Obbezo.Xam.SFDC.ViewModels.Infrastructure
 
         public SetupConnectionVM(IWABDataService ds, IAsyncLocalRepository repo, IErrorHandler errorHandler) : base(ds, repo, errorHandler)
         {
-            // The saved "ServerNameIP" preference is read back as the full web API URL, not as a
-            // bare host name.
-            WebAPIURL = Preferences.Get("ServerNameIP", "");
+            // The saved "ServerNameIP" preference fills the server entry.
+            ServerNameIP = Preferences.Get("ServerNameIP", "");
         }
 
         public ICommand QrCameraCommand => new Command(async () =>
@@ -304,13 +303,13 @@ namespace Obbezo.Xam.SFDC.ViewModels.Infrastructure
         {
             // Only Login-type barcodes are accepted. The barcode value is taken as the complete
             // web API URL.
-            if (barcode.Type != Models.Infrastructure.BarcodeType.Login)
+            if (barcode.Type != Models.Infrastructure.BarcodeType.QRPin)
             {
                 RequestAlert("Error", "Please scan a Login QR Code", "OK", WMSoundPlayer.Sounds.Error);
             }
             else
             {
-                WebAPIURL = barcode.Value;
+                WebAPIURL = CurrentWebAPIURL = barcode.Value;
             }
             return Task.Delay(0);
         }
@@ -321,7 +320,7 @@ namespace Obbezo.Xam.SFDC.ViewModels.Infrastructure
             // IndexOutOfRangeException.
             if (!string.IsNullOrEmpty(nfcList[1]))
             {
-                WebAPIURL = nfcList[1];
+                WebAPIURL = CurrentWebAPIURL = nfcList[1];
             }
             else
             {
