@@ -111,7 +111,7 @@ namespace Obbezo.Xam.SM
         {
             protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
             {
-                BaseRestService.PopulateHeaders(request, BaseRestService.Applications.ServiceManagement);
+                BaseRestService.PopulateHeaders(request, BaseRestService.Applications.SMMobile);
                 return base.SendAsync(request, cancellationToken);
             }
         }

@@ -11,6 +11,7 @@ using Obbezo.Xam.SM.DeviceFeatures;
 using Obbezo.Xam.SM.Models;
 using Obbezo.Xam.SM.Models.Context;
 using Obbezo.Xam.SM.Models.Objects.Classes;
+using Obbezo.Xam.Common.Models.Classes;
 using Obbezo.Xam.SM.Models.Objects.Infrastructure;
 using Obbezo.Xam.SM.Models.Services;
 using Obbezo.Xam.SM.UICoordinators;
@@ -154,7 +155,7 @@ namespace Obbezo.Xam.SM
                 AppCenter.SetUserId(username);
             }
 
-            async void manualLocationRequested(IMessagingService service, LocationResultArgs args)
+            async void manualLocationRequested(IMessagingService service, string reason)
             {
                 try
                 {
@@ -174,7 +175,7 @@ namespace Obbezo.Xam.SM
                 // UI keep running between prompts.
                 Device.BeginInvokeOnMainThread(async () =>
                 {
-                    if (info.InputType == Models.Objects.Classes.InputType.Numbers)
+                    if (info.InputType == Obbezo.Xam.Common.Models.Classes.InputType.Number)
                     {
                         var validResult = false;
 
@@ -184,7 +185,7 @@ namespace Obbezo.Xam.SM
 
                             UserDialogs.Instance.Prompt(new PromptConfig
                             {
-                                InputType = info.InputType,
+                                InputType = (Acr.UserDialogs.InputType)info.InputType,
                                 CancelText = "Cancel",
                                 Message = info.Question,
                                 OkText = "OK",
@@ -396,8 +397,8 @@ namespace Obbezo.Xam.SM
             MessagingService.Current.Unsubscribe<string>("UserChanged");
             MessagingService.Current.Subscribe<string>("UserChanged", userChanged);
 
-            MessagingService.Current.Unsubscribe<LocationResultArgs>("ManualLocationRequested");
-            MessagingService.Current.Subscribe<LocationResultArgs>("ManualLocationRequested", manualLocationRequested);
+            MessagingService.Current.Unsubscribe<string>("ManualLocationRequested");
+            MessagingService.Current.Subscribe<string>("ManualLocationRequested", manualLocationRequested);
         }
 
         /// <summary>
@@ -422,7 +423,7 @@ namespace Obbezo.Xam.SM
             MessagingService.Current.Unsubscribe<string>("SyncItemRemoved");
             MessagingService.Current.Unsubscribe<string>("SyncItemAdded");
             MessagingService.Current.Unsubscribe<string>("UserChanged");
-            MessagingService.Current.Unsubscribe<LocationResultArgs>("ManualLocationRequested");
+            MessagingService.Current.Unsubscribe<string>("ManualLocationRequested");
         }
     }
 }

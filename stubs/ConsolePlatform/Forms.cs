@@ -36,6 +36,7 @@ namespace ConsolePlatform
         {
             if (Ui != null) return;
             Ui = new UiThread();
+            new Requests(Ui);
             Ui.Error += e => Dialogs.Notice("error: " + (e.InnerException ?? e).Message);
             Device.PlatformServices = new PlatformServices(Ui);
             Device.Info = new ConsoleDeviceInfo();

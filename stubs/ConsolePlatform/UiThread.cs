@@ -83,6 +83,7 @@ namespace ConsolePlatform
             }, background: !first), null, interval, Timeout.InfiniteTimeSpan);
         }
 
+        /// <summary>Work the app started and has not finished: async void calls, and web requests in flight.</summary>
         internal void OperationStarted() { Interlocked.Increment(ref _operations); Touch(); }
         internal void OperationCompleted() { Interlocked.Decrement(ref _operations); Touch(); }
 

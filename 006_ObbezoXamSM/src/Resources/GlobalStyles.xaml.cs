@@ -12,6 +12,7 @@ namespace Obbezo.Xam.SM.Resources
     {
         public GlobalStyles()
         {
+            // Without this call the dictionary stays empty and StaticResource lookups fail.
             InitializeComponent();
         }
     }

@@ -54,7 +54,7 @@ namespace Obbezo.Xam.SM.UICoordinators
             var bookingDetails = GetTimeBooking(userActivity);
             if (bookingDetails != null && bookingDetails.Item1 != null)
             {
-                App.SetMainPage(await CaseMasterPage.Create(bookingDetails.Item1, Models.Objects.Infrastructure.MenuType.CaseDetails));
+                App.SetMainPage(await CaseMasterPage.Create(bookingDetails.Item1, Models.Objects.Infrastructure.MenuType.Overview));
             }
         }
 
@@ -62,7 +62,7 @@ namespace Obbezo.Xam.SM.UICoordinators
         {
             // Only an activity tied to an appointment booking resolves here; a break has no
             // booking and yields null.
-            AppointmentTimeBooking timeBooking = LocalRepo.SingleOrDefault<AppointmentTimeBooking>(c => c.ObbezoAppointmentID == userActivity.ForeignID);
+            AppointmentTimeBooking timeBooking = LocalRepo.SingleOrDefault<AppointmentTimeBooking>(c => c.TimeBookingID == userActivity.ForeignID);
             if (timeBooking == null)
             {
                 return null;
@@ -72,10 +72,10 @@ namespace Obbezo.Xam.SM.UICoordinators
             switch (userActivity.ActivityType)
             {
                 
-                case Models.Objects.Activities.ActivityTypes.WorkTime :
+                case Models.Objects.Activities.ActivityTypes.Work :
                     return new Tuple<CaseAppointment, AppointmentTimeBooking>(LocalRepo.SingleOrDefault<WorkAppointment>(c => c.ObbezoAppointmentID == timeBooking.ObbezoAppointmentID), timeBooking);
-                case Models.Objects.Activities.ActivityTypes.InboundTravelTime:
-                case Models.Objects.Activities.ActivityTypes.OutboundTravelTime:
+                case Models.Objects.Activities.ActivityTypes.TravelFrom:
+                case Models.Objects.Activities.ActivityTypes.TravelTo:
                     return new Tuple<CaseAppointment, AppointmentTimeBooking>(LocalRepo.SingleOrDefault<TravelAppointment>(c => c.ObbezoAppointmentID == timeBooking.ObbezoAppointmentID), timeBooking);
 
             }
@@ -115,7 +115,7 @@ namespace Obbezo.Xam.SM.UICoordinators
                                 nextActionHandled = true;
                                 // If a book-work page is already open, go back to it rather than
                                 // creating a second booking.
-                                var existingWorkPage = CaseMenuCoordinator.GetMenuItem(CaseMenuCoordinator.ChangeableCaseMenuActions.BookWork);
+                                var existingWorkPage = CaseMenuCoordinator.GetMenuItem(CaseMenuCoordinator.ChangeableCaseMenuActions.Depart);
                                 if (existingWorkPage.HasValue)
                                     await NavigateToCasePage(parentAppoinment, existingWorkPage.Value); // Back to parent appointment and make it activity
                                 else
@@ -146,7 +146,7 @@ namespace Obbezo.Xam.SM.UICoordinators
                         }
                         // Work always returns to the case activity view, whether or not inbound
                         // travel was started.
-                        await NavigateToCasePage(appointment, Models.Objects.Infrastructure.MenuType.CaseActivity);
+                        await NavigateToCasePage(appointment, Models.Objects.Infrastructure.MenuType.TrackTime);
                     }
                     // Reached for inbound travel, for a null appointment (after a break) and for
                     // other appointment types.
@@ -283,7 +283,7 @@ namespace Obbezo.Xam.SM.UICoordinators
         {
             // CLEAR LOCAL VARIABLES
             SMAppContext.Instance.CurrentUserActivity = null;
-            App.SetMainPage(new AppMasterPage(Models.Objects.Infrastructure.MenuType.Configuration));
+            App.SetMainPage(new AppMasterPage(Models.Objects.Infrastructure.MenuType.Appointments));
         }
 
         private void StartBreak()
@@ -294,7 +294,7 @@ namespace Obbezo.Xam.SM.UICoordinators
             // by ID and set its end time.
             LocalRepo.Insert(breakActivity);
             SMAppContext.Instance.CurrentUserActivity = breakActivity;
-            App.SetMainPage(new AppMasterPage(Models.Objects.Infrastructure.MenuType.Configuration));
+            App.SetMainPage(new AppMasterPage(Models.Objects.Infrastructure.MenuType.Appointments));
         }
 
         private async Task NavigateToCasePage(CaseAppointment caseAppointment, Models.Objects.Infrastructure.MenuType caseMenuType)

@@ -126,7 +126,7 @@ namespace Obbezo.Xam.SM.UICoordinators
                     TaskCompletionSource<string> tcs = new TaskCompletionSource<string>();
 
                     // Just normal file.
-                    MessagingService.Current.SendMessage<Models.Objects.Classes.MessagingServiceAskFile>("DisplayAskFile", new Models.Objects.Classes.MessagingServiceAskFile
+                    MessagingService.Current.SendMessage<Obbezo.Xam.Common.Models.Classes.MessagingServiceAskFile>("DisplayAskFile", new Obbezo.Xam.Common.Models.Classes.MessagingServiceAskFile
                     {
                         Title = "Attach File",
                         OnCompleted = (ans) =>

@@ -1,4 +1,3 @@
-using Obbezo.Xam.SM.Models.Models;
 using Obbezo.Xam.SM.Models.Objects;
 using Obbezo.Xam.SM.Models.Objects.Infrastructure;
 using Obbezo.Xam.SM.Models.Objects.Workflow;
@@ -7,12 +6,10 @@ using FormsToolkit;
 using Plugin.FilePicker;
 using Plugin.FilePicker.Abstractions;
 using Obbezo.Xam.SM.Models.Coordinators;
-using Obbezo.Xam.SM.Models.Models.Behaviors;
 using Obbezo.Xam.SM.Models.Objects.Classes;
 using System;
 using Obbezo.Xam.SM.Models.Context;
 using System.Linq;
-using Obbezo.Xam.SM.Models.Objects.Map;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
@@ -32,7 +29,7 @@ namespace Obbezo.Xam.SM.UICoordinators
             var previewCompletionSource = new TaskCompletionSource<string>();
 
 
-            if (qa.HasAnswer && (qa.QuestionType == QuestionType.SignatureWithCapture || qa.QuestionType == QuestionType.SignatureWithUpload))
+            if (qa.HasAnswer && (qa.QuestionType == QuestionType.Photo || qa.QuestionType == QuestionType.File))
             {
                 //Ask if answered already
                 MessagingService.Current.SendMessage("DisplayBlockingQuestion",
@@ -62,9 +59,9 @@ namespace Obbezo.Xam.SM.UICoordinators
             switch (previewResult)
             {
                 case "Preview Existing":
-                    // The flag is true only for uploaded signatures, so captured signatures are
+                    // The flag is true only for uploaded files, so photos taken in the app are
                     // previewed the other way.
-                    await FilePreviewCoordinator.PreviewFile(qa.Answer, qa.QuestionType == QuestionType.SignatureWithUpload);
+                    await FilePreviewCoordinator.PreviewFile(qa.Answer, qa.QuestionType == QuestionType.File);
                     break;
                 case "Replace with new":
 

@@ -96,12 +96,12 @@ namespace Obbezo.Xam.SM.UICoordinators
                     if (_caseAppointment is WorkAppointment)
                     {
                         //After Start, send the user to the Time Tracker in the App. 
-                        MessagingCenter.Instance.Send(new CaseNavigationRequest(MenuType.TimeTracking, _caseAppointment.ObbezoAppointmentID), "ChangeCaseView");
+                        MessagingCenter.Instance.Send(new CaseNavigationRequest(MenuType.TrackTime, _caseAppointment.ObbezoAppointmentID), "ChangeCaseView");
                     }
                     else
                     {
                         //After Start, send the user to the Questions Tracker in the App. 
-                        MessagingCenter.Instance.Send(new CaseNavigationRequest(MenuType.Forms, _caseAppointment.ObbezoAppointmentID), "ChangeCaseView");
+                        MessagingCenter.Instance.Send(new CaseNavigationRequest(MenuType.Overview, _caseAppointment.ObbezoAppointmentID), "ChangeCaseView");
                     }
 
 

@@ -204,7 +204,7 @@ namespace Obbezo.Xam.SM.ViewModels
                         }
                         else
                         {
-                            await App.SetMainPageAsync(() => CaseMasterPage.Create(item as CaseAppointment, MenuType.Case).ContinueWith(c => (Page)c.Result));
+                            await App.SetMainPageAsync(() => CaseMasterPage.Create(item as CaseAppointment, MenuType.Overview).ContinueWith(c => (Page)c.Result));
                             tcs.TrySetResult(true);
                         }
 
@@ -227,7 +227,7 @@ namespace Obbezo.Xam.SM.ViewModels
                                 Title = "Error",
                             });
                     }
-                }, loadingMessage: "Loading Appointment");
+                }, "Loading Appointment");
             }
             catch (Exception ex)
             {
@@ -278,9 +278,9 @@ namespace Obbezo.Xam.SM.ViewModels
         /// </summary>
         protected override Task<IEnumerable<AppointmentGroup>> LoadDataInternal()
         {
-            AllowAdHocCases = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.EnableAdHocCases);
+            AllowAdHocCases = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.AllowAdHocCases);
 
-            ShowEquipment = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.ShowEquipmentOnCase);
+            ShowEquipment = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.ShowEquipmentOnAppointmentsList);
 
             // Work, travel and non-case appointments are merged into one list before grouping. An
             // empty repository gives an empty list and no groups.
@@ -330,7 +330,7 @@ namespace Obbezo.Xam.SM.ViewModels
                 BookedEndTime = DateTime.Today,
                 ObbezoAppointmentID = (long)(-rnd.NextDouble() * 9223372036854775807),
                 AdHoc = true,
-                AppointmentType = AppointmentType.Case,
+                AppointmentType = AppointmentType.Work,
                 Confirmed = true,
                 CaseNumber = "Ad Hoc - TBA",
                 SiSMCaseID = newId,
@@ -362,7 +362,7 @@ namespace Obbezo.Xam.SM.ViewModels
                 // cleared.
                 if (!String.IsNullOrEmpty(FilterText))
                 {
-                    pred = pred.And(c => c.SearchFunction(FilterText));
+                    pred = pred.And(c => c.SearchFunction(c, FilterText));
                 }
                 else
                 {

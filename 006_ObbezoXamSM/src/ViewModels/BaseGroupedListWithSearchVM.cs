@@ -1,19 +1,17 @@
 using FormsToolkit;
-using Obbezo.Xam.SM.Events;
 using Obbezo.Xam.SM.Models.Coordinators;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects;
 using Obbezo.Xam.SM.Models.Objects.Classes;
-using Obbezo.Xam.SM.Models.Objects.Enums;
+using Obbezo.Xam.SM.Models.Objects.Infrastructure;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
-using Obbezo.Xam.SM.Resx;
-using Obbezo.Xam.SM.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
+using Obbezo.Xam.Common.Models.Classes;
 
 namespace Obbezo.Xam.SM.ViewModels
 {
@@ -232,7 +230,7 @@ namespace Obbezo.Xam.SM.ViewModels
             var tcs = new TaskCompletionSource<bool>();
             if ( HasUnsavedChanged )
             {
-                MessagingService.Current.SendMessage(MessageKeys.DisplayQuestion, new MessagingServiceQuestion {
+                MessagingService.Current.SendMessage(CommonMessageKeys.DisplayQuestion, new MessagingServiceQuestion {
                     Title = "Confirm",
                     Question = "There are uncommitted changes on this list that will be lost if you refresh it, do you wish to continue?",
                     Positive = "Yes",
@@ -251,13 +249,19 @@ namespace Obbezo.Xam.SM.ViewModels
         }
         protected virtual Boolean HasUnsavedChanged => false;
         /// <summary>
-        /// A refresh passes false so the filter the user typed is kept over the new data.
+        /// A refresh passes false so the filter the user typed is kept over the new data. A silent
+        /// load shows no loading overlay.
         /// </summary>
-        public async Task LoadData(bool clearFilters = true)
+        public async Task LoadData(bool clearFilters = true, bool silent = false)
         {
 
             try
             {
+                if (silent)
+                {
+                    SetListItems(await LoadDataInternal(), clearFilters);
+                    return;
+                }
                 await LoadAction(async () =>
                 {
                     var dataList = await LoadDataInternal();
@@ -417,7 +421,7 @@ namespace Obbezo.Xam.SM.ViewModels
                 if( !IsValid )
                 {
 
-                    MessagingService.Current.SendMessage(MessageKeys.DisplayQuestion, new MessagingServiceQuestion
+                    MessagingService.Current.SendMessage(CommonMessageKeys.DisplayQuestion, new MessagingServiceQuestion
                     {
                         Title = "Validation Errors",
                         Negative = "No",
@@ -455,11 +459,11 @@ namespace Obbezo.Xam.SM.ViewModels
                     // hoc.
                     if (Appointment.AdHoc)
                     {
-                        MessagingCenter.Instance.Send(new Models.Objects.Infrastructure.CaseNavigationRequest(MenuType.AdhocCaseView, ((CaseAppointment)Appointment).ObbezoAppointmentID), "ChangeCaseView");
+                        MessagingCenter.Instance.Send(new Models.Objects.Infrastructure.CaseNavigationRequest(MenuType.AdHocBasicEntry, ((CaseAppointment)Appointment).ObbezoAppointmentID), "ChangeCaseView");
                     }
                     else
                     {
-                        MessagingCenter.Instance.Send(new Models.Objects.Infrastructure.CaseNavigationRequest(MenuType.CaseView, ((CaseAppointment)Appointment).ObbezoAppointmentID), "ChangeCaseView");
+                        MessagingCenter.Instance.Send(new Models.Objects.Infrastructure.CaseNavigationRequest(MenuType.Overview, ((CaseAppointment)Appointment).ObbezoAppointmentID), "ChangeCaseView");
                     }
                 });
             }, "Submitting Appointment Questions");

@@ -1,10 +1,8 @@
 using FormsToolkit;
 using MvvmHelpers;
 using Obbezo.Xam.SM.Models.Coordinators;
-using Obbezo.Xam.SM.Models.Models;
 using Obbezo.Xam.SM.Models.Objects.Classes;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
-using Obbezo.Xam.SM.Models.Objects.ObjectModels;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,14 +3,12 @@ using System.Linq;
 using System.Windows.Input;
 using Obbezo.Xam.SM.DevicesFeatures;
 using Obbezo.Xam.SM.Models.Coordinators;
-using Obbezo.Xam.SM.Models.Exceptions;
 using Obbezo.Xam.SM.Models.Extensions;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects;
 using Obbezo.Xam.SM.Models.Objects.Classes;
 using Obbezo.Xam.SM.Models.Objects.Infrastructure;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
-using Obbezo.Xam.SM.Services.Interfaces;
 using Obbezo.Xam.SM.ViewModels.Base;
 using Obbezo.Xam.SM.Views;
 using Xamarin.Forms;
@@ -258,7 +256,7 @@ namespace Obbezo.Xam.SM.ViewModels
                     }
 
                     // Reload the VM to load the new details (from local storage)
-                    MessagingCenter.Instance.Send(new CaseNavigationRequest(MenuType.Appointment, Appointment.ObbezoAppointmentID), "ChangeCaseView");
+                    MessagingCenter.Instance.Send(new CaseNavigationRequest(MenuType.Overview, Appointment.ObbezoAppointmentID), "ChangeCaseView");
                 }
             }
             catch (Exception e)

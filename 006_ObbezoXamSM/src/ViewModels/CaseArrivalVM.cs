@@ -5,7 +5,6 @@ using System.Windows.Input;
 using Obbezo.Xam.SM.Controls;
 using Obbezo.Xam.SM.Models.Context;
 using Obbezo.Xam.SM.Models.Coordinators;
-using Obbezo.Xam.SM.Models.Exceptions;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects;
 using Obbezo.Xam.SM.Models.Objects.Classes;
@@ -45,7 +44,7 @@ namespace Obbezo.Xam.SM.ViewModels
                 CanEdit = false;
             }   
             
-            AgreementText = SMAppContext.Instance.GetSettingValue(AppSettings.SignatureText);
+            AgreementText = SMAppContext.Instance.GetSettingValue(AppSettings.UserAgreementText);
         }
 
         /// <summary>
@@ -102,7 +101,7 @@ namespace Obbezo.Xam.SM.ViewModels
                     // and moving on to questions if any are unanswered, else to attachments.
                     CanEdit = false;
                     // Send message to switch page back to the attachments view (or questions depending if they need answering)
-                    MenuType type = AppointmentCoordinator.HasUnansweredAppointmentQuestions(Appointment) ? MenuType.AppointmentQuestions : MenuType.Attachments;
+                    MenuType type = AppointmentCoordinator.HasUnansweredAppointmentQuestions(Appointment) ? MenuType.AppQuestions : MenuType.Attachments;
 
                     MessagingCenter.Instance.Send(new CaseNavigationRequest(type, Appointment.ObbezoAppointmentID), "ChangeCaseView");
                     await Task.CompletedTask;

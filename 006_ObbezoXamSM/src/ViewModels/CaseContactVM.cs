@@ -246,7 +246,7 @@ namespace Obbezo.Xam.SM.ViewModels
         /// incomplete; a null appointment hides it.
         /// </summary>
         public bool IsTimeBookingVisible =>
-            SMAppContext.Instance.GetSettingValue<bool>(Obbezo.Xam.SM.Models.Context.AppSettings.EnableAppointmentTimeTracking) &&
+            SMAppContext.Instance.GetSettingValue<bool>(Obbezo.Xam.SM.Models.Context.AppSettings.UseStartStopTimeBooking) &&
             Appointment?.IsComplete == false;
 
 

@@ -1,10 +1,10 @@
 using Obbezo.Xam.SM.Controls;
-using Obbezo.Xam.SM.Models.Exceptions;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects;
 using Obbezo.Xam.SM.Models.Objects.Classes;
 using Obbezo.Xam.SM.Models.Objects.Infrastructure;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
+using Obbezo.Xam.SM.Models.Objects.Stock;
 using Obbezo.Xam.SM.ViewModels.Base;
 using Obbezo.Xam.SM.Views;
 using System;
@@ -297,7 +297,7 @@ namespace Obbezo.Xam.SM.ViewModels
                     await UoW.DepartureSignature(Appointment, async () =>
                     {
                         CanEdit = false;
-                        MessagingCenter.Instance.Send(new CaseNavigationRequest(MenuType.MasterCase, Appointment.ObbezoAppointmentID), "ChangeCaseView");
+                        MessagingCenter.Instance.Send(new CaseNavigationRequest(MenuType.Overview, Appointment.ObbezoAppointmentID), "ChangeCaseView");
                         await PopModalAsync();
                     });
 

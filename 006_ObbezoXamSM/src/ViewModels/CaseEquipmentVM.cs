@@ -2,8 +2,6 @@ using FormsToolkit;
 using Plugin.Connectivity;
 using Obbezo.Xam.SM.Models.Coordinators;
 using Obbezo.Xam.SM.Models.Context;
-using Obbezo.Xam.SM.Models.Models;
-using Obbezo.Xam.SM.Models.Models.CRUD;
 using Obbezo.Xam.SM.Models.Objects;
 using Obbezo.Xam.SM.Models.Objects.Classes;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
@@ -17,8 +15,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
 using DC = Obbezo.Xam.SM.DeviceFeatures;
-using Obbezo.Xam.SM.Models.Utilities.AssetCache;
-using Obbezo.Xam.SM.Models.Objects.ObjectModels;
+using Obbezo.Xam.Common.Models.Classes;
 
 namespace Obbezo.Xam.SM.ViewModels
 {
@@ -136,8 +133,8 @@ namespace Obbezo.Xam.SM.ViewModels
                     {
                         await LoadAction(async () =>
                         {
-                            bool allowRemoval = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.AllowServiceItemsRemoval);
-                            var page = await QuestionsUICoordinator.ViewEquipmentItem(item, Appointment, allowRemoval);
+                            bool showHistory = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.ShowEquipmentHistory);
+                            var page = await QuestionsUICoordinator.ViewEquipmentItem(item, Appointment, showHistory);
                             if (page != null)
                                 await PushAsync(page);
                         }
@@ -182,7 +179,7 @@ namespace Obbezo.Xam.SM.ViewModels
                 var filter = PredicateBuilder.True<AppointmentEquipment>();
 
                 if(!string.IsNullOrEmpty(FilterText))
-                    filter = filter.And(c => c.SearchFunction(FilterText));
+                    filter = filter.And(c => c.SearchFunction(c, FilterText));
                 if(HideReported)
                     filter = filter.And(c => c.HasNoReport);
 
@@ -287,7 +284,7 @@ namespace Obbezo.Xam.SM.ViewModels
         protected override Task<IEnumerable<AppointmentEquipmentGroup>> LoadDataInternal()
         {
             // Removal is never allowed in picker mode; otherwise it follows the app setting.
-            AllowEquipmentChanges = SelectionHandler == null ? SMAppContext.Instance.GetSettingValue<bool>(AppSettings.WorkCompleted_RemoveEquipment) : false;
+            AllowEquipmentChanges = SelectionHandler == null ? SMAppContext.Instance.GetSettingValue<bool>(AppSettings.AllowEquipmentChanges) : false;
 
             // Lazy query: each enumeration rebuilds the groups, and Count() below is one such
             // enumeration. Every group is non-empty, so First() is safe.

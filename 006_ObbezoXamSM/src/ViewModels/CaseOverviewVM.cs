@@ -128,7 +128,7 @@ namespace Obbezo.Xam.SM.ViewModels
         /// Shown only when the start/stop setting is on and the appointment is known and not
         /// complete; a null appointment hides it.
         /// </summary>
-        public bool IsTimeBookingVisible => SMAppContext.Instance.GetSettingValue<bool>(AppSettings.EnableStartStopTimeBooking) && Appointment?.IsComplete == false;
+        public bool IsTimeBookingVisible => SMAppContext.Instance.GetSettingValue<bool>(AppSettings.UseStartStopTimeBooking) && Appointment?.IsComplete == false;
 
         /// <summary>
         /// Without an appointment, or with no status colour, the button falls back to the

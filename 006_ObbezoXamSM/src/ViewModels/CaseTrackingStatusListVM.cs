@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Obbezo.Xam.SM.Models.Helpers;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects;
 using Obbezo.Xam.SM.Models.Objects.Case;
@@ -70,7 +69,7 @@ namespace Obbezo.Xam.SM.ViewModels
         /// async base signature.
         /// </summary>
         protected override Task<IEnumerable<CaseTrackingStatus>> LoadDataInternal()
-            => Task.FromResult(LocalRepo.QueryList<CaseTrackingStatus>());
+            => Task.FromResult<IEnumerable<CaseTrackingStatus>>(LocalRepo.QueryList<CaseTrackingStatus>());
 
         public delegate CaseTrackingStatusListVM Factory(Action<CaseTrackingStatus> selectedAction);
     }

@@ -4,7 +4,6 @@ using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects;
 using Obbezo.Xam.SM.Models.Objects.Classes;
 using Obbezo.Xam.SM.Models.Objects.Infrastructure;
-using Obbezo.Xam.SM.Models.Objects.Infrastructure.Requests;
 using Obbezo.Xam.SM.Models.Objects.Infrastructure.Responses;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
 using Obbezo.Xam.SM.ViewModels.Base;

@@ -68,7 +68,7 @@ namespace Obbezo.Xam.SM.ViewModels
             {
                 foreach (var ac in AppEquip.Equipment.AnalysisCodes)
                 {
-                    if (ac.Mapping.Number == long.Parse(info[1]))
+                    if (ac.Mapping.Index == long.Parse(info[1]))
                     {
                         ac.Value = info[0];
                     }

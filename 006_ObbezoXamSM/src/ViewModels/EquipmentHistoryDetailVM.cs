@@ -1,5 +1,6 @@
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects;
+using Obbezo.Xam.SM.Models.Objects.Infrastructure.Responses;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
 using Obbezo.Xam.SM.ViewModels.Base;
 using System.Collections.Generic;

@@ -1,6 +1,5 @@
 using Obbezo.Xam.SM.DeviceFeatures;
 using Obbezo.Xam.SM.Models.Context;
-using Obbezo.Xam.SM.Models.Identity;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects;
 using Obbezo.Xam.SM.Models.Objects.Classes;

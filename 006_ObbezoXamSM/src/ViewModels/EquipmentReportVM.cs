@@ -155,7 +155,7 @@ namespace Obbezo.Xam.SM.ViewModels
         protected override Task<IEnumerable<QIDandA>> LoadDataInternal()
         {
             // The fail option stays hidden in read-only mode even when the fail setting is on.
-            ShowFailSetting = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.ShowReportFailSetting) && !SMAppContext.Instance.GetSettingValue<bool>(AppSettings.ReadOnlyMode);
+            ShowFailSetting = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.SupportFailedEquipmentReports) && !SMAppContext.Instance.GetSettingValue<bool>(AppSettings.ReadOnlyMode);
             IsFailed = Report.ReportStatusE == ReportStatuses.Failed;
 
             //Register for required property changes so we can update the validation information
@@ -255,7 +255,7 @@ namespace Obbezo.Xam.SM.ViewModels
         {
             await LoadAction(async () =>
             {
-                await UoW.EquipmentQuestions(Report,  IsValid, IsFailed ? ReportStatuses.Failed : ReportStatuses.Complete, async () =>
+                await UoW.EquipmentQuestions(Report,  IsValid, IsFailed ? ReportStatuses.Failed : ReportStatuses.Success, async () =>
                 {
                     await PopAsync();
                 });

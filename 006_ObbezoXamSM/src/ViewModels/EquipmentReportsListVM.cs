@@ -1,7 +1,6 @@
 using Plugin.Connectivity;
 using Obbezo.Xam.SM.DeviceFeatures;
 using Obbezo.Xam.SM.Models.Context;
-using Obbezo.Xam.SM.Models.Identity;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects;
 using Obbezo.Xam.SM.Models.Objects.Classes;
@@ -127,7 +126,7 @@ namespace Obbezo.Xam.SM.ViewModels
                 c.EquipmentID == AptEquipment.Equipment.ObbezoEquipmentID && c.SiSMCaseID == AptEquipment.Equipment.CaseID, 
                 true);
 
-            bool requireEquipmentReportForEachVisit = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.RequireAnEquipmentReportForEachVisit);
+            bool requireEquipmentReportForEachVisit = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.RequireEquipmentReportForEachVisit);
             // With the per-visit rule on, one report is allowed per appointment. With it off, a
             // new report is allowed only while no report on the case has passed. For example, two
             // reports that both failed still allow a new one.

@@ -172,7 +172,7 @@ namespace Obbezo.Xam.SM.ViewModels
         protected override Task<IEnumerable<WorkflowCoordinator.WorkflowTreeItem>> LoadDataInternal()
         {
             // Unlike the plain report screen, read-only mode is not checked here.
-            ShowFailSetting = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.ShowReportFailSetting);
+            ShowFailSetting = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.SupportFailedEquipmentReports);
             IsFailed = Report.ReportStatusE == ReportStatuses.Failed;
 
             Workflow = LocalRepo.SingleOrDefault<WorkflowDefinition>(c => c.WorkflowID == Report.WorkflowID);
@@ -275,7 +275,7 @@ namespace Obbezo.Xam.SM.ViewModels
             {
                 // The status is Failed only when the user marked it so, otherwise Complete; the
                 // page closes once saving is done.
-                await UoW.EquipmentQuestions(Report, IsValid, IsFailed ? ReportStatuses.Failed : ReportStatuses.Complete, async () =>
+                await UoW.EquipmentQuestions(Report, IsValid, IsFailed ? ReportStatuses.Failed : ReportStatuses.Success, async () =>
                 {
                     await PopAsync();
                 });

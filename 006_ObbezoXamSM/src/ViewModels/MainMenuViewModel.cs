@@ -152,7 +152,7 @@ namespace Obbezo.Xam.SM.ViewModels
         {
             // Counts transfers still in Sent status; any count above zero shows the alert icon,
             // zero clears it.
-            var pendingTransfers = LocalRepo.QueryCount<StockTransfer>(c => c.Status == StockTransferStatus.Sent);
+            var pendingTransfers = LocalRepo.QueryCount<StockTransfer>(c => c.Status == StockTransfer.Statuses.Despatched);
 
             if (pendingTransfers > 0)
             {
@@ -229,7 +229,7 @@ namespace Obbezo.Xam.SM.ViewModels
             try
             {
                 // Sign out and Options are handled here and never passed to root navigation.
-                if (((SiMenuItem)item).MenuType == MenuType.LogOut)
+                if (((SiMenuItem)item).MenuType == MenuType.SignOut)
                 {
                     await LogOut();
                     return;
@@ -242,7 +242,7 @@ namespace Obbezo.Xam.SM.ViewModels
                 }
                 // Selecting Receive Stock sends the same message as an incoming transfer, so this
                 // menu's alert icon is recounted before navigating.
-                if (((SiMenuItem)item).MenuType == MenuType.ReceiveStock)
+                if (((SiMenuItem)item).MenuType == MenuType.Receive)
                     MessagingCenter.Instance.Send(new object(), "StockTransferReceived");
 
                 await Root.NavigateAsync(((SiMenuItem)item).MenuType);
@@ -279,23 +279,23 @@ namespace Obbezo.Xam.SM.ViewModels
 
         protected override Task<IEnumerable<SiMenuItem>> LoadDataInternal()
         {
-            var pendingTransfers = LocalRepo.QueryCount<StockTransfer>(c => c.Status == StockTransferStatus.Sent);
+            var pendingTransfers = LocalRepo.QueryCount<StockTransfer>(c => c.Status == StockTransfer.Statuses.Despatched);
             // Item order matters: UpdateMenuItemIcons addresses "Receive Stock" by index 2.
             var items = new List<SiMenuItem>
             {
                 new SiMenuItem
-                    {Title = "Appointments", MenuType = MenuType.Appointment, Icon = MaterialIcons.Instance.CalendarClock},
+                    {Title = "Appointments", MenuType = MenuType.Appointments, Icon = MaterialIcons.Instance.CalendarClock},
                 new SiMenuItem
-                    {Title = "Stock Levels", MenuType = MenuType.StockLevels, Icon = MaterialIcons.Instance.VanUtility},                
+                    {Title = "Stock Levels", MenuType = MenuType.Stock, Icon = MaterialIcons.Instance.VanUtility},                
                 pendingTransfers <= 0
                     ? new SiMenuItem
                     {
-                        Title = "Receive Stock", MenuType = MenuType.ReceiveStock,
+                        Title = "Receive Stock", MenuType = MenuType.Receive,
                         Icon = MaterialIcons.Instance.PackageVariant
                     }
                     : new SiMenuItem
                     {
-                        Title = "Receive Stock", MenuType = MenuType.ReceiveStock,
+                        Title = "Receive Stock", MenuType = MenuType.Receive,
                         Icon = MaterialIcons.Instance.PackageVariant,
                         RightIcon = MaterialIcons.Instance.AlertCircle,
                         RightIconColor = (Color) Application.Current.Resources["ObbezoRedGrey"]
@@ -303,7 +303,7 @@ namespace Obbezo.Xam.SM.ViewModels
                 new SiMenuItem {Title = "Sync", MenuType = MenuType.Sync, Icon = MaterialIcons.Instance.CloudSync},
                 new SiMenuItem {Title = "Options", MenuType = MenuType.Options, Icon = MaterialIcons.Instance.Cogs},
                 new SiMenuItem
-                    {Title = "Sign Out", MenuType = MenuType.LogOut, Icon = MaterialIcons.Instance.ExitToApp}
+                    {Title = "Sign Out", MenuType = MenuType.SignOut, Icon = MaterialIcons.Instance.ExitToApp}
             };
             return Task.FromResult<IEnumerable<SiMenuItem>>(items);
         }

@@ -8,7 +8,6 @@ using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects;
 using Obbezo.Xam.SM.Models.Objects.Infrastructure;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
-using Obbezo.Xam.SM.Resx;
 using Obbezo.Xam.SM.Views;
 using Syncfusion.SfSchedule.XForms;
 using Xamarin.Essentials;
@@ -49,7 +48,7 @@ namespace Obbezo.Xam.SM.ViewModels
                     // recurrence key, so the tapped entry leads straight back to its record.
                     if (app.RecurrenceId is CaseAppointment ca)
                     {
-                        var page = await CaseMasterPage.Create(ca, MenuType.CaseAppointmentDetail);
+                        var page = await CaseMasterPage.Create(ca, MenuType.Overview);
                         // SetMainPage runs on the main thread because the command continues after
                         // an await and may resume elsewhere.
                         Device.BeginInvokeOnMainThread(() => App.SetMainPage(page));
@@ -87,7 +86,7 @@ namespace Obbezo.Xam.SM.ViewModels
                         }
                         else
                         {
-                            Device.BeginInvokeOnMainThread(async () => { App.SetMainPage(await CaseMasterPage.Create((CaseAppointment)item, MenuType.CaseAppointmentDetail)); completionSource.TrySetResult(true); });
+                            Device.BeginInvokeOnMainThread(async () => { App.SetMainPage(await CaseMasterPage.Create((CaseAppointment)item, MenuType.Overview)); completionSource.TrySetResult(true); });
                         }
                         // Waits for the main-thread callback to signal; if that callback throws
                         // before TrySetResult, this wait never ends.
@@ -97,7 +96,7 @@ namespace Obbezo.Xam.SM.ViewModels
 
                     } else
                     {
-                        MessagingService.Current.SendMessage( MessageKeys.DisplayAlert, new MessagingServiceAlert {
+                        MessagingService.Current.SendMessage( Models.Objects.Classes.CommonMessageKeys.DisplayAlert, new MessagingServiceAlert {
                             Message = $"Unexpected or empty item, type - {item?.GetType()}",
                             Cancel = "OK",
                             Title = "Error"

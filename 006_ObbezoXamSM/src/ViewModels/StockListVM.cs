@@ -1,12 +1,10 @@
 using FormsToolkit;
 using Obbezo.Xam.SM.DeviceFeatures;
-using Obbezo.Xam.SM.Models.CustomCacheDataModels;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects;
 using Obbezo.Xam.SM.Models.Objects.Classes;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
 using Obbezo.Xam.SM.Models.Objects.Stock;
-using Obbezo.Xam.SM.Models.ObbezoModels;
 using Obbezo.Xam.SM.ViewModels.Base;
 using Obbezo.Xam.SM.Views;
 using Obbezo.Xam.SM.Views.Stock;
@@ -16,12 +14,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
-using Obbezo.Xam.SM.Extensions;
 using System.Net.Http;
 using Microsoft.AppCenter.Crashes;
 using Obbezo.Xam.SM.Models.Context;
-using Obbezo.Xam.SM.Models.Attributes;
-using Obbezo.Xam.SM.Models.Auth;
 
 namespace Obbezo.Xam.SM.ViewModels
 {
@@ -260,7 +255,7 @@ namespace Obbezo.Xam.SM.ViewModels
         {
             // Settings are read again on each load, so changes take effect without recreating the
             // view model.
-            AllowWarehouseChangeSetting = SMAppContext.Instance.GetSettingValue<bool>(Models.Context.AppSettings.AllowWarehouseChange);
+            AllowWarehouseChangeSetting = SMAppContext.Instance.GetSettingValue<bool>(Models.Context.AppSettings.AllowEngineersSwapWarehouse);
             ShowZeroQuantityWarehouseItems = SMAppContext.Instance.GetSettingValue<bool>(Models.Context.AppSettings.ShowZeroQuantityWarehouseItems);
 
             // Another warehouse is fetched through the unit of work, while the user's own

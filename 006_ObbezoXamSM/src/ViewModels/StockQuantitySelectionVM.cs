@@ -5,7 +5,6 @@ using Obbezo.Xam.SM.Models.Objects.Classes;
 using System.Windows.Input;
 using Obbezo.Xam.SM.ViewModels.Base;
 using Obbezo.Xam.SM.Models.Objects;
-using Obbezo.Xam.SM.Models.Objects.Appointments;
 using Obbezo.Xam.SM.Models.Objects.Stock;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
@@ -13,9 +12,7 @@ using Obbezo.Xam.SM.Views.Stock;
 using Obbezo.Xam.SM.DeviceFeatures;
 using Syncfusion.Licensing;
 using Acr.UserDialogs;
-using Obbezo.Xam.SM.Extensions;
 using Autofac;
-using Obbezo.Xam.SM.Settings;
 
 namespace Obbezo.Xam.SM.ViewModels
 {

@@ -1,12 +1,10 @@
 using Autofac;
 using FormsToolkit;
-using Obbezo.Xam.SM.Models.CustomCacheDataModels;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects;
 using Obbezo.Xam.SM.Models.Objects.Classes;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
 using Obbezo.Xam.SM.Models.Objects.Stock;
-using Obbezo.Xam.SM.Models.ObbezoModels;
 using Obbezo.Xam.SM.ViewModels.Base;
 using System;
 using System.Collections.Generic;

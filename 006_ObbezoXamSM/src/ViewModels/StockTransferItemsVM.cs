@@ -33,12 +33,12 @@ namespace Obbezo.Xam.SM.ViewModels
         }
 
         /// <summary>
-        /// Only transfers with the PastDue status can be received. The list screen shows only
+        /// Only transfers with the Despatched status can be received. The list screen shows only
         /// these.
         /// </summary>
         public bool CanReceive
         {
-            get { return Transfer.Status == StockTransfer.Statuses.PastDue; }
+            get { return Transfer.Status == StockTransfer.Statuses.Despatched; }
         }
 
         #endregion

@@ -37,7 +37,7 @@ namespace Obbezo.Xam.SM.ViewModels
             {
                 await LoadData(true);
             });
-            // Runs before any data loads, so the PastDue filter is in place for the first list.
+            // Runs before any data loads, so the Despatched filter is in place for the first list.
             FilterList();
         }
         #endregion
@@ -67,9 +67,9 @@ namespace Obbezo.Xam.SM.ViewModels
         protected override void FilterList()
         {
             var predicate = PredicateBuilder.True<StockTransfer>();
-            // The PastDue status is always required, even with no search text, so other statuses
+            // The Despatched status is always required, even with no search text, so other statuses
             // never appear in this list.
-            predicate = predicate.And(c => c.Status == StockTransfer.Statuses.PastDue);
+            predicate = predicate.And(c => c.Status == StockTransfer.Statuses.Despatched);
 
             if (!String.IsNullOrEmpty(FilterText))
                 predicate = predicate.And(c => c.SearchFunction(c, FilterText));

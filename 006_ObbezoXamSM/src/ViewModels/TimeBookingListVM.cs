@@ -4,6 +4,7 @@ using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects;
 using Obbezo.Xam.SM.Models.Objects.Classes;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
+using Obbezo.Xam.SM.DevicesFeatures;
 using Obbezo.Xam.SM.UICoordinators;
 using Obbezo.Xam.SM.ViewModels.Base;
 using Obbezo.Xam.SM.Views;
@@ -55,7 +56,7 @@ namespace Obbezo.Xam.SM.ViewModels
 
             // The setting is read again on each load, choosing between the timer page and the
             // manual booking page.
-            UseStartStopTimeBooking = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.EnableStartStopTimeBooking);
+            UseStartStopTimeBooking = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.UseStartStopTimeBooking);
             // Children are populated so AppointmentTimeBookings holds the stored bookings before
             // grouping.
             LocalRepo.PopulateChildren(Appointment);
@@ -66,7 +67,7 @@ namespace Obbezo.Xam.SM.ViewModels
                 // Grouped on IsComplete, so a group whose key is false is the active one; each
                 // group is sorted by start time.
                 var group = new AppointmentTimeBookingGroup(!c.Key);
-                group.Reset(c.OrderBy(d => d.StartTime));
+                group.Reset(c.OrderBy(d => d.StartTime), false);
                 return group;
             }).OrderBy((c) => !c.IsActive);
 
@@ -143,7 +144,7 @@ namespace Obbezo.Xam.SM.ViewModels
             }
         }
 
-        public bool IsTimeBookingVisible => SMAppContext.Instance.GetSettingValue<bool>(AppSettings.EnableStartStopTimeBooking) && Appointment?.IsComplete == false;
+        public bool IsTimeBookingVisible => SMAppContext.Instance.GetSettingValue<bool>(AppSettings.UseStartStopTimeBooking) && Appointment?.IsComplete == false;
 
         public Color TimeBookingColor => Appointment?.ActiveTimeBookingColorStatus ?? (Color)Application.Current.Resources["ObbezoGreen"];
 

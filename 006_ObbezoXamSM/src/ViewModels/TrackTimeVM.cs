@@ -1,6 +1,7 @@
 using FormsToolkit;
 using Obbezo.Xam.SM.Models.Coordinators;
 using Obbezo.Xam.SM.Models.Extensions;
+using Obbezo.Xam.SM.Models.Constants;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects;
 using Obbezo.Xam.SM.Models.Objects.Infrastructure;
@@ -62,7 +63,7 @@ namespace Obbezo.Xam.SM.ViewModels
         /// </summary>
         public string CalcTime
         {
-            get { return StartTime == null || EndTime == null ? "" : (EndTime.Value - StartTime.Value).ToDisplayFormat(showSeconds:true); }
+            get { return StartTime == null || EndTime == null ? "" : (EndTime.Value - StartTime.Value).ToDisplayFormat(true); }
         }
 
         DateTime? _StartTime;
@@ -217,7 +218,7 @@ namespace Obbezo.Xam.SM.ViewModels
                                    if (Appointment is WorkAppointment)
                                        MessagingCenter.Instance.Send(new CaseNavigationRequest(MenuType.Equipment, Appointment.ObbezoAppointmentID), Constants.ChangeCaseView);
                                    else
-                                       MessagingCenter.Instance.Send(new CaseNavigationRequest(MenuType.JourneyDetail, Appointment.ObbezoAppointmentID), Constants.ChangeCaseView);
+                                       MessagingCenter.Instance.Send(new CaseNavigationRequest(MenuType.Overview, Appointment.ObbezoAppointmentID), Constants.ChangeCaseView);
                                });
                            }, "Submitting Appointment Start");
                        }
@@ -267,7 +268,7 @@ namespace Obbezo.Xam.SM.ViewModels
                     // The first end moves on to the customer view; changing an earlier end only
                     // goes back.
                     if (!update)
-                        MessagingCenter.Instance.Send(new CaseNavigationRequest(MenuType.Customer, Appointment.ObbezoAppointmentID), Constants.ChangeCaseView);
+                        MessagingCenter.Instance.Send(new CaseNavigationRequest(MenuType.Contact, Appointment.ObbezoAppointmentID), Constants.ChangeCaseView);
                 }
             }
             catch (Exception e)

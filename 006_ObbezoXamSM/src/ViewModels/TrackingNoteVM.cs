@@ -4,7 +4,6 @@ using Obbezo.Xam.SM.Models.Objects;
 using Obbezo.Xam.SM.Models.Objects.Case;
 using Obbezo.Xam.SM.Models.Objects.Classes;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
-using Obbezo.Xam.SM.Models.Objects.Managers;
 using Obbezo.Xam.SM.ViewModels.Base;
 using Obbezo.Xam.SM.Views;
 using Xamarin.Essentials;

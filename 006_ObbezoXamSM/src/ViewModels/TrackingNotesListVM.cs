@@ -6,7 +6,6 @@ using FormsToolkit;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
-using Obbezo.Xam.SM.Models.Objects.Managers;
 using Obbezo.Xam.SM.ViewModels.Base;
 using Obbezo.Xam.SM.Views;
 using Xamarin.Forms;
@@ -76,7 +75,7 @@ namespace Obbezo.Xam.SM.ViewModels
             Case = ((CaseAppointment)app).Case;
             // Reloads the list whenever a note is submitted elsewhere, so a newly added note
             // appears without manual refresh.
-            AddSubscription<object>("TrackingNoteAdded", async nothing =>
+            AddSubscription("TrackingNoteAdded", async nothing =>
             {
                 await LoadData(true);
             });

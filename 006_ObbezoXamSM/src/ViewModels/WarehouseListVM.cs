@@ -4,7 +4,6 @@ using Obbezo.Xam.SM.Models.Objects.Infrastructure;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
 using Obbezo.Xam.SM.Models.Objects.Stock;
 using Obbezo.Xam.SM.ViewModels.Base;
-using Obbezo.Xam.SM.ViewModels.Mapping;
 using Obbezo.Xam.SM.Views;
 using System;
 using System.Collections.Generic;

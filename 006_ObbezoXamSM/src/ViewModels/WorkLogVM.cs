@@ -123,7 +123,7 @@ namespace Obbezo.Xam.SM.ViewModels
                         // The setting chooses between allowing an override after a Yes/No question
                         // and refusing outright. The comma-joined list becomes bullet lines: "A,
                         // B" turns into "- A\r\n- B".
-                        if (SMAppContext.Instance.GetSettingValue<bool>(AppSettings.FailSafeIndicatesToCompleteWork)) { MessagingService.Current.SendMessage("DisplayQuestion", new MessagingServiceQuestion { Title = "Outstanding Work Items", Question = /*Take Comments - Format*/ (DefaultWorkCompleteComment).Insert(0, "- ").Replace(", ", "\r\n- ") + "\r\n\r\nAre you sure that you want to mark this work as complete?", Positive = "Yes", Negative = "No", OnCompleted = (ans) =>
+                        if (SMAppContext.Instance.GetSettingValue<bool>(AppSettings.AllowWorkCompleteOverride)) { MessagingService.Current.SendMessage("DisplayQuestion", new MessagingServiceQuestion { Title = "Outstanding Work Items", Question = /*Take Comments - Format*/ (DefaultWorkCompleteComment).Insert(0, "- ").Replace(", ", "\r\n- ") + "\r\n\r\nAre you sure that you want to mark this work as complete?", Positive = "Yes", Negative = "No", OnCompleted = (ans) =>
                         {
                             // The field is set here and notified by hand, because the setter has
                             // already returned by the time the answer arrives. A Yes keeps the
@@ -218,7 +218,7 @@ namespace Obbezo.Xam.SM.ViewModels
             IsWorkComplete = Appointment.IsWorkComplete;
             CaseTrackingStatus = Appointment.CaseTrackingStatus;
             // Show Status If And Only If Required
-            ShowStatus = (SMAppContext.Instance.GetSettingValue<bool>(AppSettings.EnableCaseTrackingStatusUpdates));
+            ShowStatus = (SMAppContext.Instance.GetSettingValue<bool>(AppSettings.EnableAppointmentTrackingNotes));
 
             // Get Equipment Questions
             var (UnitialisedEquipmentReport, MandEquips, OptEquips) = EquipmentCoordinator.HasUnansweredEquipmentQuestions(Appointment);
@@ -296,7 +296,7 @@ namespace Obbezo.Xam.SM.ViewModels
                     }
                     else
                     LogCompleted();
-                }, title: "Saving Work Log");
+                }, "Saving Work Log");
             }
             catch (Exception ex)
             {
@@ -358,11 +358,11 @@ namespace Obbezo.Xam.SM.ViewModels
                     // Navigate Back To The Case
                     if (SMAppContext.Instance.GetSettingValue<bool>(AppSettings.DisplayAppointmentsNav))
                         MessagingCenter.Instance.Send(
-                            new CaseNavigationRequest(MenuType.CaseView, Appointment.ObbezoAppointmentID),
+                            new CaseNavigationRequest(MenuType.Overview, Appointment.ObbezoAppointmentID),
                             "ChangeCaseView");
                     else
                         MessagingCenter.Instance.Send(
-                            new CaseNavigationRequest(MenuType.CaseList, Appointment.ObbezoAppointmentID),
+                            new CaseNavigationRequest(MenuType.Home, Appointment.ObbezoAppointmentID),
                             "ChangeCaseView");
                 }); // <- Perform Action On Completion
             }

@@ -47,7 +47,7 @@ namespace Obbezo.Xam.SM.Views
 						{
 							if (result)
 							{
-								App.SetMainPage(new AppMasterPage(MenuType.AdHocCase));
+								App.SetMainPage(new AppMasterPage(MenuType.Appointments));
 							}
 						},
 					});

@@ -24,7 +24,7 @@ namespace Obbezo.Xam.SM.Views
 			var page = new AdHocCaseMasterPage();
 			page.ViewModel = AppContainer.Container.Resolve<AdHocCaseMasterVM.Factory>().Invoke(app, page.NavigateAsync);
 			page.Master = new AdHocCaseMenuPage(page.ViewModel, page);
-			page.Detail = await page.ViewModel.GetPage(MenuType.CasePlan);
+			page.Detail = await page.ViewModel.GetPage(MenuType.AdHocBasicEntry);
 			return page;
 		}
 

@@ -30,7 +30,7 @@ namespace Obbezo.Xam.SM.Views
 			}
 		}
 
-        public AppMasterPage() : this(Obbezo.Xam.SM.Models.Objects.Infrastructure.MenuType.AppMainList) { }
+        public AppMasterPage() : this(Obbezo.Xam.SM.Models.Objects.Infrastructure.MenuType.Appointments) { }
 
 		public AppMasterPage(Obbezo.Xam.SM.Models.Objects.Infrastructure.MenuType showPage)
 		{
@@ -59,32 +59,24 @@ namespace Obbezo.Xam.SM.Views
                     if (Device.OS == TargetPlatform.Android) { await Task.Delay(300); }
                 }
 
-                // Each id gets its page built once and reused. AppMainList and AppointmentsList
-                // are separate keys, so each gets its own AppointmentsPage.
+                // Each id gets its page built once and reused.
                 if (!Pages.ContainsKey(id))
                 {
 
                     switch (id)
                     {
-                        case Obbezo.Xam.SM.Models.Objects.Infrastructure.MenuType.AppMainList:
-                        case Obbezo.Xam.SM.Models.Objects.Infrastructure.MenuType.AppointmentsList:
+                        case Obbezo.Xam.SM.Models.Objects.Infrastructure.MenuType.Appointments:
                             Pages.Add(id, new SMNavigationPage(new AppointmentsPage()));
                             break;
-                        case Obbezo.Xam.SM.Models.Objects.Infrastructure.MenuType.StockList:
+                        case Obbezo.Xam.SM.Models.Objects.Infrastructure.MenuType.Stock:
                             Pages.Add(id, new SMNavigationPage(new StockListPage())); 
                             break;
-                        case Obbezo.Xam.SM.Models.Objects.Infrastructure.MenuType.StockTrasnferMovements:
+                        case Obbezo.Xam.SM.Models.Objects.Infrastructure.MenuType.Receive:
                             Pages.Add(id, new SMNavigationPage(new StockTransfersPage())); 
                             break;
-                        case Obbezo.Xam.SM.Models.Objects.Infrastructure.MenuType.DataSync:
+                        case Obbezo.Xam.SM.Models.Objects.Infrastructure.MenuType.Sync:
                             Pages.Add(id, new SMNavigationPage(new SyncPage()));
                             break;
-                        // CloseWindow adds no page, so the check below fails and Detail stays as
-                        // it is.
-                        case Obbezo.Xam.SM.Models.Objects.Infrastructure.MenuType.CloseWindow:
-                            {
-                                break;
-                            }
                         default:
                             // Unlisted ids throw here, and the catch below reports them.
                             throw new Exception("No page with name " + id.ToString());

@@ -21,7 +21,7 @@ namespace Obbezo.Xam.SM.Views
 			base.OnAppearing();
 			// Forced so the list reloads every time the page reappears, including after returning
 			// from another page.
-			await ViewModel.LoadData(forceLoad: true);
+			await ViewModel.LoadData(true);
 		}
 	}
 }

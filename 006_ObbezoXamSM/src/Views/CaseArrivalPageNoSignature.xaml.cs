@@ -9,7 +9,6 @@ using Obbezo.Xam.SM.Models;
 using Obbezo.Xam.SM.ViewModels;
 using Obbezo.Xam.SM.Models.Context;
 using Obbezo.Xam.SM.Models.Objects;
-using Obbezo.Xam.SM.Models.Services.Objects;
 
 namespace Obbezo.Xam.SM.Views
 {

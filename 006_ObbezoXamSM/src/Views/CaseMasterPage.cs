@@ -18,7 +18,7 @@ namespace Obbezo.Xam.SM.Views
 
         public static bool IsUWPDesktop { get; set; } = false;
 
-        public static async Task<CaseMasterPage> Create(CaseAppointment app, MenuType page = MenuType.AppointmentDetail)
+        public static async Task<CaseMasterPage> Create(CaseAppointment app, MenuType page = MenuType.Overview)
         {
             var masterPage = new CaseMasterPage();
             if (Device.RuntimePlatform == Device.iOS)
@@ -78,7 +78,7 @@ namespace Obbezo.Xam.SM.Views
                     {
                         // Only a "Yes" answer replaces the main page with the home dashboard; "No"
                         // keeps this page.
-                        MessagingService.Current.SendMessage("DisplayQuestion", new MessagingServiceQuestion { Title = "Confirm", Question = "Are you sure you want to exit the appointment? Unsaved changes will be lost.", Positive = "Yes", Negative = "No", OnCompleted = (result) => { if (result) { App.SetMainPage(new AppMasterPage(MenuType.HomeDashboard)); } } });
+                        MessagingService.Current.SendMessage("DisplayQuestion", new MessagingServiceQuestion { Title = "Confirm", Question = "Are you sure you want to exit the appointment? Unsaved changes will be lost.", Positive = "Yes", Negative = "No", OnCompleted = (result) => { if (result) { App.SetMainPage(new AppMasterPage(MenuType.Appointments)); } } });
                     };
                 }
             }

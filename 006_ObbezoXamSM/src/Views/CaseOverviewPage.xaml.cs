@@ -1,5 +1,4 @@
 using Obbezo.Xam.SM.Models.Objects;
-using Obbezo.Xam.SM.Models.UI;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Obbezo.Xam.SM.ViewModels;
@@ -27,7 +26,7 @@ namespace Obbezo.Xam.SM.Views
             // before the case data arrives.
             Task.Run(async () => 
             {
-                await ViewModel.LoadData(ForceRefresh: true);
+                await ViewModel.LoadData(true);
             });
         }
     }

@@ -1,7 +1,6 @@
 using Autofac;
 using Obbezo.Xam.SM.Models;
 using Obbezo.Xam.SM.Models.Objects;
-using Obbezo.Xam.SM.Tools;
 using Obbezo.Xam.SM.ViewModels.Case;
 using System;
 using Xamarin.Forms;

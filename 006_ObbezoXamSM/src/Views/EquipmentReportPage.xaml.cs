@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 using Autofac;
 using MvvmHelpers;
 using Obbezo.Xam.SM.Controls;
-using Obbezo.Xam.SM.Messages;
 using Obbezo.Xam.SM.Models;
 using Obbezo.Xam.SM.Models.Objects;
 using Obbezo.Xam.SM.ViewModels;

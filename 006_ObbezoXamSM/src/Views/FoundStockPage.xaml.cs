@@ -2,7 +2,6 @@ using Autofac;
 using Obbezo.Xam.SM.Models;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects.Stock;
-using Obbezo.Xam.SM.Models.ObservableObjects;
 using Obbezo.Xam.SM.ViewModels.Stock;
 using System;
 using Xamarin.Forms;

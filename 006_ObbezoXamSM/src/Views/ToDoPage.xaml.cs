@@ -2,7 +2,6 @@ using Xamarin.Forms.Xaml;
 
 namespace Obbezo.Xam.SM.Views
 {
-    [XamlFilePath("Views\\Case\\ToDoPage.xaml")]
     public partial class ToDoPage : Controls.SMContentPage
     {
         public ToDoPage()

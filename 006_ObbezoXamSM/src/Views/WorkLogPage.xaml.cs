@@ -10,6 +10,7 @@ using static ColourAnimations;
 using Plugin.Connectivity;
 using Obbezo.Xam.SM.Controls;
 using Xamarin.Forms;
+using SelectionChangedEventArgs = Syncfusion.XForms.ComboBox.SelectionChangedEventArgs;
 
 namespace Obbezo.Xam.SM.Views
 {

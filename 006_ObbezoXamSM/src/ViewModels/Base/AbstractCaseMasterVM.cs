@@ -343,11 +343,11 @@ namespace Obbezo.Xam.SM.ViewModels.Base
                 switch (id)
                 {
 
-                    case MenuType.WorkAdhoc:
+                    case MenuType.AdHocBasicEntry:
                         Pages.Add(id, new Controls.SMNavigationPage(new Views.AdHocBasicEntry(Appointment)));
                         break;
 
-                    case MenuType.Notes:
+                    case MenuType.Overview:
                         Pages.Add(id, new Controls.SMNavigationPage(new Views.CaseOverviewPage(Appointment)));
                         break;
 
@@ -355,7 +355,7 @@ namespace Obbezo.Xam.SM.ViewModels.Base
                         Pages.Add(id, new Controls.SMNavigationPage(new Views.CaseAttachmentsPage(Appointment)));
                         break;
 
-                    case MenuType.ComplianceQuestions:
+                    case MenuType.AppQuestions:
                         Pages.Add(id, new Controls.SMNavigationPage(new Views.CaseAppointmentQuestions(Appointment)));
                         break;
 
@@ -363,12 +363,12 @@ namespace Obbezo.Xam.SM.ViewModels.Base
                         Pages.Add(id, new Controls.SMNavigationPage(new Views.TrackingNotesListPage(Appointment)));
                         break;
 
-                    case MenuType.CaseSignature:
+                    case MenuType.Arrival:
 
                         bool showSignaturePad;
                         // Signature capture is the default: only a setting that parses as a
                         // boolean decides between the two arrival pages.
-                        if (!bool.TryParse(SMAppContext.Instance.GetSettingValue(AppSettings.DisableSignatureRequired), out showSignaturePad))
+                        if (!bool.TryParse(SMAppContext.Instance.GetSettingValue(AppSettings.RequireArrivalSignature), out showSignaturePad))
                         {
                             showSignaturePad = true;
                         }
@@ -387,11 +387,11 @@ namespace Obbezo.Xam.SM.ViewModels.Base
                         Pages.Add(id, new Controls.SMNavigationPage(new Views.CaseEquipmentPage(Appointment, null)));
                         break;
 
-                    case MenuType.WorkLog:
+                    case MenuType.Parts:
                         Pages.Add(id, new Controls.SMNavigationPage(new Views.CasePartsPage(Appointment)));
                         break;
 
-                    case MenuType.WorkNotes:
+                    case MenuType.WorkLog:
                         Pages.Add(id, new Controls.SMNavigationPage(new Views.WorkLogPage(Appointment)));
                         break;
 
@@ -399,7 +399,7 @@ namespace Obbezo.Xam.SM.ViewModels.Base
                         Pages.Add(id, new Controls.SMNavigationPage(new Views.CaseDeparturePage(Appointment)));
                         break;
 
-                    case MenuType.TimeRecording:
+                    case MenuType.TrackTime:
                         if (clockTimeInNewView)
                         {
                             Pages.Add(id, new Controls.SMNavigationPage(new Views.TimeBookingListPage(Appointment)));
@@ -421,7 +421,7 @@ namespace Obbezo.Xam.SM.ViewModels.Base
                         }
                         break;
                     
-                    case MenuType.TravelBackLink:
+                    case MenuType.GoToWorkApp:
                         // This cast assumes the menu belongs to a travel appointment; on a work
                         // appointment it throws a null reference.
                         long appID= (Appointment as TravelAppointment).ParentAppointmentID;
@@ -453,11 +453,11 @@ namespace Obbezo.Xam.SM.ViewModels.Base
                         }
                         break;
 
-                    case MenuType.CaseContact:
+                    case MenuType.Contact:
                         Pages.Add(id, new Controls.SMNavigationPage(new Views.CaseContactPage(Appointment)));
                         break;
 
-                    case MenuType.TravelRetLink:
+                    case MenuType.TravelFrom:
                         // Locate the return Travel Appointment & load POCOs
                         TravelAppointment retTravel = LocalRepo.SingleOrDefault<TravelAppointment>(c => c.ParentAppointmentID == Appointment.ObbezoAppointmentID
                             && c.AppointmentType == AppointmentType.Travel
@@ -486,7 +486,7 @@ namespace Obbezo.Xam.SM.ViewModels.Base
                         }
                         break;
 
-                    case MenuType.BackToList:
+                    case MenuType.Home:
                         App.SetMainPage(new Views.AppMasterPage());
                         break;
                 }

@@ -4,6 +4,7 @@ using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects.Classes;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
 using Xamarin.Forms;
+using Obbezo.Xam.Common.Models.Classes;
 
 namespace Obbezo.Xam.SM.ViewModels.Base
 {
@@ -62,7 +63,7 @@ namespace Obbezo.Xam.SM.ViewModels.Base
         /// <param name="cancelText">Cancel Button Text</param>
         /// <param name="sound">Sound to play with alert</param>
 
-        public void RequestAlert(string title, string message, string cancelText, SMSoundPlayer.Sounds sound)
+        public void RequestAlert(string title, string message, string cancelText, SMSoundPlayer.Sounds sound = SMSoundPlayer.Sounds.None)
         {
             // Converts the sound enum to a platform sound file and hands it to the base overload
             // that takes a file.

@@ -2,9 +2,6 @@ using FormsToolkit;
 using Obbezo.Xam.SM.DevicesFeatures;
 using Obbezo.Xam.SM.Models;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
-using Obbezo.Xam.SM.Models.Objects.ObbeZo;
-using Obbezo.Xam.SM.Models.OData.Repositories;
-using Obbezo.Xam.SM.Models.Utilities;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
@@ -26,7 +23,7 @@ namespace Obbezo.Xam.SM.ViewModels.Base
             // oService is null.
             UoW = oService;
         }
-        public void RequestAlert(string title, string message, string cancelText, SMSoundPlayer.Sounds sound)
+        public void RequestAlert(string title, string message, string cancelText = "OK", SMSoundPlayer.Sounds sound = SMSoundPlayer.Sounds.None)
         {
             // Resolves the sound to its file, then forwards to the file-based overload.
             RequestAlert(title, message, cancelText, SMSoundPlayer.GetSoundFile(sound));

@@ -4,10 +4,9 @@ using Obbezo.Xam.SM.Models.Context;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects;
 using Obbezo.Xam.SM.Models.Objects.Classes;
+using Obbezo.Xam.Common.Models.Classes;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
 using Obbezo.Xam.SM.Models.Objects.Stock;
-using Obbezo.Xam.SM.Models.Objects.Stock.EquipmentStock;
-using Obbezo.Xam.SM.Templates;
 using Obbezo.Xam.SM.ViewModels.Base;
 using Obbezo.Xam.SM.Views;
 using Syncfusion.DataSource;
@@ -18,9 +17,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Xamarin.Forms;
-using Obbezo.Xam.SM.Views.Case;
 using Obbezo.Xam.SM.Models.Objects.Classes;
-using Obbezo.Xam.SM.Utils;
 using Obbezo.Xam.SM.Models.Coordinators;
 using Obbezo.Xam.SM.DevicesFeatures;
 
@@ -132,7 +129,7 @@ namespace Obbezo.Xam.SM.ViewModels.Case
                     List<string> options = new List<string>();
                     // The "|| true" makes this condition always true, so both add options are
                     // offered whatever AllowDirectAdd is set to.
-                    if (SMAppContext.Instance.GetSettingValue<bool>(AppSettings.AllowDirectAdd) || true)
+                    if (SMAppContext.Instance.GetSettingValue<bool>(AppSettings.AllowFoundStock) || true)
                     {
                         MessagingService.Current.SendMessage("DisplayBlockingQuestion", new MessagingServiceChoice()
                         {
@@ -144,7 +141,7 @@ namespace Obbezo.Xam.SM.ViewModels.Case
                                 if (result == "Found Stock")
                                 {
                                     // Don't link it to a warehouse item level
-                                    if (SMAppContext.Instance.GetSettingValue<bool>(AppSettings.SearchAllWarehouses))
+                                    if (SMAppContext.Instance.GetSettingValue<bool>(AppSettings.OnlineStockSearchForFoundItems))
                                     {
                                         await PushAsync(new StockSearchPage(GetStockToFind));
                                     }
@@ -329,12 +326,12 @@ namespace Obbezo.Xam.SM.ViewModels.Case
                     StockQuantitySelectionPage _StockQuantitySelectionPage = null;
                     try
                     {
-                        // Statuses other than Available and AllocatedFromTransfer fall through
+                        // Statuses other than Ready and InTransit fall through
                         // without any action.
                         switch (item.Status)
                         {
                             // If it is available, ask what we want to do with it
-                            case CaseAllocatedStock.Statuss.Available:
+                            case CaseAllocatedStock.Statuss.Ready:
                                 MessagingService.Current.SendMessage("DisplayBlockingQuestion", new MessagingServiceChoice()
                                 {
                                     Title = "Stock Actions",
@@ -389,7 +386,7 @@ namespace Obbezo.Xam.SM.ViewModels.Case
                                                         async (stockSelection, serials) => 
                                                         {
                                                             // If we have to choose the associated equipment
-                                                            if (SMAppContext.Instance.GetSettingValue<bool>(AppSettings.AllowAssociatingStockToEquipment)
+                                                            if (SMAppContext.Instance.GetSettingValue<bool>(AppSettings.AllowAssignmentOfPartsToEquipment)
                                                                 && EquipmentCoordinator.GetAppointmentEquipments(Appointment).Count() > 0)
                                                             {
                                                                 // Force this page and wait for the callback using the SelectedEquippedEquipmentCallback delegate;
@@ -492,7 +489,7 @@ namespace Obbezo.Xam.SM.ViewModels.Case
                                 });
                                 break;
                             // If it is a transfer request, send the user to the transfer
-                            case CaseAllocatedStock.Statuss.AllocatedFromTransfer:
+                            case CaseAllocatedStock.Statuss.InTransit:
                                 // A transfer item is missing locally when the transfer belongs to
                                 // another user, so the engineer is told it cannot be received.
                                 if (item.StockTransferItem == null)
@@ -554,7 +551,7 @@ namespace Obbezo.Xam.SM.ViewModels.Case
             if (HideUnavailable)
             {
                 // We don't care if it's not been actioned yet
-                filter = PredicateBuilder.And(filter, c => c.Status == CaseAllocatedStock.Statuss.Available);
+                filter = PredicateBuilder.And(filter, c => c.Status == CaseAllocatedStock.Statuss.Ready);
             }
             ListItems.Filter(filter.Compile());
         }
@@ -563,7 +560,7 @@ namespace Obbezo.Xam.SM.ViewModels.Case
         {
             // The setting is re-read on every load, so changes to AllowDirectAdd show up the next
             // time the list refreshes.
-            AllowAllocatingAndFoundStock = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.AllowDirectAdd);
+            AllowAllocatingAndFoundStock = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.AllowFoundStock);
             // Only stock allocated to this appointment's case is listed. Filtering is applied
             // afterwards by FilterList.
             return LocalRepo.QueryList<CaseAllocatedStock>(c => c.SiSMCaseID == Appointment.SiSMCaseID);

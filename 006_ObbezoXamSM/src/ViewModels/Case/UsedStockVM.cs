@@ -2,7 +2,6 @@ using System;
 using Autofac;
 using FormsToolkit;
 using Obbezo.Xam.SM.Models.Coordinators;
-using Obbezo.Xam.SM.Models.Enums;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects;
 using Obbezo.Xam.SM.Models.Objects.Classes;
@@ -15,7 +14,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Obbezo.Xam.SM.Models.Context;
-using Obbezo.Xam.SM.Models.Objects.Errors;
 using Xamarin.Forms;
 namespace Obbezo.Xam.SM.ViewModels.Case
 {
@@ -73,7 +71,7 @@ namespace Obbezo.Xam.SM.ViewModels.Case
         {
             // Only usage that still has a pending PartUsed sync item can be reversed; once the
             // sync item is gone, the usage is treated as already synced.
-            var syncItem = LocalRepo.SingleOrDefault<SyncItem>(c => c.Type == SyncType.PartUsed && c.ForeignID == item.CaseUsedStockID, false);
+            var syncItem = LocalRepo.SingleOrDefault<SyncItem>(c => c.Type == SyncItem.SyncType.UseStock && c.ForeignID == item.CaseUsedStockID, false);
             if (syncItem == null)
             {
                 RequestAlert("Failed", "Part Usage can only be reversed before syncing, and only for ad-hoc usage.", "OK", DevicesFeatures.SMSoundPlayer.Sounds.Error);
@@ -111,7 +109,7 @@ namespace Obbezo.Xam.SM.ViewModels.Case
                 // piece of equipment and the app setting asks for it; otherwise usage is recorded
                 // against CaseEquipment, which may be null.
                 if (CaseEquipment == null &&
-                    SMAppContext.Instance.GetSettingValue<bool>(AppSettings.PromptForEquipmentUsage))
+                    SMAppContext.Instance.GetSettingValue<bool>(AppSettings.AllowAssignmentOfPartsToEquipment))
                 {
                     callback = GetEquipmentCallback;
                 }

@@ -332,7 +332,7 @@ namespace Obbezo.Xam.SM.ViewModels.Infrastructure
 
             UserLogin = new UserLogin();
 
-            Setting webAPIUrl = LocalRepo.SingleOrDefault<Setting>(c => c.Key == "LastWebAPIURL", includeDeletes: false);
+            Setting webAPIUrl = LocalRepo.SingleOrDefault<Setting>(c => c.Key == "LastWebAPIURL");
 
             if (webAPIUrl != null)
             {

@@ -6,7 +6,6 @@ using Obbezo.Xam.SM.ViewModels.Base;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
-using Obbezo.Xam.SM.ViewModels.Mapping;
 using Xamarin.Forms;
 using System.Threading.Tasks;
 using Obbezo.Xam.SM.Models.Objects.Masterdata;

@@ -8,7 +8,6 @@ using Syncfusion.SfBusyIndicator.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Obbezo.Xam.SM.Controls;
-using Obbezo.Xam.SM.Models.Functionality;
 
 namespace Obbezo.Xam.SM.Views.Infrastructure
 {

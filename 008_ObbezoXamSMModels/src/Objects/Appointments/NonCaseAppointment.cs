@@ -17,6 +17,16 @@ namespace Obbezo.Xam.SM.Models.Objects.Infrastructure
 
         public string Subject { get; set; }
 
+        public string Location { get; set; }
+
+        public string Description { get; set; }
+
+        /// <summary>
+        /// The subject, heading the entry in lists.
+        /// </summary>
+        [Ignore, JsonIgnore]
+        public string Title => Subject;
+
         public DateTime Start { get; set; }
 
         public DateTime End { get; set; }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Newtonsoft.Json;
 using SQLite;
 using SQLiteNetExtensions.Attributes;
@@ -41,5 +42,17 @@ namespace Obbezo.Xam.SM.Models.Objects.Stock
 
         [OneToMany(CascadeOperations = CascadeOperation.CascadeRead | CascadeOperation.CascadeInsert)]
         public List<CaseUsedTraceableItem> Serials { get; set; }
+
+        /// <summary>
+        /// The used item's code, heading the part in lists.
+        /// </summary>
+        [Ignore, JsonIgnore]
+        public string Title => StockItem?.Code;
+
+        /// <summary>
+        /// The serial or batch numbers used, e.g. "S1, S2"; empty when there are none.
+        /// </summary>
+        [Ignore, JsonIgnore]
+        public string SerialList => string.Join(", ", (Serials ?? new List<CaseUsedTraceableItem>()).Select(c => c.IdentificationNo));
     }
 }

@@ -1,4 +1,6 @@
+using System.Windows.Input;
 using MvvmHelpers;
+using Xamarin.Forms;
 
 namespace Obbezo.Xam.SM.Models.Objects.Stock
 {
@@ -32,5 +34,30 @@ namespace Obbezo.Xam.SM.Models.Objects.Stock
         /// Why the stock is being selected, shown to the user.
         /// </summary>
         public string SelectionReason { get; set; }
+
+        /// <summary>
+        /// The stock item's code, heading the selection.
+        /// </summary>
+        public string Title => StockItem?.Code;
+
+        public string SubTitle => StockItem?.Name;
+
+        /// <summary>
+        /// One more unit, up to MaxQuantity unless over-selection is allowed.
+        /// </summary>
+        public ICommand IncreaseQuantityCommand => new Command(() =>
+        {
+            if (AllowOverSelection || SelectedQuantity + 1 <= MaxQuantity)
+                SelectedQuantity += 1;
+        });
+
+        /// <summary>
+        /// One unit fewer, down to none.
+        /// </summary>
+        public ICommand DecreaseQuantityCommand => new Command(() =>
+        {
+            if (SelectedQuantity >= 1)
+                SelectedQuantity -= 1;
+        });
     }
 }

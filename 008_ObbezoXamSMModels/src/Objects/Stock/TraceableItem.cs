@@ -82,6 +82,16 @@ namespace Obbezo.Xam.SM.Models.Objects.Stock
                 QuantitySelected += 1;
         });
 
+        /// <summary>
+        /// Selects one unit fewer, down to none.
+        /// </summary>
+        [Ignore, JsonIgnore]
+        public ICommand DecreaseQuantityCommand => new Command(() =>
+        {
+            if (QuantitySelected > 0)
+                QuantitySelected -= 1;
+        });
+
         [Ignore, JsonIgnore]
         public Func<TraceableItem, string, bool> SearchFunction => (item, filter) =>
             string.IsNullOrEmpty(filter) || (IdentificationNo?.IndexOf(filter, StringComparison.OrdinalIgnoreCase) ?? -1) >= 0;
