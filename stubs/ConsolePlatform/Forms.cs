@@ -1,7 +1,8 @@
 // Console platform (stand-in for the phone's platform, screen and touch): Init sets up
 // Xamarin.Forms on a console, LoadApplication starts an app, Run reads commands and prints the
 // screen after each one.
-//   tap TEXT          a button, toolbar item, tab, switch, list row or anything with a tap gesture
+//   tap TEXT          a button, toolbar item, tab, switch, list row, a row's context action ("Delete 2")
+//                     or anything with a tap gesture
 //   type FIELD TEXT   an entry, editor, search bar or picker by name, placeholder, automation id or label
 //                     (a FIELD with spaces goes in double quotes)
 //   pick N            row N of the lists on screen

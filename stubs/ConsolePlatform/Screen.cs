@@ -97,9 +97,9 @@ namespace ConsolePlatform
             var toolbar = chain.SelectMany(p => p.ToolbarItems).Where(t => t.IsEnabled).ToList();
             if (toolbar.Count > 0)
             {
-                Lines.Add("  toolbar: " + string.Join(" | ", toolbar.Select(t => t.Text ?? t.AutomationId ?? t.StyleId ?? "(icon)")));
+                Lines.Add("  toolbar: " + string.Join(" | ", toolbar.Select(t => t.Text ?? t.AutomationId ?? t.StyleId ?? "(toolbar icon)")));
                 foreach (var item in toolbar)
-                    Taps.Add((item.Text ?? item.AutomationId ?? item.StyleId ?? "", () => ((IMenuItemController)item).Activate()));
+                    Taps.Add((item.Text ?? item.AutomationId ?? item.StyleId ?? "(toolbar icon)", () => ((IMenuItemController)item).Activate()));
             }
             var tabs = chain.OfType<TabbedPage>().LastOrDefault();
             if (tabs != null)
@@ -135,7 +135,7 @@ namespace ConsolePlatform
                     }
                     return;
                 case Button button:
-                    var caption = button.Text ?? button.StyleId ?? button.AutomationId ?? "(icon)";
+                    var caption = OneLine(button.Text ?? "") is var shown && shown.Length > 0 ? shown : button.StyleId ?? button.AutomationId ?? "(icon)";
                     Lines.Add("  [ " + caption + " ]" + (button.IsEnabled ? "" : " (disabled)"));
                     if (button.IsEnabled) Taps.Add((caption, () => button.SendClicked()));
                     return;
@@ -269,6 +269,7 @@ namespace ConsolePlatform
                     {
                         var gi = g; var ii = i; var cell = group[i];
                         AddRow(CellText(cell), () => list.NotifyRowTapped(gi, ii, cell));
+                        AddContextActions(cell);
                     }
                 }
             }
@@ -278,9 +279,20 @@ namespace ConsolePlatform
                 {
                     var index = i; var cell = templated[i];
                     AddRow(CellText(cell), () => list.NotifyRowTapped(index, cell));
+                    AddContextActions(cell);
                 }
             }
             if (list.Footer is View footer) Draw(footer);
+        }
+
+        /// <summary>A row's context actions (a long press on a phone), tapped as "ACTION N".</summary>
+        private void AddContextActions(Cell cell)
+        {
+            var actions = cell.ContextActions.Where(a => a.IsEnabled && !string.IsNullOrEmpty(a.Text)).ToList();
+            if (actions.Count == 0) return;
+            Lines[Lines.Count - 1] += "  (hold: " + string.Join(" | ", actions.Select(a => a.Text)) + ")";
+            foreach (var action in actions)
+                Taps.Add((action.Text + " " + Rows.Count, () => ((IMenuItemController)action).Activate()));
         }
 
         private string CellText(Cell cell)

@@ -14,6 +14,7 @@ using Syncfusion.XForms.PopupLayout;
 using Syncfusion.XForms.TabView;
 using Syncfusion.XForms.TextInputLayout;
 using Xamarin.Forms;
+using RangeSlider = Syncfusion.SfRangeSlider.XForms.SfRangeSlider;
 
 namespace ConsolePlatform
 {
@@ -102,6 +103,11 @@ namespace ConsolePlatform
                         screen.AddTap(header, () => it.IsExpanded = !it.IsExpanded);
                         if (item.IsExpanded) screen.DrawElement(item.Content);
                     }
+                    return true;
+                case RangeSlider slider:
+                    // Typing a number moves the thumb there.
+                    screen.AddSettable(slider, null, slider.Value.ToString("0.##", System.Globalization.CultureInfo.InvariantCulture),
+                        v => slider.RaiseValueChanging(double.Parse(v, System.Globalization.CultureInfo.InvariantCulture)));
                     return true;
                 case SfTextInputLayout input:
                     screen.LastLabel = input.Hint;

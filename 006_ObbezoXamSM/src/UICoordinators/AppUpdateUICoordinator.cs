@@ -18,10 +18,9 @@ namespace Obbezo.Xam.SM.UICoordinators
             var tcs = new TaskCompletionSource<bool>();
             if (Device.RuntimePlatform == Device.Android)
             {
-                // The assembly informational version must be a plain integer, or Int32.Parse
-                // throws.
+                // The assembly informational version is a whole number, read without its "+…" build suffix.
                 var aver = typeof(UnitOfWork).GetTypeInfo().Assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>().InformationalVersion;
-                var apiVersion = Int32.Parse(aver);
+                var apiVersion = Int32.Parse(aver.Split('+')[0]);
 
 
                 if (string.IsNullOrEmpty(updateUrl))
