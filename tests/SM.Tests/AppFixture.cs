@@ -1,35 +1,25 @@
 using System;
 using Autofac;
 using Obbezo.Xam.SM;
-using Obbezo.Xam.SM.Dependency;
 using Obbezo.Xam.SM.Models;
 using Obbezo.Xam.SM.Models.Context;
 using Obbezo.Xam.SM.Models.Objects.Interfaces;
-using Xamarin.Forms;
 using Xunit;
-
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace SM.Tests
 {
     /// <summary>
-    /// One started app for all tests: its container, its local database (a new file) and its
-    /// resources, which the pages and the case menu read. The coordinators keep the repository
-    /// they first get, so the app is built once.
+    /// One started app for all tests of the collection, on the console platform without a server:
+    /// its container, its local database (a new file) and its resources, which the pages and the
+    /// case menu read.
     /// </summary>
-    public class AppFixture
+    public sealed class AppFixture : IDisposable
     {
-        public App App { get; }
+        private readonly Session _session = Session.Start(withServer: false);
+
+        public App App => _session.App;
 
         public ILocalRepository Repo => AppContainer.Container.Resolve<ILocalRepository>();
-
-        public AppFixture()
-        {
-            TestPlatform.Init();
-            TestPlatform.NewDatabase();
-            DependencyService.Register<IVersionNo, TestVersionNo>();
-            App = new App();
-        }
 
         /// <summary>
         /// Stores a setting as the data download would.
@@ -47,13 +37,7 @@ namespace SM.Tests
             SMAppContext.Instance.ClearSettingsCache();
         }
 
-        public class TestVersionNo : IVersionNo
-        {
-            public string Version => "1.0";
-            public bool UpdateAvailable { get; set; }
-            public Uri UpdateLink { get; set; }
-            public string UpdateVersion { get; set; }
-        }
+        public void Dispose() => _session.Dispose();
     }
 
     [CollectionDefinition("App")]
