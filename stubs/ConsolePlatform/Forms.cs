@@ -2,8 +2,9 @@
 // Xamarin.Forms on a console, LoadApplication starts an app, Run reads commands and prints the
 // screen after each one.
 //   tap TEXT          a button, toolbar item, tab, switch, list row or anything with a tap gesture
+//                     ("N. TEXT": a check box or button in list row N)
 //   type FIELD TEXT   an entry, editor, search bar or picker by name, placeholder, automation id or label
-//                     (a FIELD with spaces goes in double quotes)
+//                     (a FIELD with spaces goes in double quotes; "N. FIELD": one in list row N)
 //   pick N            row N of the lists on screen
 //   answer TEXT       the open dialog: a button's text, or a prompt's value
 //   back              the hardware back button
@@ -133,6 +134,8 @@ namespace ConsolePlatform
                     if (tap.Tap != null) { tap.Tap(); return; }
                     var row = Find(screen.Rows, r => r.Text, rest);
                     if (row.Pick != null) { row.Pick(); return; }
+                    var inRow = screen.RowTaps.FirstOrDefault(t => string.Equals(t.Text, rest, StringComparison.OrdinalIgnoreCase));
+                    if (inRow.Tap != null) { inRow.Tap(); return; }
                     throw new InvalidOperationException("nothing to tap called '" + rest + "'");
                 case "type":
                     if (Dialogs.Top != null) throw new InvalidOperationException("a dialog is open: answer it");
@@ -152,6 +155,8 @@ namespace ConsolePlatform
                     var target = screen.Fields.FirstOrDefault(f => f.Names.Any(n => string.Equals(n, field, StringComparison.OrdinalIgnoreCase)));
                     if (target.Set == null)
                         target = screen.Fields.FirstOrDefault(f => f.Names.Any(n => n.IndexOf(field, StringComparison.OrdinalIgnoreCase) >= 0));
+                    if (target.Set == null)
+                        target = screen.RowFields.FirstOrDefault(f => f.Names.Any(n => string.Equals(n, field, StringComparison.OrdinalIgnoreCase)));
                     if (target.Set == null) throw new InvalidOperationException("no field called '" + field + "'");
                     target.Set(text);
                     return;

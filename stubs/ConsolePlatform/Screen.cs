@@ -19,6 +19,9 @@ namespace ConsolePlatform
         internal readonly List<(string Text, Action Tap)> Taps = new List<(string, Action)>();
         internal readonly List<(List<string> Names, Action<string> Set)> Fields = new List<(List<string>, Action<string>)>();
         internal readonly List<(string Text, Action Pick)> Rows = new List<(string, Action)>();
+        /// <summary>What list rows hold (check boxes, buttons, entries), named "N. name" for row N; used when nothing else has the name.</summary>
+        internal readonly List<(string Text, Action Tap)> RowTaps = new List<(string, Action)>();
+        internal readonly List<(List<string> Names, Action<string> Set)> RowFields = new List<(List<string>, Action<string>)>();
         private string _lastLabel;
 
         internal string LastLabel { set => _lastLabel = value; }
@@ -180,6 +183,7 @@ namespace ConsolePlatform
                 var inner = new Screen();
                 inner.DrawChildren(element);
                 var text = string.Join(" ", inner.Lines.Select(l => l.Trim()));
+                if (text.Length == 0) text = IconName(view);
                 if (text.Length > 0)
                 {
                     Lines.Add("  < " + text + " >");
@@ -188,6 +192,15 @@ namespace ConsolePlatform
                 }
             }
             DrawChildren(element);
+        }
+
+        /// <summary>An icon-only tap target is named by the app resource key of its glyph (e.g. BarcodeScan), else "(icon)".</summary>
+        private static string IconName(View view)
+        {
+            var glyph = view.LogicalChildren.OfType<Label>().Select(l => l.Text).FirstOrDefault(t => !string.IsNullOrEmpty(t));
+            if (glyph == null) return "";
+            var key = Application.Current?.Resources.FirstOrDefault(r => r.Value as string == glyph).Key;
+            return key ?? view.StyleId ?? view.AutomationId ?? "(icon)";
         }
 
         private void DrawChildren(Element element)
@@ -299,6 +312,9 @@ namespace ConsolePlatform
         {
             var inner = new Screen();
             inner.Draw(view);
+            var row = (Rows.Count + 1) + ". ";
+            RowTaps.AddRange(inner.Taps.Select(t => (row + t.Text, t.Tap)));
+            RowFields.AddRange(inner.Fields.Select(f => (f.Names.Select(n => row + n).ToList(), f.Set)));
             return string.Join(" | ", inner.Lines.Select(l => l.Trim()).Where(l => l.Length > 0));
         }
 

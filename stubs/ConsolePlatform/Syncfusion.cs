@@ -24,7 +24,23 @@ namespace ConsolePlatform
 
         public static void Init()
         {
-            Screen.Overlays.Add(() => SfPopupLayout.OpenLayouts.Select(l => (Element)l.PopupView));
+            Screen.Overlays.Add(() => SfPopupLayout.OpenLayouts.Where(OnVisiblePage).Select(l => (Element)l.PopupView));
+            // Back closes the popup on top, as a tap beside it does on a phone.
+            Forms.BackHandlers.Add(() =>
+            {
+                var top = SfPopupLayout.OpenLayouts.Where(OnVisiblePage).LastOrDefault();
+                top?.Dismiss();
+                return top != null;
+            });
+        }
+
+        /// <summary>A popup layout shows over its own page only while that page is shown (one on no page always).</summary>
+        private static bool OnVisiblePage(SfPopupLayout layout)
+        {
+            Element element = layout;
+            while (element != null && !(element is Page))
+                element = element.Parent;
+            return element == null || Screen.VisibleChain(Application.Current).Contains(element);
         }
 
         /// <summary>Draws a Syncfusion control; false when the element is none.</summary>
@@ -56,7 +72,7 @@ namespace ConsolePlatform
                 case SfComboBox combo:
                     var choices = (combo.DataSource ?? new object[0]).Cast<object>().ToList();
                     var names = choices.Select(c => Member(c, combo.DisplayMemberPath)).ToList();
-                    screen.AddSettable(combo, combo.Watermark, Member(combo.SelectedItem, combo.DisplayMemberPath) + (names.Count > 0 ? "  (one of: " + string.Join(" | ", names) + ")" : ""), v =>
+                    screen.AddSettable(combo, string.IsNullOrEmpty(combo.Watermark) ? combo.Text : combo.Watermark, Member(combo.SelectedItem, combo.DisplayMemberPath) + (names.Count > 0 ? "  (one of: " + string.Join(" | ", names) + ")" : ""), v =>
                     {
                         var index = names.FindIndex(n => string.Equals(n, v, StringComparison.OrdinalIgnoreCase));
                         if (index < 0) throw new InvalidOperationException("no item '" + v + "' in the list");

@@ -74,7 +74,7 @@ namespace WebApi
     /// whose names start with "_" are the server's own (an employee's "_PIN" as typed, with its
     /// leading zeros; a project item's "_JobID"; a clock-in's "_UserID" and "_End").
     /// </summary>
-    public sealed class SfdcCompanyData
+    public sealed partial class SfdcCompanyData
     {
         public int CompanyID { get; private set; }
 
@@ -97,7 +97,7 @@ namespace WebApi
             List<JObject> Records(string key) => (data[key] as JArray ?? new JArray()).OfType<JObject>().ToList();
             Dictionary<string, string> Names(string key) => data[key]?.ToObject<Dictionary<string, string>>() ?? new Dictionary<string, string>();
 
-            return new SfdcCompanyData
+            var company = new SfdcCompanyData
             {
                 CompanyID = (int)data.Long("CompanyID"),
                 Settings = Names("Settings"),
@@ -110,7 +110,12 @@ namespace WebApi
                 Employees = Records("Employees"),
                 ClockIns = Records("ClockIns")
             };
+            company.LoadOperations(data);
+            return company;
         }
+
+        /// <summary>The works orders, operations and what goes with them are read by their own file.</summary>
+        partial void LoadOperations(JObject data);
 
         /// <summary>
         /// The company's settings with the licence status of both modules, which is always the

@@ -621,9 +621,9 @@ namespace Obbezo.Xam.SFDC.ViewModels
 			// Preferences are read once here; changing them later has no effect on an already
 			// created view model.
 			EnableFullyComplete = Xamarin.Essentials.Preferences.Get("FullyComplete", false);
-			// The stored value under "DisableOperationNotes" is used directly as AddOperationNotes
-			// and as OperationNotesEnabled, and the save button is enabled only when it is false.
-			AddOperationNotes = Xamarin.Essentials.Preferences.Get("DisableOperationNotes", false);
+			// Notes can be opened and added unless "DisableOperationNotes" is set, and the save
+			// button is enabled only when they are disabled.
+			AddOperationNotes = !Xamarin.Essentials.Preferences.Get("DisableOperationNotes", false);
 
 			OperationNotesEnabled = AddOperationNotes;
 			SaveButtonEnabled = !AddOperationNotes;
@@ -634,6 +634,7 @@ namespace Obbezo.Xam.SFDC.ViewModels
 				StopPopUpHeight -= 100;
 
 			GetStopReasons();
+			GetNCTypes();
 
 			if (Timer == null)
 			{
@@ -1031,6 +1032,7 @@ namespace Obbezo.Xam.SFDC.ViewModels
 		{
 			try
 			{
+				ncToSubmit = submitNC;
 				decimal qtyToComplete = 0;
 				if (fullyComplete)
 				{
@@ -1073,6 +1075,8 @@ namespace Obbezo.Xam.SFDC.ViewModels
 			}
 		}
 
+		bool ncToSubmit;
+
 		public async void EndActivityAction(decimal qtyToComplete)
 		{
 			try
@@ -1094,6 +1098,14 @@ namespace Obbezo.Xam.SFDC.ViewModels
 						Acr.UserDialogs.ToastConfig toast = new ToastConfig("Activity Ended Succesfully");
 						toast.BackgroundColor = (Xamarin.Forms.Color)Application.Current.Resources["ObbezoGreen"];
 						UserDialogs.Instance.Toast(toast);
+						MessagingCenter.Send(Operation.SiOperationID.ToString(), "OperationEnded");
+						// A non-conformance chosen on ending is raised next, on its own page.
+						if (ncToSubmit)
+						{
+							await GetOperationDetails();
+							Device.BeginInvokeOnMainThread(() => App.PushDetailAsync(new Views.Operations.NonConformance(WorkOrder, Operation, NCTypeList)));
+							return;
+						}
 						List<ActiveOperation> activityList = new List<ActiveOperation>();
 						try
 						{
@@ -1174,7 +1186,14 @@ namespace Obbezo.Xam.SFDC.ViewModels
 					Acr.UserDialogs.ToastConfig toast = new ToastConfig("Activities Ended Succesfully");
 					toast.BackgroundColor = (Xamarin.Forms.Color)Application.Current.Resources["ObbezoGreen"];
 					UserDialogs.Instance.Toast(toast);
-					await App.PopDetailAsync();
+					MessagingCenter.Send(Operation.SiOperationID.ToString(), "OperationEnded");
+					if (submitNC)
+					{
+						await GetOperationDetails();
+						await App.PushDetailAsync(new Views.Operations.NonConformance(WorkOrder, Operation, NCTypeList));
+					}
+					else
+						await App.PopDetailAsync();
 				}
 			}
 			catch (Exception ex)
@@ -1199,6 +1218,9 @@ namespace Obbezo.Xam.SFDC.ViewModels
 				{
 					NCAttributeList types = await DataService.GetNCTypes(currentUser);
 					NCTypeList = types;
+					// A non-conformance can be raised when the server offers types, under the list's name.
+					NCEnabled = types?.ListValues?.Count > 0;
+					NCButtonText = types?.ListName;
 
 				}, "Collecting NC Types...");
 
@@ -1336,6 +1358,7 @@ namespace Obbezo.Xam.SFDC.ViewModels
 		{
 			// Using the machine group hides the single-machine dropdown and shrinks the stack from
 			// 100 to 50.
+			UseMachineGroup = value;
 			ShowMachineDropDown = !value;
 			if (value)
 				OperationMachineStackHeight = 50;

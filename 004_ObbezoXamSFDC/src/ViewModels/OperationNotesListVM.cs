@@ -25,6 +25,11 @@ namespace Obbezo.Xam.SFDC.ViewModels
         public List<OperationNote> OperationNotes { get { return _operationnotes; } set { if (object.Equals(OperationNotes, value)) { return; } _operationnotes = value; OnPropertyChanged(); } }
 
         /// <summary>
+        /// Notes can be added unless the server setting "DisableOperationNotes" is on
+        /// </summary>
+        public bool AddOperationNotes => !Xamarin.Essentials.Preferences.Get("DisableOperationNotes", false);
+
+        /// <summary>
         /// View model for <see cref="Views.OperationNotesList"/>
         /// </summary>
         /// <param name="ds">Api Data service</param>

@@ -90,7 +90,7 @@ namespace Obbezo.Xam.SFDC.Views
             {
                 // The reload runs later on each "OperationEnded" message, so exceptions thrown
                 // inside it are not caught by the surrounding try.
-                MessagingCenter.Subscribe<string>("", "OperationEnded", async (info) =>
+                MessagingCenter.Subscribe<string>(this, "OperationEnded", async (info) =>
                 {
                     await ViewModel.LoadData();
                 });

@@ -30,6 +30,7 @@ namespace Obbezo.Xam.SFDC.Views
                 Title.Placeholder = "Title is required";
                 Title.PlaceholderColor = Color.Red;
                 Title.Focus();
+                return;
             }
 
             ViewModel.SaveOperationNote();
