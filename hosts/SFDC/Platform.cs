@@ -1,6 +1,6 @@
 // The platform services an SFDC head supplies through DependencyService, for this console: the
-// database file, the device's id, the app's version, sound, and a Bluetooth radio that finds no
-// scanner.
+// database file, the device's id, the app's version, sound, and Bluetooth without a radio: the
+// scanners the console user has paired, by name.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -54,13 +54,50 @@ namespace Obbezo.Xam.SFDC.Host
         }
     }
 
-    /// <summary>No Bluetooth radio here: no paired devices, and nothing to connect to.</summary>
+    /// <summary>
+    /// No Bluetooth radio here. The devices paired with this machine are the scanners the console
+    /// user names, one a line, in bluetooth-paired.txt in the data folder (none until then).
+    /// Connecting a paired one makes it the attached scanner, told to the app as a phone's scanner
+    /// service tells it: AppState first, then "ScannerAttached" / "ScannerDetached" with the
+    /// device name as sender.
+    /// </summary>
     internal class NoBluetooth : Classses.IBluetoothHandler
     {
-        public void Start(string name) => ConsolePlatform.Dialogs.Notice("bluetooth: no device '" + name + "' in range");
+        private readonly string _pairedFile;
+        private string _connected;
 
-        public Task Cancel() => Task.CompletedTask;
+        public NoBluetooth(string dataFolder) { _pairedFile = Path.Combine(dataFolder, "bluetooth-paired.txt"); }
 
-        public IEnumerable<BluetoothDevice> GetDevices(bool suppressExceptions = true) => Enumerable.Empty<BluetoothDevice>();
+        private List<string> Paired() =>
+            File.Exists(_pairedFile) ? File.ReadAllLines(_pairedFile).Select(l => l.Trim()).Where(l => l.Length > 0).Distinct().ToList() : new List<string>();
+
+        public void Start(string name)
+        {
+            if (!Paired().Contains(name))
+            {
+                ConsolePlatform.Dialogs.Notice("bluetooth: no device '" + name + "' in range");
+                return;
+            }
+            if (_connected != null && _connected != name)
+                Cancel();
+            _connected = name;
+            Classses.AppState.ScannerAttached = true;
+            Xamarin.Forms.MessagingCenter.Send<object>(name, "ScannerAttached");
+        }
+
+        public Task Cancel()
+        {
+            if (_connected != null)
+            {
+                var name = _connected;
+                _connected = null;
+                Classses.AppState.ScannerAttached = false;
+                Xamarin.Forms.MessagingCenter.Send<object>(name, "ScannerDetached");
+            }
+            return Task.CompletedTask;
+        }
+
+        public IEnumerable<BluetoothDevice> GetDevices(bool suppressExceptions = true) =>
+            Paired().Select(name => new BluetoothDevice { Name = name, IsConnected = name == _connected }).ToList();
     }
 }

@@ -29,7 +29,7 @@ namespace Obbezo.Xam.SFDC.Host
             DependencyService.RegisterSingleton<Models.Interfaces.IDeviceInfo>(new DeviceId(dataFolder));
             DependencyService.RegisterSingleton<Dependency.IVersionNo>(new VersionNo());
             DependencyService.RegisterSingleton<Dependency.IAudio>(new Speaker());
-            DependencyService.RegisterSingleton<Classses.IBluetoothHandler>(new NoBluetooth());
+            DependencyService.RegisterSingleton<Classses.IBluetoothHandler>(new NoBluetooth(dataFolder));
 
             var app = ConsoleForms.Invoke(() => new App());
             ConsoleForms.LoadApplication(app);

@@ -268,7 +268,7 @@ namespace ConsolePlatform
                     for (var i = 0; i < group.Count; i++)
                     {
                         var gi = g; var ii = i; var cell = group[i];
-                        AddRow(CellText(cell), () => list.NotifyRowTapped(gi, ii, cell));
+                        AddRow(CellText(cell), () => { list.NotifyRowTapped(gi, ii, cell); FireCellTaps(cell); });
                     }
                 }
             }
@@ -277,10 +277,17 @@ namespace ConsolePlatform
                 for (var i = 0; i < templated.Count; i++)
                 {
                     var index = i; var cell = templated[i];
-                    AddRow(CellText(cell), () => list.NotifyRowTapped(index, cell));
+                    AddRow(CellText(cell), () => { list.NotifyRowTapped(index, cell); FireCellTaps(cell); });
                 }
             }
             if (list.Footer is View footer) Draw(footer);
+        }
+
+        /// <summary>A tap on a row also reaches the tap gestures of its cell's view, as a touch does.</summary>
+        private static void FireCellTaps(Cell cell)
+        {
+            if (cell is ViewCell vc && vc.View != null)
+                foreach (var tap in TapGesturesBelow(vc.View)) Fire(tap.Gesture, tap.View);
         }
 
         private string CellText(Cell cell)

@@ -25,6 +25,13 @@ namespace ConsolePlatform
         public static void Init()
         {
             Screen.Overlays.Add(() => SfPopupLayout.OpenLayouts.Select(l => (Element)l.PopupView));
+            // The back button closes the popup layout open on top, as on a phone.
+            Forms.BackHandlers.Add(() =>
+            {
+                var top = SfPopupLayout.OpenLayouts.LastOrDefault();
+                top?.Dismiss();
+                return top != null;
+            });
         }
 
         /// <summary>Draws a Syncfusion control; false when the element is none.</summary>

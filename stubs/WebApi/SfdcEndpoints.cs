@@ -68,6 +68,7 @@ namespace WebApi
             var jobCosting = app.MapGroup("/api/SFDCJobCosting");
             Get(jobCosting, "/GetProjects", SfdcCall.NoLogin, c => c.Data.GetProjects());
             Get(jobCosting, "/GetProjectItems", SfdcCall.NoLogin, c => c.Data.GetProjectItems(c.Call.QueryLong("projectID")));
+            SfdcJobCostingEndpoints.Map(app);
 
             var operations = app.MapGroup("/api/SFDCOperations");
             Get(operations, "/GetStopReasons", SfdcCall.LoggedIn, c => c.Data.StopReasons);

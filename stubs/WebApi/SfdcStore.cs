@@ -74,7 +74,7 @@ namespace WebApi
     /// whose names start with "_" are the server's own (an employee's "_PIN" as typed, with its
     /// leading zeros; a project item's "_JobID"; a clock-in's "_UserID" and "_End").
     /// </summary>
-    public sealed class SfdcCompanyData
+    public sealed partial class SfdcCompanyData
     {
         public int CompanyID { get; private set; }
 
@@ -100,6 +100,7 @@ namespace WebApi
             return new SfdcCompanyData
             {
                 CompanyID = (int)data.Long("CompanyID"),
+                Seed = data,
                 Settings = Names("Settings"),
                 Locations = Names("Locations"),
                 Reasons = Names("Reasons"),
@@ -161,7 +162,7 @@ namespace WebApi
 
         /// <summary>The projects not yet completed.</summary>
         public JArray GetProjects() =>
-            new JArray(Projects.Where(p => !string.Equals(p.Str("s"), "Completed", StringComparison.OrdinalIgnoreCase)));
+            new JArray(Projects.Where(p => !string.Equals(p.Str("s"), "Complete", StringComparison.OrdinalIgnoreCase)));
 
         /// <summary>The items of a project, each with the server's current time.</summary>
         public JArray GetProjectItems(long projectID)

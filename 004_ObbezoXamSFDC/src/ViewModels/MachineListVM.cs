@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Obbezo.Xam.SFDC.Classses;
 using Obbezo.Xam.SFDC.Models.Context;
@@ -35,13 +36,20 @@ namespace Obbezo.Xam.SFDC.ViewModels
         }
         
         /// <summary>
-        /// Only resets the list to empty; IsLoading is set and cleared with no awaited work between
-        /// them.
+        /// Collects every machine (no operation: 0); a failed load leaves the list empty.
         /// </summary>
         public async Task CollectMachineList()
         {
             IsLoading = true;
             MachineList = new List<ObbezoMachine>();
+            try
+            {
+                MachineList = await DataService.GetMachines(0);
+            }
+            catch (Exception)
+            {
+                RequestAlert("Machines Error", "Unable to collect machines. Check connection and try again.", "OK", null);
+            }
             IsLoading = false;
         }
 
@@ -55,11 +63,19 @@ namespace Obbezo.Xam.SFDC.ViewModels
         }
 
         /// <summary>
-        /// Part of IScanHandler; any scan delivered to this view model throws.
+        /// A scanned machine or machine group reference narrows the collected machines to it.
         /// </summary>
-        public Task HandleScan(Models.Infrastructure.Barcode barcode)
+        public async Task HandleScan(Models.Infrastructure.Barcode barcode)
         {
-            throw new NotImplementedException();
+            await CollectMachineList();
+            var scanned = MachineList.Where(m => string.Equals(m.Reference, barcode.Value, StringComparison.OrdinalIgnoreCase)
+                || string.Equals(m.MachineGroupReference, barcode.Value, StringComparison.OrdinalIgnoreCase)).ToList();
+            if (scanned.Count == 0)
+            {
+                RequestAlert("Scan Warning", "Unable to find a machine with reference: " + barcode.Value, "OK", null);
+                return;
+            }
+            MachineList = scanned;
         }
     }
 }

@@ -503,7 +503,7 @@ namespace Obbezo.Xam.SFDC.Views
                 label.SetValue(Xamarin.Forms.Grid.RowSpanProperty, 2);
                 // This label shares the bar's cell and row span and is added after it, so it is
                 // drawn on top of the bar and centred on it.
-                label.SetBinding(Xamarin.Forms.Label.TextProperty, "SequenceNo");
+                label.SetBinding(Xamarin.Forms.Label.TextProperty, "Sequence");
                 label.Style = (Xamarin.Forms.Style)FindResource("LabelWhiteMediumFieldStyle");
                 label.HorizontalOptions = Xamarin.Forms.LayoutOptions.Center;
                 label.VerticalOptions = Xamarin.Forms.LayoutOptions.Center;
@@ -528,14 +528,11 @@ namespace Obbezo.Xam.SFDC.Views
                 label2 = new Xamarin.Forms.Label();
                 label2.SetValue(Xamarin.Forms.Grid.RowProperty, 0);
                 label2.SetValue(Xamarin.Forms.Grid.ColumnProperty, 2);
-                // The format applies only to the text. The colour on the next binding comes from a
-                // different path.
+                // The format applies only to the text.
                 label2.SetBinding(Xamarin.Forms.Label.TextProperty, "DueDate", stringFormat: "{0:dd/MM/yyyy}");
                 label2.Style = (Xamarin.Forms.Style)FindResource("LabelGreyFieldStyle");
-                // This path is resolved against each card's binding context. It needs an
-                // OperationHeader property there, unlike the sibling bindings, which read
-                // SequenceNo, ID, DueDate and Description directly.
-                label2.SetBinding(Xamarin.Forms.Label.TextColorProperty, "OperationHeader.DateBG");
+                // Like the sibling bindings, this reads the card's header directly.
+                label2.SetBinding(Xamarin.Forms.Label.TextColorProperty, "DateBG");
                 label2.HorizontalOptions = Xamarin.Forms.LayoutOptions.End;
                 label2.VerticalOptions = Xamarin.Forms.LayoutOptions.Center;
                 // The right margin of 10 matches the description's right margin, so the date and
@@ -679,7 +676,7 @@ namespace Obbezo.Xam.SFDC.Views
                     Style = (Xamarin.Forms.Style)FindResource("LabelGreyFieldStyle")
                 };
                 __label3.SetBinding(Xamarin.Forms.Label.TextProperty, "DueDate", stringFormat: "{0:dd/MM/yyyy}");
-                __label3.SetBinding(Xamarin.Forms.Label.TextColorProperty, "SubOperation.DateBG");
+                __label3.SetBinding(Xamarin.Forms.Label.TextColorProperty, "DateBG");
                 var __label4 = new Xamarin.Forms.Label{
                     Margin = new Xamarin.Forms.Thickness(10, 0, 10, 0),
                     HorizontalOptions = Xamarin.Forms.LayoutOptions.StartAndExpand,

@@ -13,7 +13,7 @@ using Xamarin.Forms.Xaml;
 namespace Obbezo.Xam.SFDC.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class MachineList : ViewPage<MachineListVM>
+    public partial class MachineList : ViewPage<MachineListVM>, Classses.IScanHandler
     {
         /// <summary>
         /// Set from the sender on each text change, so FilterContacts reads whichever search bar
@@ -77,6 +77,9 @@ namespace Obbezo.Xam.SFDC.Views
             }
            
         }
+
+        public System.Threading.Tasks.Task HandleScan(Models.Infrastructure.Barcode barcode) => ViewModel.HandleScan(barcode);
+
         protected override async void OnAppearing()
         {
             try
