@@ -281,7 +281,7 @@ namespace ConsolePlatform
                     for (var i = 0; i < group.Count; i++)
                     {
                         var gi = g; var ii = i; var cell = group[i];
-                        AddRow(CellText(cell), () => list.NotifyRowTapped(gi, ii, cell));
+                        AddRow(CellText(cell), () => { list.NotifyRowTapped(gi, ii, cell); FireCellTaps(cell); });
                         AddContextActions(cell);
                     }
                 }
@@ -291,7 +291,7 @@ namespace ConsolePlatform
                 for (var i = 0; i < templated.Count; i++)
                 {
                     var index = i; var cell = templated[i];
-                    AddRow(CellText(cell), () => list.NotifyRowTapped(index, cell));
+                    AddRow(CellText(cell), () => { list.NotifyRowTapped(index, cell); FireCellTaps(cell); });
                     AddContextActions(cell);
                 }
             }
@@ -306,6 +306,13 @@ namespace ConsolePlatform
             Lines[Lines.Count - 1] += "  (hold: " + string.Join(" | ", actions.Select(a => a.Text)) + ")";
             foreach (var action in actions)
                 Taps.Add((action.Text + " " + Rows.Count, () => ((IMenuItemController)action).Activate()));
+        }
+
+        /// <summary>A tap on a row also reaches the tap gestures of its cell's view, as a touch does.</summary>
+        private static void FireCellTaps(Cell cell)
+        {
+            if (cell is ViewCell vc && vc.View != null)
+                foreach (var tap in TapGesturesBelow(vc.View)) Fire(tap.Gesture, tap.View);
         }
 
         private string CellText(Cell cell)

@@ -34,7 +34,8 @@ namespace WebApi
                 c.Data.FindOperation(c.Call.Query("barcode")) is JObject op ? c.Data.OperationDetails(op) : new JObject());
             Get(operations, "/GetOperationDetails", c =>
                 c.Data.OperationDetails(c.Data.FindOperation(c.Call.Query("barcode")) ?? throw ApiError.NotFound($"No operation has the barcode '{c.Call.Query("barcode")}'.")));
-            Get(operations, "/GetMachines", c => c.Data.MachinesOf(c.Data.OperationOr404(c.Call.QueryLong("operationID"))));
+            Get(operations, "/GetMachines", c => c.Call.QueryLong("operationID") == 0
+                ? c.Data.GetMachines(0) : c.Data.MachinesOf(c.Data.OperationOr404(c.Call.QueryLong("operationID"))));
             Post(operations, "/PostOperationActivity", c => c.Data.PostActivities(new List<JObject> { c.Call.BodyObject }, false, false));
             Post(operations, "/PostOperationsListActivity", c => c.Data.PostActivities(BodyList(c), false, false));
             Post(operations, "/PostMultipleOperationsActivity", c =>

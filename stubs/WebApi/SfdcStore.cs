@@ -100,6 +100,7 @@ namespace WebApi
             var company = new SfdcCompanyData
             {
                 CompanyID = (int)data.Long("CompanyID"),
+                Seed = data,
                 Settings = Names("Settings"),
                 Locations = Names("Locations"),
                 Reasons = Names("Reasons"),
@@ -166,7 +167,7 @@ namespace WebApi
 
         /// <summary>The projects not yet completed.</summary>
         public JArray GetProjects() =>
-            new JArray(Projects.Where(p => !string.Equals(p.Str("s"), "Completed", StringComparison.OrdinalIgnoreCase)));
+            new JArray(Projects.Where(p => !string.Equals(p.Str("s"), "Complete", StringComparison.OrdinalIgnoreCase)));
 
         /// <summary>The items of a project, each with the server's current time.</summary>
         public JArray GetProjectItems(long projectID)
