@@ -398,6 +398,7 @@ namespace Obbezo.Xam.SM.Models.UoW
             transContext.ClearTable<TravelAppointment>();
             transContext.ClearTable<CaseUsedStock>();
             transContext.ClearTable<WarehouseItemLevel>();
+            transContext.ClearTable<WarehouseTraceableItem>();
             transContext.ClearTable<WorkAppointment>();
             transContext.ClearTable<Attachment>();
             transContext.ClearTable<CaseAllocatedTraceableItem>();                                         

@@ -90,7 +90,7 @@ namespace Obbezo.Xam.SM.ViewModels
                 // Only items with a quantity above zero are returned to the caller.
                 ReturnAction?.Invoke(Selection, ListItems.Where(c => c.QuantitySelected > 0).ToList());
             }
-        }, (nothing) => ValidSelection);
+        }, (nothing) => ValidSelection, this);
 
         public override string LoadingMessage => "Loading Serial Items";
 

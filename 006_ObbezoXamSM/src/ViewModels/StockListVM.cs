@@ -271,7 +271,7 @@ namespace Obbezo.Xam.SM.ViewModels
             }
             else
             {
-                return LocalRepo.QueryList<WarehouseItemLevel>().OrderBy(c => c.StockItem.Code);
+                return LocalRepo.QueryList<WarehouseItemLevel>(null, true).OrderBy(c => c.StockItem.Code);
             }
         }
 

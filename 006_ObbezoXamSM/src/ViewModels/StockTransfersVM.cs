@@ -60,7 +60,7 @@ namespace Obbezo.Xam.SM.ViewModels
         protected override Task<IEnumerable<StockTransfer>> LoadDataInternal()
         {
             return Task.FromResult<IEnumerable<StockTransfer>>(
-                LocalRepo.QueryList<StockTransfer>().OrderBy(c => c.RelevantDate)
+                LocalRepo.QueryList<StockTransfer>(null, true).OrderBy(c => c.RelevantDate)
             );
         }
 

@@ -22,7 +22,7 @@ namespace Obbezo.Xam.SM.Views
             // DenyWarehouseChanges to false.
             ViewModel.DenyWarehouseChanges = !allowWarehouseSelection;
             ViewModel.ItemSelectedAction = tapAction;
-            ViewModel.HideZeroQuantity = showItemsWithoutFreeStock;
+            ViewModel.HideZeroQuantity = !showItemsWithoutFreeStock;
         }
 
         protected override void OnAppearing()

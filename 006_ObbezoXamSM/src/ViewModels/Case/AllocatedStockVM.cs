@@ -128,7 +128,7 @@ namespace Obbezo.Xam.SM.ViewModels.Case
                 {
                     List<string> options = new List<string>();
                     // The "|| true" makes this condition always true, so both add options are
-                    // offered whatever AllowDirectAdd is set to.
+                    // offered whatever AllowFoundStock is set to.
                     if (SMAppContext.Instance.GetSettingValue<bool>(AppSettings.AllowFoundStock) || true)
                     {
                         MessagingService.Current.SendMessage("DisplayBlockingQuestion", new MessagingServiceChoice()
@@ -497,7 +497,7 @@ namespace Obbezo.Xam.SM.ViewModels.Case
                                     RequestAlert("Not Found", "Stock Transfer not found. It may be associated with another user and therefore cannot be received by you.", "OK", SMSoundPlayer.Sounds.Error);
                                     break;
                                 }
-                                StockTransfer transfer = LocalRepo.SingleOrDefault<StockTransfer>(c => c.StockTransferID == item.StockTransferItem.StockTransferID);
+                                StockTransfer transfer = LocalRepo.SingleOrDefault<StockTransfer>(c => c.StockTransferID == item.StockTransferItem.StockTransferID, true);
                                 if (transfer == null)
                                 {
                                     RequestAlert("Error", $"Transfer with ID {item.StockTransferItem.StockTransferID} not found.", "OK", SMSoundPlayer.Sounds.Error);
@@ -558,12 +558,12 @@ namespace Obbezo.Xam.SM.ViewModels.Case
 
         protected override async Task<IEnumerable<CaseAllocatedStock>> LoadDataInternal()
         {
-            // The setting is re-read on every load, so changes to AllowDirectAdd show up the next
+            // The setting is re-read on every load, so changes to AllowFoundStock show up the next
             // time the list refreshes.
             AllowAllocatingAndFoundStock = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.AllowFoundStock);
             // Only stock allocated to this appointment's case is listed. Filtering is applied
             // afterwards by FilterList.
-            return LocalRepo.QueryList<CaseAllocatedStock>(c => c.SiSMCaseID == Appointment.SiSMCaseID);
+            return LocalRepo.QueryList<CaseAllocatedStock>(c => c.SiSMCaseID == Appointment.SiSMCaseID, true);
         }
     }
 }

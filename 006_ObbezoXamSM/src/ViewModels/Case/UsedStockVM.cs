@@ -69,7 +69,7 @@ namespace Obbezo.Xam.SM.ViewModels.Case
 
         public ICommand DeleteUsedPartCommand => new Command<CaseUsedStock>(async (item) =>
         {
-            // Only usage that still has a pending PartUsed sync item can be reversed; once the
+            // Only usage that still has a pending UseStock sync item can be reversed; once the
             // sync item is gone, the usage is treated as already synced.
             var syncItem = LocalRepo.SingleOrDefault<SyncItem>(c => c.Type == SyncItem.SyncType.UseStock && c.ForeignID == item.CaseUsedStockID, false);
             if (syncItem == null)
@@ -200,10 +200,10 @@ namespace Obbezo.Xam.SM.ViewModels.Case
             if (CaseEquipment == null)
             {
                 return LocalRepo.QueryList<CaseUsedStock>(c =>
-                    c.SiSMCaseID == Appointment.SiSMCaseID);
+                    c.SiSMCaseID == Appointment.SiSMCaseID, true);
             }
             return LocalRepo.QueryList<CaseUsedStock>(c =>
-                c.SiSMCaseID == Appointment.SiSMCaseID && c.EquipmentCaseID == CaseEquipment.EquipmentCaseID);
+                c.SiSMCaseID == Appointment.SiSMCaseID && c.EquipmentCaseID == CaseEquipment.EquipmentCaseID, true);
         }
     }
 }

@@ -59,11 +59,19 @@ namespace Obbezo.Xam.SM.Models.Objects.Stock
             }
         }
 
+        /// <summary>
+        /// Selecting a serial picks one unit of it (unless some is picked already); clearing it
+        /// picks none.
+        /// </summary>
         [Ignore, JsonIgnore]
         public bool IsSelected
         {
             get => _isSelected;
-            set => SetProperty(ref _isSelected, value);
+            set
+            {
+                if (SetProperty(ref _isSelected, value))
+                    QuantitySelected = value ? Math.Max(QuantitySelected, 1) : 0;
+            }
         }
 
         /// <summary>

@@ -26,12 +26,13 @@ namespace Obbezo.Xam.SM.Models.Objects.Stock
         }
 
         /// <summary>
-        /// The level's stored serials with nothing selected yet; an unallocated-only list offers
-        /// just the free quantity of each.
+        /// The level's serials (those it came with, as another warehouse's level read from the
+        /// server does, else the stored ones) with nothing selected yet; an unallocated-only list
+        /// offers just the free quantity of each.
         /// </summary>
         public List<WarehouseTraceableItem> GetSerials(WarehouseItemLevel level, IncludeAllocatedEnum include, string caseNumber)
         {
-            var serials = repo.QueryList<WarehouseTraceableItem>(c => c.WarehouseItemID == level.WarehouseItemID);
+            var serials = level.Serials?.ToList() ?? repo.QueryList<WarehouseTraceableItem>(c => c.WarehouseItemID == level.WarehouseItemID);
             foreach (var serial in serials)
                 serial.QuantitySelected = 0;
             if (include == IncludeAllocatedEnum.UnallocatedOnly)
