@@ -30,7 +30,13 @@ namespace ConsolePlatform
                 lock (_shown)
                     if (_shown.TryGetValue(pending, out var dialog)) { _shown.Remove(pending); Dialogs.Close(dialog); }
             };
-            ToastNotificatorImplementation.Shown += toast => Dialogs.Notice(string.Join(": ", new[] { toast.Title, toast.Description }.Where(t => !string.IsNullOrEmpty(t))));
+            // A toast is printed once as a notice, and that is all of its showing: it closes at once
+            // rather than keep the app's work waiting for its time to pass.
+            ToastNotificatorImplementation.Shown += toast =>
+            {
+                Dialogs.Notice(string.Join(": ", new[] { toast.Title, toast.Description }.Where(t => !string.IsNullOrEmpty(t))));
+                toast.Dismiss();
+            };
             Screen.Overlays.Add(() => PopupNavigation.Instance.PopupStack);
             Forms.BackHandlers.Add(() =>
             {
@@ -44,6 +50,10 @@ namespace ConsolePlatform
             CrossMedia.PickPhotoPath = () => AskPath("Gallery", "path of the photo file");
             CrossMedia.PickVideoPath = () => AskPath("Gallery", "path of the video file");
             CrossFilePicker.PickFilePath = () => AskPath("Files", "path of the file");
+            // A scanner page (however often the app polls its camera) or a popup page pushed as a
+            // modal page on top waits for what the user types.
+            Forms.WaitingForUser.Add(() => Screen.VisibleChain(Application.Current).LastOrDefault() is ZXingScannerPage
+                || Application.Current?.NavigationProxy?.ModalStack?.LastOrDefault() is Rg.Plugins.Popup.Pages.PopupPage);
         }
 
         private static void ShowUserDialog(PendingDialog pending)

@@ -3,7 +3,8 @@
 // foreign keys are taken from the related entity before the row is written. The children of a
 // OneToMany get this entity's key in their foreign key; with recursive, children of a CascadeInsert
 // relationship are inserted (with their own children), otherwise only their foreign key column is
-// updated. Read-only relationships change no foreign key.
+// updated. Read-only relationships change no foreign key. When replacing, a row whose
+// autoincrement key is still unset is inserted as a new row.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -62,7 +63,7 @@ namespace SQLiteNetExtensions.Extensions
                     conn.InsertWithChildrenRecursive(relationship.Property.GetValue(element), true, written, replace);
 
             PrepareRow(conn, element);
-            if (replace)
+            if (replace && !HasUnsetAutoIncrementKey(conn, element))
                 conn.InsertOrReplace(element);
             else
                 conn.Insert(element);
@@ -144,6 +145,13 @@ namespace SQLiteNetExtensions.Extensions
             conn.Execute(unlink, new[] { key }.Concat(childKeys).ToArray());
             foreach (var value in childKeys)
                 conn.Execute($"update \"{table}\" set \"{column}\" = ? where \"{keyColumn}\" = ?", key, value);
+        }
+
+        /// <summary>A row whose key the table numbers itself and which has none yet is new: it is inserted, never put in place of row 0.</summary>
+        private static bool HasUnsetAutoIncrementKey(SQLiteConnection conn, object element)
+        {
+            var pk = conn.GetMapping(element.GetType()).PK;
+            return pk != null && pk.IsAutoInc && Convert.ToInt64(pk.GetValue(element) ?? 0L) == 0;
         }
 
         private static List<object> Children(object element, Relationship relationship) =>
