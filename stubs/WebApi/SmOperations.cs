@@ -405,8 +405,9 @@ namespace WebApi
         {
             var allocationID = body.Long("SiSMStockAvailableForCaseID");
             var guid = body.Str("GUID");
-            var allocation = AllocatedStock.FirstOrDefault(a => allocationID != 0 && a.Long("CaseAllocatedStockID") == allocationID)
-                ?? AllocatedStock.FirstOrDefault(a => guid != null && a.Str("GUID") == guid)
+            // The GUID first: stock the app allocated itself carries a number of the phone's own.
+            var allocation = AllocatedStock.FirstOrDefault(a => guid != null && a.Str("GUID") == guid)
+                ?? AllocatedStock.FirstOrDefault(a => allocationID != 0 && a.Long("CaseAllocatedStockID") == allocationID)
                 ?? throw ApiError.NotFound($"Allocated stock {allocationID} was not found.");
             if (body.Long("SiJCEmpID") != 0)
                 RequireSelf(user, body.Long("SiJCEmpID"));
