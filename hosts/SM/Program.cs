@@ -31,10 +31,13 @@ namespace Obbezo.Xam.SM.Host
             DependencyService.RegisterSingleton<Models.Dependency.IDeviceInfo>(new DeviceId(dataFolder));
             DependencyService.RegisterSingleton<Dependency.IVersionNo>(new VersionNo());
 
-            FormsToolkit.MessagingService.Current.Subscribe("StartTrackingLocation", service =>
+            // The phone's tracking service logs each position it gets; this console has one, the
+            // position OBBEZO_LOCATION gives, logged once when tracking starts.
+            FormsToolkit.MessagingService.Current.Subscribe("StartTrackingLocation", async service =>
             {
-                if (DeviceFeatures.Geolocation.ShouldTrack)
-                    ConsolePlatform.Dialogs.Notice("location tracking: this console has no GPS; positions come from OBBEZO_LOCATION");
+                if (!DeviceFeatures.Geolocation.ShouldTrack) return;
+                ConsolePlatform.Dialogs.Notice("location tracking: this console has no GPS; positions come from OBBEZO_LOCATION");
+                await DeviceFeatures.Geolocation.ManualUpdateLocation();
             });
 
             var app = ConsoleForms.Invoke(() => new App());

@@ -9,6 +9,7 @@
 //   answer TEXT       the open dialog: a button's text, or a prompt's value
 //   back              the hardware back button
 //   menu              shows or hides the master page
+//   network off|on    the phone loses or regains its network
 //   quit
 using System;
 using System.Collections.Generic;
@@ -176,8 +177,12 @@ namespace ConsolePlatform
                     var flyout = chain.OfType<FlyoutPage>().FirstOrDefault() ?? app.MainPage as FlyoutPage;
                     if (flyout != null) { flyout.IsPresented = !flyout.IsPresented; return; }
                     throw new InvalidOperationException("this screen has no menu");
+                case "network":
+                    if (rest != "off" && rest != "on") throw new InvalidOperationException("network off or network on");
+                    Xamarin.Essentials.Connectivity.Change(rest == "on" ? Xamarin.Essentials.NetworkAccess.Internet : Xamarin.Essentials.NetworkAccess.None);
+                    return;
                 default:
-                    throw new InvalidOperationException("unknown command '" + verb + "': tap, type, pick, answer, back, menu, quit");
+                    throw new InvalidOperationException("unknown command '" + verb + "': tap, type, pick, answer, back, menu, network, quit");
             }
         }
 

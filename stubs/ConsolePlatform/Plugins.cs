@@ -108,9 +108,26 @@ namespace ConsolePlatform
         }
 
         /// <summary>A signature typed into a pad is drawn as one stroke across it, a point a letter.</summary>
+        private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<SignaturePadView, object> _laidOut =
+            new System.Runtime.CompilerServices.ConditionalWeakTable<SignaturePadView, object>();
+
+        private static readonly System.Reflection.PropertyInfo PlatformEnabled = typeof(VisualElement).GetProperty("IsPlatformEnabled",
+            System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
+
         internal static bool Sign(Element element, Screen screen)
         {
             if (!(element is SignaturePadView pad)) return false;
+            // A phone lays the pad out when it is first shown; a console never lays out.
+            if (pad.Width <= 0 && !_laidOut.TryGetValue(pad, out _))
+            {
+                _laidOut.Add(pad, pad);
+                Device.BeginInvokeOnMainThread(() =>
+                {
+                    foreach (var view in new[] { pad, pad.Content }.Where(v => v != null))
+                        PlatformEnabled.SetValue(view, true);
+                    pad.Layout(new Rectangle(0, 0, 300, 100));
+                });
+            }
             var blank = pad.Strokes == null || !pad.Strokes.Any();
             screen.AddSettable(pad, "signature", blank ? "" : "(signed)", text =>
                 pad.AddStroke(text.Select((c, i) => new Point(10 + i * 12, 20 + c % 17))));

@@ -20,6 +20,8 @@ namespace ConsolePlatform
         internal readonly List<(List<string> Names, Action<string> Set)> Fields = new List<(List<string>, Action<string>)>();
         internal readonly List<(string Text, Action Pick)> Rows = new List<(string, Action)>();
         private string _lastLabel;
+        // Labels already drawn as the name of the switch before them.
+        private readonly HashSet<Label> _namingLabels = new HashSet<Label>();
 
         internal string LastLabel { set => _lastLabel = value; }
 
@@ -126,6 +128,18 @@ namespace ConsolePlatform
             switch (element)
             {
                 case Label label:
+                    if (_namingLabels.Contains(label)) return;
+                    if (label.FontFamily?.IndexOf("icons", StringComparison.OrdinalIgnoreCase) >= 0)
+                    {
+                        // A picture drawn from an icon font: only a tappable one is shown.
+                        if (label.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
+                        {
+                            var icon = IconCaption();
+                            Lines.Add("  < " + icon + " >");
+                            AddTapGestures(label, icon);
+                        }
+                        return;
+                    }
                     var text = OneLine(label.FormattedText?.ToString() ?? label.Text ?? "");
                     if (text.Length > 0)
                     {
@@ -135,7 +149,7 @@ namespace ConsolePlatform
                     }
                     return;
                 case Button button:
-                    var caption = OneLine(button.Text ?? "") is var shown && shown.Length > 0 ? shown : button.StyleId ?? button.AutomationId ?? "(icon)";
+                    var caption = OneLine(button.Text ?? "") is var shown && shown.Length > 0 ? shown : button.StyleId ?? button.AutomationId ?? IconCaption();
                     Lines.Add("  [ " + caption + " ]" + (button.IsEnabled ? "" : " (disabled)"));
                     if (button.IsEnabled) Taps.Add((caption, () => button.SendClicked()));
                     return;
@@ -150,6 +164,7 @@ namespace ConsolePlatform
                     AddField(search, search.Placeholder, search.Text, v => { search.Text = v; ((ISearchBarController)search).OnSearchButtonPressed(); });
                     return;
                 case Switch toggle:
+                    NameByLabelAfter(toggle);
                     AddToggle(toggle, toggle.IsToggled, () => toggle.IsToggled = !toggle.IsToggled);
                     return;
                 case CheckBox check:
@@ -159,10 +174,10 @@ namespace ConsolePlatform
                     DrawPicker(picker);
                     return;
                 case DatePicker date:
-                    AddField(date, "date", date.Date.ToString("yyyy-MM-dd"), v => { if (DateTime.TryParse(v, out var d)) date.Date = d; });
+                    AddField(date, "date", date.Date.ToString("yyyy-MM-dd"), v => { if (DateTime.TryParse(v, out var d)) date.Date = d; }, _lastLabel + " date");
                     return;
                 case TimePicker time:
-                    AddField(time, "time", time.Time.ToString(@"hh\:mm"), v => { if (TimeSpan.TryParse(v, out var t)) time.Time = t; });
+                    AddField(time, "time", time.Time.ToString(@"hh\:mm"), v => { if (TimeSpan.TryParse(v, out var t)) time.Time = t; }, _lastLabel + " time");
                     return;
                 case ActivityIndicator busy:
                     if (busy.IsRunning) Lines.Add("  (busy)");
@@ -214,7 +229,7 @@ namespace ConsolePlatform
             var click = type.GetMethod("SendClicked", Type.EmptyTypes);
             if (click != null && !(element is Layout))
             {
-                var caption = text ?? element.StyleId ?? "(icon)";
+                var caption = text ?? element.StyleId ?? IconCaption();
                 var enabled = !(element is VisualElement v) || v.IsEnabled;
                 Lines.Add("  [ " + caption + " ]" + (enabled ? "" : " (disabled)"));
                 if (enabled) Taps.Add((caption, () => click.Invoke(element, null)));
@@ -396,7 +411,7 @@ namespace ConsolePlatform
 
         internal void AddButton(VisualElement element, string text, Action tap)
         {
-            var caption = text ?? element.StyleId ?? element.AutomationId ?? "(icon)";
+            var caption = text ?? element.StyleId ?? element.AutomationId ?? IconCaption();
             Lines.Add("  [ " + caption + " ]" + (element.IsEnabled ? "" : " (disabled)"));
             if (element.IsEnabled) Taps.Add((caption, tap));
         }
@@ -413,14 +428,33 @@ namespace ConsolePlatform
         internal void AddSettable(VisualElement element, string placeholder, string value, Action<string> set) =>
             AddField(element, placeholder, value, set);
 
-        private void AddField(VisualElement element, string placeholder, string value, Action<string> set)
+        private void AddField(VisualElement element, string placeholder, string value, Action<string> set, string alsoCalled = null)
         {
-            var names = new List<string> { element.StyleId, element.AutomationId, placeholder, _lastLabel }
+            var names = new List<string> { element.StyleId, element.AutomationId, placeholder, _lastLabel, alsoCalled }
                 .Where(n => !string.IsNullOrWhiteSpace(n)).Distinct().ToList();
             var shown = new[] { placeholder, _lastLabel }.FirstOrDefault(n => !string.IsNullOrWhiteSpace(n)) ?? names.FirstOrDefault() ?? element.GetType().Name;
             Lines.Add("  " + shown + ": [" + value + "]" + (element.IsEnabled ? "" : " (read only)"));
             if (element.IsEnabled) Fields.Add((names, set));
         }
+
+        /// <summary>
+        /// A switch in a row whose label follows it (switch, then its text, left to right) is named by that label.
+        /// </summary>
+        private void NameByLabelAfter(View toggle)
+        {
+            if (!(toggle.Parent is StackLayout row) || row.Orientation != StackOrientation.Horizontal) return;
+            var index = row.Children.IndexOf(toggle);
+            if (index + 1 < row.Children.Count && row.Children[index + 1] is Label label && label.IsVisible && !string.IsNullOrWhiteSpace(label.Text))
+            {
+                _namingLabels.Add(label);
+                _lastLabel = OneLine(label.Text);
+            }
+        }
+
+        private int _icons;
+
+        /// <summary>An icon-only button: "(icon)", then "(icon 2)", "(icon 3)"... on the same screen.</summary>
+        private string IconCaption() => ++_icons == 1 ? "(icon)" : "(icon " + _icons + ")";
 
         private void AddToggle(Element element, bool on, Action toggle)
         {

@@ -82,7 +82,10 @@ namespace ConsolePlatform
                         Shown.Add(schedule, schedule);
                         Device.BeginInvokeOnMainThread(() => schedule.RaiseVisibleDatesChanged(DateTime.Today));
                     }
-                    screen.DrawRows(schedule, (schedule.DataSource ?? new object[0]).Cast<object>().ToList(), null, schedule.RaiseMonthInlineAppointmentTapped);
+                    // The month's appointments in the order of the days, each as its time and subject.
+                    screen.Lines.Add("  month: " + (schedule.VisibleDates.Count > 0 ? schedule.VisibleDates[0].ToString("MMMM yyyy") : ""));
+                    var entries = (schedule.DataSource ?? new object[0]).Cast<object>().OrderBy(a => (a as ScheduleAppointment)?.StartTime).ToList();
+                    screen.DrawRows(schedule, entries, ScheduleRow, schedule.RaiseMonthInlineAppointmentTapped);
                     return true;
                 case SfTabView tabs:
                     screen.Lines.Add("  tabs: " + string.Join(" | ", tabs.Items.Select((t, i) => i == tabs.SelectedIndex ? "[" + t.Title + "]" : t.Title)));
@@ -122,6 +125,17 @@ namespace ConsolePlatform
             }
             return false;
         }
+
+        private static readonly DataTemplate ScheduleRow = new DataTemplate(() =>
+        {
+            var label = new Label();
+            label.SetBinding(Label.TextProperty, new MultiBinding
+            {
+                Bindings = { new Binding(nameof(ScheduleAppointment.StartTime)), new Binding(nameof(ScheduleAppointment.EndTime)), new Binding(nameof(ScheduleAppointment.Subject)) },
+                StringFormat = "{0:ddd dd MMM HH:mm} - {1:HH:mm} | {2}"
+            });
+            return label;
+        });
 
         private static string Member(object item, string path)
         {

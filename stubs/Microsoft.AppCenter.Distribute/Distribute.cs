@@ -1,6 +1,9 @@
-// Stand-in for App Center Distribute (in-app update service, not reachable here): no release is
-// ever found, so ReleaseAvailable is never called.
+// Stand-in for App Center Distribute (in-app update service, not reachable here): the release it
+// finds is the one the environment variable OBBEZO_RELEASE names ("VERSION URL", e.g.
+// "1.1.0 https://example.org/release"); without it no release is ever found. Enabling Distribute
+// checks for a release and reports one through ReleaseAvailable, on the thread that set it.
 using System;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace Microsoft.AppCenter.Distribute
@@ -16,9 +19,43 @@ namespace Microsoft.AppCenter.Distribute
 
     public class Distribute
     {
-        public static ReleaseAvailableCallback ReleaseAvailable { get; set; }
+        private static ReleaseAvailableCallback _releaseAvailable;
+        private static SynchronizationContext _callbackContext;
 
-        /// <summary>There is no update service to check with, so switching does nothing.</summary>
-        public static Task SetEnabledAsync(bool enabled) => Task.CompletedTask;
+        public static ReleaseAvailableCallback ReleaseAvailable
+        {
+            get => _releaseAvailable;
+            set
+            {
+                _releaseAvailable = value;
+                _callbackContext = SynchronizationContext.Current;
+            }
+        }
+
+        /// <summary>Switching on checks for a release.</summary>
+        public static Task SetEnabledAsync(bool enabled)
+        {
+            if (enabled)
+                CheckForRelease();
+            return Task.CompletedTask;
+        }
+
+        private static void CheckForRelease()
+        {
+            var release = Environment.GetEnvironmentVariable("OBBEZO_RELEASE")?.Trim();
+            var callback = _releaseAvailable;
+            if (string.IsNullOrEmpty(release) || callback == null)
+                return;
+            var parts = release.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+            var details = new ReleaseDetails
+            {
+                ShortVersion = parts[0],
+                ReleaseNotesUrl = parts.Length > 1 ? new Uri(parts[1].Trim()) : null
+            };
+            if (_callbackContext != null)
+                _callbackContext.Post(_ => callback(details), null);
+            else
+                callback(details);
+        }
     }
 }

@@ -2,7 +2,8 @@
 // signs on, holding the signature as strokes of points. There is no touch screen here, so the
 // platform supplies the input: AddStroke(points) adds a stroke and raises StrokeCompleted, Clear()
 // removes all strokes and raises Cleared. Neither does anything while IsEnabled is false. Setting
-// Strokes from code raises no event.
+// Strokes from code raises no event. Its content is a surface, so its first layout raises
+// LayoutChanged as a phone's does.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,6 +39,12 @@ namespace SignaturePad.Forms
         {
             get => (IEnumerable<IEnumerable<Point>>)GetValue(StrokesProperty);
             set => SetValue(StrokesProperty, value);
+        }
+
+        /// <summary>The pad's drawing surface is its content, so laying the pad out raises LayoutChanged.</summary>
+        public SignaturePadView()
+        {
+            Content = new BoxView();
         }
 
         public event EventHandler StrokeCompleted;

@@ -1,6 +1,6 @@
 // Stand-in for Xamarin.Essentials.Connectivity: the console platform counts as online, and reports
-// the kinds of the network interfaces that are up as its connection profiles. Nothing watches the
-// network, so ConnectivityChanged is never raised.
+// the kinds of the network interfaces that are up as its connection profiles. The platform switches
+// the network off and on (Change), which raises ConnectivityChanged as a phone does.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -41,7 +41,16 @@ namespace Xamarin.Essentials
 
     public static class Connectivity
     {
-        public static NetworkAccess NetworkAccess => NetworkAccess.Internet;
+        public static NetworkAccess NetworkAccess { get; private set; } = NetworkAccess.Internet;
+
+        /// <summary>Platform input: the network access is now the one given.</summary>
+        public static void Change(NetworkAccess access)
+        {
+            if (access == NetworkAccess)
+                return;
+            NetworkAccess = access;
+            ConnectivityChanged?.Invoke(null, new ConnectivityChangedEventArgs(access, ConnectionProfiles));
+        }
 
         public static IEnumerable<ConnectionProfile> ConnectionProfiles
         {

@@ -123,15 +123,11 @@ namespace Obbezo.Xam.SM.Models.Coordinators
                                 break;
 
                             case MenuType.Arrival:
-                                // Unlike the other signature checks, this compares with the empty
-                                // string rather than using IsNullOrEmpty.
-                                if (WorkApp.ArrivalSignature != "")
+                                if (!string.IsNullOrEmpty(WorkApp.ArrivalSignature))
                                 {
                                     // HasArrived is a field and is only ever set to true, never
                                     // back to false, so once an arrival signature has been seen
-                                    // the check icon stays for the life of this coordinator. The
-                                    // test is against "" only, so a null ArrivalSignature also
-                                    // counts as arrived.
+                                    // the check icon stays for the life of this coordinator.
                                     HasArrived = true;
                                 }
                                 c.IsEnabled = WorkApp.AdHoc ? !string.IsNullOrEmpty(WorkApp.CompanyName) : true;

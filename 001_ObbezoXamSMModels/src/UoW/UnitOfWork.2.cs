@@ -225,8 +225,7 @@ namespace Obbezo.Xam.SM.Models.UoW
                 await onComplete();
             }
             MessagingCenter.Instance.Send(new object(), "RefreshCaseMenu");
-            // The argument is "Arrival" here as well, the same value the arrival path sends.
-            FormsToolkit.MessagingService.Current.SendMessage("ManualLocationRequested", "Arrival");
+            FormsToolkit.MessagingService.Current.SendMessage("ManualLocationRequested", "Departure");
             FormsToolkit.MessagingService.Current.SendMessage("SyncItemAdded", syncItem.Description);
         }
 

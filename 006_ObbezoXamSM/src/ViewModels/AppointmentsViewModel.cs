@@ -285,7 +285,7 @@ namespace Obbezo.Xam.SM.ViewModels
             // Work, travel and non-case appointments are merged into one list before grouping. An
             // empty repository gives an empty list and no groups.
             List<IAppointment> appointments = LocalRepo.QueryList<WorkAppointment>(populateChildren: true).Cast<IAppointment>().ToList();
-            appointments.AddRange(LocalRepo.QueryList<TravelAppointment>().Cast<IAppointment>());
+            appointments.AddRange(LocalRepo.QueryList<TravelAppointment>(populateChildren: true).Cast<IAppointment>());
             appointments.AddRange(LocalRepo.QueryList<NonCaseAppointment>().Cast<IAppointment>());
 
             // The login error is reported once. The flag is cleared before the alert is sent, so a

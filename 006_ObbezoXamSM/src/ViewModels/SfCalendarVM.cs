@@ -34,7 +34,7 @@ namespace Obbezo.Xam.SM.ViewModels
             }
         }
 
-        public ICommand MonthInlineAppointmentTappedCommand;
+        public ICommand MonthInlineAppointmentTappedCommand { get; }
         public SfCalendarVM( IUnitOfWork uow, ILocalRepository repo, IErrorHandler errorHandler ) : base( uow, repo, errorHandler )
         {
             Title = "Appointments";
@@ -112,15 +112,16 @@ namespace Obbezo.Xam.SM.ViewModels
         public ICommand BackCommand => new Command(async () => await PopAsync());
         public void LoadData(DateTime start, DateTime end)
         {
-            // Each side of the date test is joined with OR, so any appointment with a start time
-            // is matched whatever start and end are given.
-            var cases = LocalRepo.QueryList<WorkAppointment>(c => (c.BookedStartTime >= start || c.BookedStartTime <= end) ||
-                                                      (c.BookedEndTime >= start || c.BookedEndTime <= end)).Cast<ISyncfusionAppointment>().ToList();
-            cases.AddRange(LocalRepo.QueryList<TravelAppointment>(c => (c.BookedStartTime >= start || c.BookedStartTime <= end) ||
-                                                      (c.BookedEndTime >= start || c.BookedEndTime <= end)).Cast<ISyncfusionAppointment>().ToList());
+            // An appointment is loaded when it starts or ends within the visible dates, the last
+            // of them whole.
+            end = end.Date.AddDays(1).AddTicks(-1);
+            var cases = LocalRepo.QueryList<WorkAppointment>(c => (c.BookedStartTime >= start && c.BookedStartTime <= end) ||
+                                                      (c.BookedEndTime >= start && c.BookedEndTime <= end), populateChildren: true).Cast<ISyncfusionAppointment>().ToList();
+            cases.AddRange(LocalRepo.QueryList<TravelAppointment>(c => (c.BookedStartTime >= start && c.BookedStartTime <= end) ||
+                                                      (c.BookedEndTime >= start && c.BookedEndTime <= end), populateChildren: true).Cast<ISyncfusionAppointment>().ToList());
             // Non-case appointments are filtered on Start and End, not the booked times used for
             // the two types above.
-            cases.AddRange(LocalRepo.QueryList<NonCaseAppointment>(c => c.Start >= start || c.Start <= end || c.End >= start || c.End <= end).Cast<ISyncfusionAppointment>().ToList());
+            cases.AddRange(LocalRepo.QueryList<NonCaseAppointment>(c => (c.Start >= start && c.Start <= end) || (c.End >= start && c.End <= end)).Cast<ISyncfusionAppointment>().ToList());
             // The list is materialised before assignment so the setter sees a new reference and
             // raises change notification.
             Appointments = cases.Select(c =>

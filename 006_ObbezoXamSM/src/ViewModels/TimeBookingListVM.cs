@@ -32,7 +32,8 @@ namespace Obbezo.Xam.SM.ViewModels
         /// Decided on each load: false for a complete appointment, otherwise true only when not
         /// attending.
         /// </summary>
-        public bool CanCreateNewTimeBooking;
+        public bool CanCreateNewTimeBooking { get => _canCreateNewTimeBooking; set => SetProperty(ref _canCreateNewTimeBooking, value); }
+        private bool _canCreateNewTimeBooking;
 
         public override string LoadingMessage { get { return "Loading Time Bookings"; } }
 

@@ -10,7 +10,7 @@ namespace Obbezo.Xam.SM.Models.Objects.Infrastructure
     /// Time in the engineer's diary that belongs to no case, such as leave or training. It is
     /// shown beside the case appointments in the calendar and the list.
     /// </summary>
-    public class NonCaseAppointment : IAppointment
+    public class NonCaseAppointment : IAppointment, ISyncfusionAppointment
     {
         [PrimaryKey]
         public long NonCaseAppointmentID { get; set; }
@@ -45,6 +45,18 @@ namespace Obbezo.Xam.SM.Models.Objects.Infrastructure
 
         [Ignore, JsonIgnore]
         public CaseAppointment.Status AppStatus => IsComplete ? CaseAppointment.Status.Complete : IsAttending ? CaseAppointment.Status.Attending : CaseAppointment.Status.NotStarted;
+
+        [Ignore, JsonIgnore]
+        public long ID => NonCaseAppointmentID;
+
+        [Ignore, JsonIgnore]
+        public DateTime From => Start;
+
+        [Ignore, JsonIgnore]
+        public DateTime To => End;
+
+        [Ignore, JsonIgnore]
+        public string EventName => Subject;
 
         [Ignore, JsonIgnore]
         public Func<IAppointment, string, bool> SearchFunction => (a, filter) =>
