@@ -33,6 +33,7 @@ namespace Obbezo.Xam.SM.Host
 
             // The phone's tracking service logs each position it gets; this console has one, the
             // position OBBEZO_LOCATION gives, logged once when tracking starts.
+            FormsToolkit.MessagingService.Current.Unsubscribe("StartTrackingLocation");
             FormsToolkit.MessagingService.Current.Subscribe("StartTrackingLocation", async service =>
             {
                 if (!DeviceFeatures.Geolocation.ShouldTrack) return;

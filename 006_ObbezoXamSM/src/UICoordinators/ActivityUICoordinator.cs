@@ -73,10 +73,10 @@ namespace Obbezo.Xam.SM.UICoordinators
             {
                 
                 case Models.Objects.Activities.ActivityTypes.Work :
-                    return new Tuple<CaseAppointment, AppointmentTimeBooking>(LocalRepo.SingleOrDefault<WorkAppointment>(c => c.ObbezoAppointmentID == timeBooking.ObbezoAppointmentID), timeBooking);
+                    return new Tuple<CaseAppointment, AppointmentTimeBooking>(LocalRepo.SingleOrDefault<WorkAppointment>(c => c.ObbezoAppointmentID == timeBooking.ObbezoAppointmentID, true), timeBooking);
                 case Models.Objects.Activities.ActivityTypes.TravelFrom:
                 case Models.Objects.Activities.ActivityTypes.TravelTo:
-                    return new Tuple<CaseAppointment, AppointmentTimeBooking>(LocalRepo.SingleOrDefault<TravelAppointment>(c => c.ObbezoAppointmentID == timeBooking.ObbezoAppointmentID), timeBooking);
+                    return new Tuple<CaseAppointment, AppointmentTimeBooking>(LocalRepo.SingleOrDefault<TravelAppointment>(c => c.ObbezoAppointmentID == timeBooking.ObbezoAppointmentID, true), timeBooking);
 
             }
             return null;
