@@ -107,13 +107,13 @@ namespace ConsolePlatform
             return true;
         }
 
-        /// <summary>A signature typed into a pad is drawn as one stroke across it, a point a letter.</summary>
         private static readonly System.Runtime.CompilerServices.ConditionalWeakTable<SignaturePadView, object> _laidOut =
             new System.Runtime.CompilerServices.ConditionalWeakTable<SignaturePadView, object>();
 
         private static readonly System.Reflection.PropertyInfo PlatformEnabled = typeof(VisualElement).GetProperty("IsPlatformEnabled",
             System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public);
 
+        /// <summary>A signature typed into a pad is drawn as one stroke across it, a point a letter.</summary>
         internal static bool Sign(Element element, Screen screen)
         {
             if (!(element is SignaturePadView pad)) return false;

@@ -55,6 +55,7 @@ namespace SM.Tests
         {
             using var s = Session.Start();
             var screen = s.LogIn();
+            Shows("-- " + Day(0) + " --", screen);
             Assert.True(screen.IndexOf("-- " + Day(0) + " --") < screen.IndexOf("09:00 | CASE-5001"));
             Assert.True(screen.IndexOf("09:00 | CASE-5001") < screen.IndexOf("-- " + Day(1) + " --"));
             Shows("Team training", screen);
@@ -123,7 +124,7 @@ namespace SM.Tests
             s.Do("type Postcode LS2 7EE");
             s.Do("type \"Contact Name\" Sam Lee");
             s.Do("type \"Contact Email\" sam@riverside.example");
-            screen = s.Do("type \"Reason for Visit\" Fridge not cooling");
+            s.Do("type \"Reason for Visit\" Fridge not cooling");
             screen = s.Do("tap Submit");
             Shows("Company: [Riverside Cafe] (read only)", screen);
             Shows("Riverside Cafe", s.Do("menu"));
