@@ -63,7 +63,7 @@ namespace SM.Tests
             screen = s.Do("tap Submit");
             Assert.Contains("1x FLT-100 left on vehicle", screen);
             Assert.Contains("1. FLT-100 | Boiler filter | Van | 1 | Ready", screen);
-            Assert.Contains("FLT-100 | Boiler filter | Kept on Vehicle | 1 | Kept on Vehicle", s.Do("tap Switch"));
+            Assert.Contains("FLT-100 | Boiler filter | Kept on Vehicle | 1 | Kept on Vehicle", s.Do("tap Hide Actioned Items"));
 
             Assert.Contains("Data Uploaded Successfully", UploadAll(s));
             var data = s.ServerData;
@@ -120,7 +120,7 @@ namespace SM.Tests
             Assert.Contains("camera: `answer CODE`", s.Do("tap Scan"));
             s.Do("answer R32-B2407");
             s.Do("tap Scan");
-            Shows(s.Do("answer R32-B2407"), "R32-B2407 | 5 | 5: [2]", "Selected 2/2 Serials");
+            Shows(s.Do("answer R32-B2407"), "R32-B2407 | 5 | < (icon) > | 5: [2]", "Selected 2/2 Serials");
             s.Do("tap Submit");
             Shows(s.Do("tap No Association"), "Used 2 x GAS-R32", "1. GAS-R32 | Refrigerant R32 (kg) | 2 | R32-B2407  (hold: Delete)");
 
@@ -150,7 +150,7 @@ namespace SM.Tests
             Assert.Contains("== Vehicle Stock List ==", screen);
             Assert.Contains("4. VLV-200 | Pressure relief valve | 2 | +1 Allocated", screen);
             Assert.DoesNotContain("SEAL-10", screen);
-            Assert.Contains("4. SEAL-10 | Seal kit | 0", s.Do("tap Switch"));
+            Assert.Contains("4. SEAL-10 | Seal kit | 0", s.Do("tap Hide Zero Free Quantity"));
             Assert.Contains("1. FLT-100 | Boiler filter | 10", s.Do("type Search... filter"));
             s.Do("type Search... ");
 
