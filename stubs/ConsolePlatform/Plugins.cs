@@ -32,6 +32,7 @@ namespace ConsolePlatform
             };
             ToastNotificatorImplementation.Shown += toast => Dialogs.Notice(string.Join(": ", new[] { toast.Title, toast.Description }.Where(t => !string.IsNullOrEmpty(t))));
             Screen.Overlays.Add(() => PopupNavigation.Instance.PopupStack);
+            Forms.WaitingForUser.Add(() => PopupNavigation.Instance.PopupStack.Count > 0);
             Forms.BackHandlers.Add(() =>
             {
                 var top = PopupNavigation.Instance.PopupStack.LastOrDefault();

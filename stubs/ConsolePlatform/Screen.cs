@@ -207,7 +207,7 @@ namespace ConsolePlatform
             {
                 var pick = type.GetMethod("PickItem", new[] { typeof(object) });
                 var shown = Property(element, "DisplayItems") as IEnumerable ?? itemsSource;
-                DrawItems(element, shown, template, item => pick?.Invoke(element, new[] { item }));
+                DrawItems(element, shown, template, pick == null ? null : (Action<object>)(item => pick.Invoke(element, new[] { item })));
                 return true;
             }
             var text = Property(element, "Text") as string;
@@ -268,8 +268,9 @@ namespace ConsolePlatform
                     for (var i = 0; i < group.Count; i++)
                     {
                         var gi = g; var ii = i; var cell = group[i];
-                        AddRow(CellText(cell), () => list.NotifyRowTapped(gi, ii, cell));
+                        AddRow(CellText(cell), () => TapRow(cell, () => list.NotifyRowTapped(gi, ii, cell)));
                         AddContextActions(cell);
+                        AddPartTaps(cell);
                     }
                 }
             }
@@ -278,11 +279,37 @@ namespace ConsolePlatform
                 for (var i = 0; i < templated.Count; i++)
                 {
                     var index = i; var cell = templated[i];
-                    AddRow(CellText(cell), () => list.NotifyRowTapped(index, cell));
+                    AddRow(CellText(cell), () => TapRow(cell, () => list.NotifyRowTapped(index, cell)));
                     AddContextActions(cell);
+                    AddPartTaps(cell);
                 }
             }
             if (list.Footer is View footer) Draw(footer);
+        }
+
+        /// <summary>
+        /// A touch on a row: where the cell's content (through its frames and content views) takes
+        /// taps itself, its tap gesture gets the touch, as on a phone; otherwise the list's row tap.
+        /// </summary>
+        private static void TapRow(Cell cell, Action rowTapped)
+        {
+            var view = (cell as ViewCell)?.View;
+            while (view != null && !view.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
+                view = (view as ContentView)?.Content;
+            if (view == null) rowTapped();
+            else foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList()) Fire(tap, view);
+        }
+
+        /// <summary>
+        /// A row made of several parts that each take taps (a grid of questions): each part is
+        /// tapped by its text.
+        /// </summary>
+        private void AddPartTaps(Cell cell)
+        {
+            if (!(cell is ViewCell vc) || vc.View == null || TapGesturesBelow(vc.View).Count() < 2) return;
+            var inner = new Screen();
+            inner.Draw(vc.View);
+            Taps.AddRange(inner.Taps);
         }
 
         /// <summary>A row's context actions (a long press on a phone), tapped as "ACTION N".</summary>
@@ -347,9 +374,16 @@ namespace ConsolePlatform
             view.BindingContext = item;
             view.Parent = owner;
             var text = ViewText(view);
+            // Rows of a repeater are not picked as a whole: their switches and buttons take the taps.
+            if (select == null)
+            {
+                var inner = new Screen();
+                inner.Draw(view);
+                Taps.AddRange(inner.Taps);
+            }
             AddRow(text, () =>
             {
-                select(item);
+                select?.Invoke(item);
                 foreach (var tap in TapGesturesBelow(view)) Fire(tap.Gesture, tap.View);
             });
         }

@@ -107,8 +107,21 @@ namespace ConsolePlatform
                 if (Volatile.Read(ref _queued) > 0 || silent < quietMs) continue;
                 var busy = Volatile.Read(ref _operations) > 0 || Volatile.Read(ref _shortTimers) > 0;
                 if (!busy || silent > stall) return;
-                if (silent > quietMs * 2 && Invoke(waitingForUser)) return;
+                if (silent > quietMs * 2 && Quietly(waitingForUser)) return;
             }
+        }
+
+        /// <summary>Runs a check on the UI thread without counting it as the app's activity.</summary>
+        private bool Quietly(Func<bool> check)
+        {
+            if (IsCurrent) return check();
+            var result = false;
+            using (var done = new ManualResetEventSlim())
+            {
+                Post(() => { try { result = check(); } finally { done.Set(); } }, background: true);
+                done.Wait();
+            }
+            return result;
         }
 
         private void Loop()
