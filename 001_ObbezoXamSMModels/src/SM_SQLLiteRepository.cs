@@ -400,8 +400,9 @@ namespace Obbezo.Xam.SM.Models
                         TypeNameHandling = TypeNameHandling.None
                     });
                 // TypeNameHandling.Auto adds "$type" only where the runtime type differs from the
-                // declared one, which Deserialize relies on in its first attempt.
-                return JsonConvert.SerializeObject(element, Formatting.Indented, new JsonSerializerSettings
+                // declared one, which Deserialize relies on in its first attempt; the value itself
+                // is declared as object, so a body stored as object reads back as its own type.
+                return JsonConvert.SerializeObject(element, typeof(object), Formatting.Indented, new JsonSerializerSettings
                 {
                     TypeNameHandling = TypeNameHandling.Auto
                 });

@@ -47,12 +47,13 @@ namespace Obbezo.Xam.SM.Models.UoW
             }
             foreach (QIDandA qna in Report.QuestionsIDsAndAnswers)
             {
-                // Each answer is matched on response, question and workflow item together. Answers
-                // that share a question ID under different workflow items stay as separate rows.
+                // Each answer is matched on response, question, workflow item and grid cell
+                // together. Answers that share a question ID under different workflow items or
+                // grid cells stay as separate rows.
                 LocalRepo.CreateUpdateRecord<QIDandA>(
                     c => c.EquipmentQuestionResponseID == qna.EquipmentQuestionResponseID &&
                     c.QuestionID == qna.QuestionID && 
-                    c.WorkflowItemID == qna.WorkflowItemID,
+                    c.WorkflowItemID == qna.WorkflowItemID && c.WorkflowGridItemID == qna.WorkflowGridItemID,
                     c =>
                     {
         

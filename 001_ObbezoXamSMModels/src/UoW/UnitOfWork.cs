@@ -484,7 +484,7 @@ namespace Obbezo.Xam.SM.Models.UoW
                         }
                     }
                 }
-                else if (item.Type == SyncItem.SyncType.Update_Withdrawal || item.Type == SyncItem.SyncType.Save_And_Withdraw)
+                else if (item.Type == SyncItem.SyncType.EquipmentQuestions || item.Type == SyncItem.SyncType.AppointmentQuestionResponse)
                 {
                     // get attachments & convert to base 64
                     var requestObj = item.BodyObject as IPostQuestionReportRequest;

@@ -60,7 +60,7 @@ namespace Obbezo.Xam.SM.ViewModels
             AppEquip = appEq;
 
             // Clear out anything listening for this message
-            FormsToolkit.MessagingService.Current.Unsubscribe("UpdateAnalysisCode");
+            FormsToolkit.MessagingService.Current.Unsubscribe<List<string>>("UpdateAnalysisCode");
             // Payload format: info[0] is the new value and info[1] is the analysis code mapping
             // number. A non-numeric info[1] throws FormatException. The handler unsubscribes after
             // its first message, so each subscription applies only one update.
@@ -73,7 +73,7 @@ namespace Obbezo.Xam.SM.ViewModels
                         ac.Value = info[0];
                     }
                 }
-                FormsToolkit.MessagingService.Current.Unsubscribe("UpdateAnalysisCode");
+                FormsToolkit.MessagingService.Current.Unsubscribe<List<string>>("UpdateAnalysisCode");
             });
         }
 

@@ -104,9 +104,8 @@ namespace Obbezo.Xam.SM.ViewModels
         {
             AppointmentID = appID;
             Equipment = equip;
-            // A null AnalysisCodes list throws here, unlike the null check in
-            // EquipmentDetailsVM.LoadData.
-            foreach(var ey in Equipment.AnalysisCodes)
+            // Equipment without analysis codes has none to load, as in EquipmentDetailsVM.LoadData.
+            foreach(var ey in Equipment.AnalysisCodes ?? new List<Models.Objects.Equipment.EquipmentAnalysisCode>())
             {
                 LocalRepo.PopulateChildren(ey);
             }

@@ -83,7 +83,7 @@ namespace Obbezo.Xam.SM.ViewModels
             Appointment = apt;
             AptEquipment = equip;
 
-            foreach(var ey in AptEquipment.Equipment.AnalysisCodes)
+            foreach(var ey in AptEquipment.Equipment.AnalysisCodes ?? new List<Models.Objects.Equipment.EquipmentAnalysisCode>())
             {
                 LocalRepo.PopulateChildren(ey);
             }

@@ -175,7 +175,7 @@ namespace Obbezo.Xam.SM.ViewModels
             ShowFailSetting = SMAppContext.Instance.GetSettingValue<bool>(AppSettings.SupportFailedEquipmentReports);
             IsFailed = Report.ReportStatusE == ReportStatuses.Failed;
 
-            Workflow = LocalRepo.SingleOrDefault<WorkflowDefinition>(c => c.WorkflowID == Report.WorkflowID);
+            Workflow = LocalRepo.SingleOrDefault<WorkflowDefinition>(c => c.WorkflowID == Report.WorkflowID, true);
 
             // The coordinator builds the tree items that the list shows from the workflow and the
             // report's answers.

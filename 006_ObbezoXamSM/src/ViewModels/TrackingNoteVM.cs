@@ -107,9 +107,13 @@ namespace Obbezo.Xam.SM.ViewModels
                 note = new TrackingNote { CanEdit = true, SiSMCaseID = myCase.SiSMCaseId, Case = myCase, Read = true };
             }
 
-            // Existing notes open read-only; only a note created here can be edited and submitted.
-            CanEdit = isNew;
+            // Notes from the server open read-only; a note created on the device can be edited and
+            // submitted.
+            CanEdit = note.CanEdit;
             Text = note.Note;
+            // A note being edited keeps the status it was given.
+            var statusID = (note as TrackingNote)?.StatusID ?? 0;
+            CaseTrackingStatus = LocalRepo.SingleOrDefault<CaseTrackingStatus>(c => c.CaseTrackingStatusID == statusID, false);
             Appointment = app;
 
             TrackingNote = note;

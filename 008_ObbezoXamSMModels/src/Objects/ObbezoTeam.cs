@@ -10,6 +10,6 @@ namespace Obbezo.Xam.SM.Models.Objects
         [PrimaryKey]
         public long TeamId { get; set; }
 
-        public string Name { get; set; }
+        public string TeamName { get; set; }
     }
 }

@@ -31,12 +31,27 @@ namespace Obbezo.Xam.SM.Models.Objects.Infrastructure
         /// </summary>
         public string Path { get; set; }
 
-        /// <summary>
-        /// The server address of a downloaded attachment.
-        /// </summary>
-        public string AccessPath { get; set; }
+        private string _accessPath;
+        private string _fileName;
 
-        public string FileName { get; set; }
+        /// <summary>
+        /// The server address of a downloaded attachment; one added on the device is shown from
+        /// its local file.
+        /// </summary>
+        public string AccessPath
+        {
+            get => _accessPath ?? (IsLocal ? Path : null);
+            set => _accessPath = value;
+        }
+
+        /// <summary>
+        /// The name the server gave the file, or that of the local file.
+        /// </summary>
+        public string FileName
+        {
+            get => _fileName ?? (Path == null ? null : System.IO.Path.GetFileName(Path));
+            set => _fileName = value;
+        }
 
         public string FileType { get; set; }
 

@@ -35,9 +35,7 @@ namespace Obbezo.Xam.SM.Models.Objects.Infrastructure
             AddEquipmentToCase = 13,
             RemoveEquipmentFromCase = 14,
             FoundStock = 15,
-            AllocateStockToCase = 16,
-            Update_Withdrawal = 17,
-            Save_And_Withdraw = 18
+            AllocateStockToCase = 16
         }
 
         /// <summary>

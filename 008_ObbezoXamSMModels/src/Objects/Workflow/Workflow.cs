@@ -70,7 +70,7 @@ namespace Obbezo.Xam.SM.Models.Objects.Workflow
 
         public ItemTypes ItemType { get; set; }
 
-        public string Text { get; set; }
+        public string GroupText { get; set; }
 
         /// <summary>
         /// Depth in the tree, 0 for the top level.
