@@ -38,6 +38,7 @@ namespace ConsolePlatform
                 toast.Dismiss();
             };
             Screen.Overlays.Add(() => PopupNavigation.Instance.PopupStack);
+            Forms.WaitingForUser.Add(() => PopupNavigation.Instance.PopupStack.Count > 0);
             Forms.BackHandlers.Add(() =>
             {
                 var top = PopupNavigation.Instance.PopupStack.LastOrDefault();
