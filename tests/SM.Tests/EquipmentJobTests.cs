@@ -43,7 +43,7 @@ namespace SM.Tests
             Assert.Contains("No items require reporting.", s.Do("tap Save"));
 
             // Reopened, the report keeps each grid cell's own answer.
-            s.Do("tap Switch");
+            s.Do("tap Hide Reported Equipment");
             s.Do("pick 1");
             Assert.Contains("4. Filters | < Filter condition Replace > | < Filter condition Good >", s.Do("tap Equipment Report"));
             s.Do("back");
