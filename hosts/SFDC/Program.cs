@@ -10,6 +10,8 @@ namespace Obbezo.Xam.SFDC.Host
 {
     public static class Program
     {
+        private static bool serialPopupWaits;
+
         public static void Main(string[] args)
         {
             var data = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("OBBEZO_DATA") ?? Path.Combine("data", "SFDC");
@@ -30,6 +32,12 @@ namespace Obbezo.Xam.SFDC.Host
             DependencyService.RegisterSingleton<Dependency.IVersionNo>(new VersionNo());
             DependencyService.RegisterSingleton<Dependency.IAudio>(new Speaker());
             DependencyService.RegisterSingleton<Classses.IBluetoothHandler>(new NoBluetooth());
+
+            // The serial popup is the app asking the user: the work that awaits its answer is not
+            // waited for before the screen is shown.
+            if (!serialPopupWaits)
+                ConsoleForms.WaitingForUser.Add(() => App.CurrentPage is Views.Stock.SerialRequiredPopup);
+            serialPopupWaits = true;
 
             var app = ConsoleForms.Invoke(() => new App());
             ConsoleForms.LoadApplication(app);

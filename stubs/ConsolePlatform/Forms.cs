@@ -51,6 +51,12 @@ namespace ConsolePlatform
 
         public static void LoadApplication(Application app)
         {
+            // As a phone's platform does, a new main page starts with no modal page over it.
+            app.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName != nameof(Application.MainPage)) return;
+                while (app.NavigationProxy.ModalStack.Count > 0) app.NavigationProxy.PopModalAsync(false);
+            };
             Ui.Invoke(() => app.SendStart());
         }
 
@@ -82,6 +88,8 @@ namespace ConsolePlatform
         /// <summary>Waits until the app is idle, sends appearing/disappearing to the pages that came and went, and draws the screen.</summary>
         public static string Show(Application app)
         {
+            // As on a phone, a page that has gone hears so at once: work may be waiting for it.
+            Ui.Invoke(() => UpdateAppearing(app));
             for (var round = 0; round < 10; round++)
             {
                 Ui.WaitIdle(() => WaitingForUser.Any(w => w()));

@@ -99,7 +99,7 @@ namespace ConsolePlatform
             {
                 Lines.Add("  toolbar: " + string.Join(" | ", toolbar.Select(t => t.Text ?? t.AutomationId ?? t.StyleId ?? "(icon)")));
                 foreach (var item in toolbar)
-                    Taps.Add((item.Text ?? item.AutomationId ?? item.StyleId ?? "", () => ((IMenuItemController)item).Activate()));
+                    Taps.Add((item.Text ?? item.AutomationId ?? item.StyleId ?? "(icon)", () => ((IMenuItemController)item).Activate()));
             }
             var tabs = chain.OfType<TabbedPage>().LastOrDefault();
             if (tabs != null)
@@ -163,6 +163,10 @@ namespace ConsolePlatform
                     return;
                 case TimePicker time:
                     AddField(time, "time", time.Time.ToString(@"hh\:mm"), v => { if (TimeSpan.TryParse(v, out var t)) time.Time = t; });
+                    return;
+                case WebView web:
+                    // A console shows no web page: the address it would load is shown.
+                    Lines.Add("  web page: " + ((web.Source as UrlWebViewSource)?.Url ?? ""));
                     return;
                 case ActivityIndicator busy:
                     if (busy.IsRunning) Lines.Add("  (busy)");
@@ -250,7 +254,10 @@ namespace ConsolePlatform
             if (binding == null) return item?.ToString();
             var probe = new Label { BindingContext = item };
             probe.SetBinding(Label.TextProperty, binding);
-            return probe.Text;
+            var text = probe.Text;
+            // The picker's own binding is lent to the probe: it is taken back so the next item can use it.
+            probe.RemoveBinding(Label.TextProperty);
+            return text;
         }
 
         private void DrawListView(ListView list)
@@ -290,9 +297,18 @@ namespace ConsolePlatform
                 case TextCell text: return OneLine(string.Join(" | ", new[] { text.Text, text.Detail }.Where(t => !string.IsNullOrWhiteSpace(t))));
                 case SwitchCell sw: return (sw.On ? "[x] " : "[ ] ") + sw.Text;
                 case EntryCell entry: return entry.Label + ": [" + entry.Text + "]";
-                case ViewCell vc: return ViewText(vc.View);
+                case ViewCell vc: return RowText(vc.View);
                 default: return cell?.ToString();
             }
+        }
+
+        /// <summary>The text of a row's view; a button in the row is tapped by its text, as a finger on the phone taps it.</summary>
+        private string RowText(View view)
+        {
+            var inner = new Screen();
+            inner.Draw(view);
+            Taps.AddRange(inner.Taps);
+            return string.Join(" | ", inner.Lines.Select(l => l.Trim()).Where(l => l.Length > 0));
         }
 
         private string ViewText(View view)
@@ -334,7 +350,7 @@ namespace ConsolePlatform
             if (view == null) return;
             view.BindingContext = item;
             view.Parent = owner;
-            var text = ViewText(view);
+            var text = RowText(view);
             AddRow(text, () =>
             {
                 select(item);
@@ -384,7 +400,7 @@ namespace ConsolePlatform
 
         internal void AddButton(VisualElement element, string text, Action tap)
         {
-            var caption = text ?? element.StyleId ?? element.AutomationId ?? "(icon)";
+            var caption = (string.IsNullOrEmpty(text) ? null : text) ?? element.StyleId ?? element.AutomationId ?? "(icon)";
             Lines.Add("  [ " + caption + " ]" + (element.IsEnabled ? "" : " (disabled)"));
             if (element.IsEnabled) Taps.Add((caption, tap));
         }

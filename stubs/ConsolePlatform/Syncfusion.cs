@@ -24,7 +24,15 @@ namespace ConsolePlatform
 
         public static void Init()
         {
-            Screen.Overlays.Add(() => SfPopupLayout.OpenLayouts.Select(l => (Element)l.PopupView));
+            Screen.Overlays.Add(() => SfPopupLayout.OpenLayouts.Where(OnScreen).Select(l => (Element)l.PopupView));
+        }
+
+        /// <summary>A popup laid out in a page shows over that page only, while it is on screen; one shown on its own shows over any page.</summary>
+        private static bool OnScreen(SfPopupLayout layout)
+        {
+            Element element = layout;
+            while (element != null && !(element is Page)) element = element.Parent;
+            return element == null || Screen.VisibleChain(Application.Current).Contains(element);
         }
 
         /// <summary>Draws a Syncfusion control; false when the element is none.</summary>

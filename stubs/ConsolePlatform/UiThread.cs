@@ -107,8 +107,20 @@ namespace ConsolePlatform
                 if (Volatile.Read(ref _queued) > 0 || silent < quietMs) continue;
                 var busy = Volatile.Read(ref _operations) > 0 || Volatile.Read(ref _shortTimers) > 0;
                 if (!busy || silent > stall) return;
-                if (silent > quietMs * 2 && Invoke(waitingForUser)) return;
+                if (silent > quietMs * 2 && Ask(waitingForUser)) return;
             }
+        }
+
+        /// <summary>Asks on the UI thread as background work, so asking is no activity of the app that restarts the quiet time.</summary>
+        private bool Ask(Func<bool> question)
+        {
+            var answer = false;
+            using (var done = new ManualResetEventSlim())
+            {
+                Post(() => { try { answer = question(); } finally { done.Set(); } }, background: true);
+                done.Wait();
+            }
+            return answer;
         }
 
         private void Loop()

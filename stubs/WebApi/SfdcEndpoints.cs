@@ -71,6 +71,8 @@ namespace WebApi
 
             var operations = app.MapGroup("/api/SFDCOperations");
             Get(operations, "/GetStopReasons", SfdcCall.LoggedIn, c => c.Data.StopReasons);
+
+            SfdcProductionEndpoints.Map(app);
         }
 
         private static void Get(RouteGroupBuilder group, string pattern, Func<ApiCall, SfdcCall> from, Func<SfdcCall, object> handler) =>

@@ -92,6 +92,9 @@ namespace WebApi
         public List<JObject> Employees { get; private set; }
         public List<JObject> ClockIns { get; private set; }
 
+        /// <summary>Works orders, stock and operation activity (SfdcProduction.cs).</summary>
+        public SfdcProduction Production { get; private set; }
+
         internal static SfdcCompanyData Load(JObject data)
         {
             List<JObject> Records(string key) => (data[key] as JArray ?? new JArray()).OfType<JObject>().ToList();
@@ -108,6 +111,7 @@ namespace WebApi
                 Projects = Records("Projects"),
                 ProjectItems = Records("ProjectItems"),
                 Employees = Records("Employees"),
+                Production = SfdcProduction.Load(data),
                 ClockIns = Records("ClockIns")
             };
         }

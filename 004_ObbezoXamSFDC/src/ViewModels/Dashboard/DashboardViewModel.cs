@@ -342,6 +342,7 @@ namespace Obbezo.Xam.SFDC.ViewModels.Dashboard
                     Value = activityList[0].Barcode
                 };
 
+                IsBusy = false;
                 HandleScan(barcode);
             }
             // Runs right after HandleScan starts; HandleScan is async void and is not awaited.
@@ -349,7 +350,7 @@ namespace Obbezo.Xam.SFDC.ViewModels.Dashboard
         }
         /// <summary>
         /// Ignored while busy so a second scan cannot start a parallel lookup. The busy flag is
-        /// cleared by LoadAction or the error handlers, not here.
+        /// cleared when the lookup ends.
         /// </summary>
         public async void HandleScan(Barcode barcode)
         {
@@ -358,6 +359,7 @@ namespace Obbezo.Xam.SFDC.ViewModels.Dashboard
                 IsBusy = true;
 
                 await CheckWorkOrders(barcode, barcode.Value);
+                IsBusy = false;
             }
         }
 
@@ -507,6 +509,7 @@ namespace Obbezo.Xam.SFDC.ViewModels.Dashboard
                 {
                     RequestAlert("Workorder Error", "Failed during server Workorder check.\n\nCheck connection and try again.", "OK");
                 }
+                finally { IsBusy = false; }
             }
         }
 

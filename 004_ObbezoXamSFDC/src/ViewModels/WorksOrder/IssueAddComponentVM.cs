@@ -324,7 +324,7 @@ namespace Obbezo.Xam.SFDC.ViewModels.WorksOrder
                 List<TraceableItem> traceableItems = new List<TraceableItem>();
                 await LoadAction(async () =>
                 {
-                    traceableItems = await DataService.GetTraceableItems(SelectedStockItem.ItemID, SelectedBinItem.Name, SelectedWarehouse.WarehouseID, ExisitingMaterial.AllocationID.ToString());
+                    traceableItems = await DataService.GetTraceableItems(SelectedStockItem.ItemID, SelectedBinItem.Name, SelectedWarehouse.WarehouseID, (ExisitingMaterial?.AllocationID ?? 0).ToString());
                 }, loadingText: "Collect Bin Item Details...");
 
                 if (traceableItems != null)
@@ -393,12 +393,12 @@ namespace Obbezo.Xam.SFDC.ViewModels.WorksOrder
                     return;
                 }
 
-                // A null quantity is rejected here. The text is parsed further down.
+                // A null quantity is rejected here, before the text is parsed.
                 if (NewMaterialQuantity == null)
                 {
                     errorMessage = "Quantity is not valid";
                 }
-                else if (SelectedWarehouse.FreeStock < quantity)
+                else if (SelectedWarehouse.FreeStock < decimal.Parse(NewMaterialQuantity))
                 {
                     errorMessage = "No free stock available in selected warehouse";
                 }
@@ -549,9 +549,7 @@ namespace Obbezo.Xam.SFDC.ViewModels.WorksOrder
             if (traceableItem != null)
             {
                 SelectedTraceableItems.Add(traceableItem);
-                // The result of OrderBy is not assigned, so the collection keeps the order in
-                // which items were added.
-                SelectedTraceableItems.OrderBy(x => x.IdentificationNo);
+                SelectedTraceableItems = new ObservableCollection<TraceableItem>(SelectedTraceableItems.OrderBy(x => x.IdentificationNo));
             }
             UpdateQuantitySelected();
         }

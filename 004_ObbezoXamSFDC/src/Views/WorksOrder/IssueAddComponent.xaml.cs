@@ -362,7 +362,7 @@ namespace Obbezo.Xam.SFDC.Views.WorksOrder
                         ViewModel.SelectedTraceableItems.Remove(selected);
                         ViewModel.SelectedTraceableItem = null;
 
-                        ViewModel.SelectedTraceableItems.OrderBy(x => x.IdentificationNo);
+                        ViewModel.SelectedTraceableItems = new System.Collections.ObjectModel.ObservableCollection<TraceableItem>(ViewModel.SelectedTraceableItems.OrderBy(x => x.IdentificationNo));
                     }
                 }
             }
@@ -407,7 +407,7 @@ namespace Obbezo.Xam.SFDC.Views.WorksOrder
 
                                 ViewModel.AddTraceableQuantity(item);
 
-                                ViewModel.SelectedTraceableItems.OrderBy(x => x.IdentificationNo);
+                                ViewModel.SelectedTraceableItems = new System.Collections.ObjectModel.ObservableCollection<TraceableItem>(ViewModel.SelectedTraceableItems.OrderBy(x => x.IdentificationNo));
                             }
                         }
 

@@ -1,0 +1,55 @@
+// Stands in for the back office Web API's SFDC controllers a logged-in shop floor user calls for
+// attendance, works orders, operations found by barcode or user, and stock (the addresses under
+// /api/ of the app's RestService), each on the data of the company in its companyID.
+using System;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Routing;
+
+namespace WebApi
+{
+    public static class SfdcProductionEndpoints
+    {
+        public static void Map(IEndpointRouteBuilder app)
+        {
+            var attendance = app.MapGroup("/api/SFDCAttendance");
+            Get(attendance, "/GetAttendance", c => c.Data.GetAttendance(c.Call.QueryLong("userID")));
+            Post(attendance, "/ClockInUser", c => c.Data.ClockIn(c.Call.QueryLong("userID"), c.Call.Query("locationID")));
+            Post(attendance, "/ClockOutUser", c => c.Data.ClockOut(c.Call.BodyObject));
+
+            var operations = app.MapGroup("/api/SFDCOperations");
+            Get(operations, "/GetUserActivity", c => c.Data.Production.GetUserActivity(c.Call.QueryLong("userID")));
+            Get(operations, "/GetActiveCount", c => c.Data.Production.GetActiveCount(c.Call.QueryLong("userID")));
+            Get(operations, "/FindUserOperations", c => c.Data.Production.FindUserOperations(c.Call.QueryLong("userID")));
+            Get(operations, "/GetOperationByBarcode", c => c.Data.Production.GetOperationByBarcode(c.Call.Query("barcode")));
+
+            var worksOrders = app.MapGroup("/api/SFDCWorksOrders");
+            Get(worksOrders, "/GetCurrentWorkOrders", c => c.Data.Production.GetCurrentWorkOrders(c.QueryInt("indexNo")));
+            Get(worksOrders, "/GetWorksOrderDetails", c => c.Data.Production.GetWorksOrderDetails(c.Call.QueryLong("worksOrderID")));
+            Get(worksOrders, "/GetWorkOrder", c => c.Data.Production.GetWorkOrder(c.Call.QueryLong("worksOrderID")));
+            Get(worksOrders, "/FindWorksOrder", c => c.Data.Production.FindWorksOrder(c.Call.Query("searchString")));
+            Get(worksOrders, "/GetWorksOrderOperations", c => c.Data.Production.GetWorksOrderOperations(
+                c.Call.QueryLong("worksOrderID"), c.Call.Query("lineTypeFilter"), c.Call.QueryLong("userIDFilter")));
+            Get(worksOrders, "/GetAllocatedBinItems", c => c.Data.Production.GetAllocatedBinItems(c.Call.QueryLong("worksOrderLineID")));
+            Post(worksOrders, "/IssueAllocatedWorksOrderLine", c => { c.Data.Production.IssueAllocatedWorksOrderLine(c.Call.BodyObject); return null; });
+            Post(worksOrders, "/AddOrUpdateComponentWorksOrderLine", c => c.Data.Production.AddOrUpdateComponentWorksOrderLine(c.Call.BodyObject));
+            Post(worksOrders, "/PostFinishedItems", c => { c.Data.Production.PostFinishedItems(c.Call.BodyObject); return null; });
+
+            var stock = app.MapGroup("/api/SFDCStock");
+            Get(stock, "/GetMaterialDetails", c => c.Data.Production.GetMaterialDetails());
+            Get(stock, "/GetStockItem", c => c.Data.Production.GetStockItem(c.Call.QueryLong("stockItemID")));
+            Get(stock, "/GetStockItemByBarcode", c => c.Data.Production.GetStockItemByBarcode(c.Call.Query("barcode")));
+            Get(stock, "/GetStockItemWarehouses", c => c.Data.Production.GetStockItemWarehouses(c.Call.QueryLong("stockItemID")));
+            Get(stock, "/GetBinItems", c => c.Data.Production.GetBinItems(c.Call.QueryLong("stockItemID"), c.Call.QueryLong("warehouseID")));
+            Get(stock, "/GetFinishedItemBinItems", c => c.Data.Production.GetFinishedItemBinItems(c.Call.QueryLong("stockItemID"), c.Call.Query("warehouseName")));
+            Get(stock, "/GetTraceableItems", c => c.Data.Production.GetTraceableItems(
+                c.Call.QueryLong("stockItemID"), c.Call.Query("binName"), c.Call.QueryLong("warehouseID"), c.Call.Query("allocationIDs")));
+        }
+
+        private static void Get(RouteGroupBuilder group, string pattern, Func<SfdcCall, object> handler) =>
+            group.MapGet(pattern, context => Api.Run(context, call => handler(SfdcCall.LoggedIn(call))));
+
+        private static void Post(RouteGroupBuilder group, string pattern, Func<SfdcCall, object> handler) =>
+            group.MapPost(pattern, context => Api.Run(context, call => handler(SfdcCall.LoggedIn(call))));
+    }
+}
