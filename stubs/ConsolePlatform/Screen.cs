@@ -232,6 +232,14 @@ namespace ConsolePlatform
                 AddToggle(element, on, () => isChecked.SetValue(element, !on));
                 return true;
             }
+            // A number box: typing a number sets its Value.
+            var value = type.GetProperty("Value");
+            if (value != null && value.CanWrite && element is VisualElement box)
+            {
+                var numberType = value.PropertyType == typeof(object) ? typeof(double) : value.PropertyType;
+                AddField(box, null, value.GetValue(element)?.ToString(), v => value.SetValue(element, Convert.ChangeType(v, numberType, System.Globalization.CultureInfo.InvariantCulture)));
+                return true;
+            }
             return false;
         }
 

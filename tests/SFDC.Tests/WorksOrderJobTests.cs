@@ -91,7 +91,8 @@ namespace SFDC.Tests
             Assert.Contains("Booked 4 of 10", screen);
             Assert.Contains("Scan/Select Bin: [FG-02]", screen);
             Assert.Contains("Book In Quantity: [6]", screen);
-            s.Do("type Scan/Select FG-03");
+            Assert.Contains("(FG-02) (FG-03)", s.Do("tap (icon)"));
+            s.Do("answer FG-03");
             s.Do("type \"Book In Quantity\" 3");
             Assert.Contains("3 x FRAME-A Welded frame booked in to FG-03", s.Do("tap BOOK IN"));
 

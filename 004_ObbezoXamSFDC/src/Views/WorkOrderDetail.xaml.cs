@@ -238,7 +238,18 @@ namespace Obbezo.Xam.SFDC.Views
         /// <param name="e">The event args </param>
         private async void Btn_GetFinishedItemBins(object sender, EventArgs e)
         {
-
+            try
+            {
+                // The bins the finished item is kept in; the one chosen is booked into.
+                var bins = (ViewModel.FinishedItemBins ?? new System.Collections.Generic.List<BinItem>()).Select(b => b.Name).ToArray();
+                var choice = await UserDialogs.Instance.ActionSheetAsync("Select Bin", "Cancel", null, null, bins);
+                if (ViewModel.FinishedItem != null && bins.Contains(choice))
+                    ViewModel.FinishedItem.BinName = choice;
+            }
+            catch (Exception ex)
+            {
+                AppContainer.Container.Resolve<IErrorHandler>().HandleError(ex);
+            }
         }
 
         private void __InitComponentRuntime()
