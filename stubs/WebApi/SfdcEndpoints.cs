@@ -74,6 +74,7 @@ namespace WebApi
             Get(operations, "/GetStopReasons", SfdcCall.LoggedIn, c => c.Data.StopReasons);
 
             SfdcOperationEndpoints.Map(app);
+            SfdcProductionEndpoints.Map(app);
         }
 
         private static void Get(RouteGroupBuilder group, string pattern, Func<ApiCall, SfdcCall> from, Func<SfdcCall, object> handler) =>

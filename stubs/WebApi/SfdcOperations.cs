@@ -6,8 +6,8 @@
 // attribute lists and the tasks raised. Read from the company's "WorksOrders", "Operations",
 // "Machines", "Activities", "InspectionQuestions", "NCTypes", "TCMUsers" and "NCAttributeLists"
 // seed entries; every change is kept in memory. Server-only fields: an operation's
-// "_MachineResourceID" (its machines are those with that "mrid"), "_UserID" (the employee it is
-// assigned to) and "_Barcode" (else its barcode is its ID); an activity's "_UserID",
+// "_MachineResourceID" (its machines are those with that "mrid"), "_UserIDs" (the employees it is
+// given to: their work-to lists) and "_Barcode" (else its barcode is its ID); an activity's "_UserID",
 // "_OperationID", "_Group" (multi-start group, 0 alone), "_End", "_Quantity", "_StopReasonID"; an
 // inspection question's "_ForeignID", "_ForeignType" and "_Stage" ("Start" or "Completion").
 using System;
@@ -133,6 +133,11 @@ namespace WebApi
         private static TimeSpan Time(JObject o, string key) =>
             TimeSpan.TryParse(o.Str(key), CultureInfo.InvariantCulture, out var t) ? t : TimeSpan.Zero;
 
+        private static string Number(decimal n) => n.ToString("0.##", CultureInfo.InvariantCulture);
+
+        /// <summary>A part of a whole in percent, to two places; 0 of nothing.</summary>
+        private static double Percent(double done, double total) => total > 0 ? Math.Round(done / total * 100, 2) : 0;
+
         private IEnumerable<JObject> OpenActivities => Activities.Where(a => a.Date("_End") == null);
 
         public IEnumerable<JObject> OpenActivitiesOf(string userID) => OpenActivities.Where(a => a.Str("_UserID") == userID);
@@ -155,10 +160,13 @@ namespace WebApi
             result["won"] = wo?.Str("wono");
             result["woname"] = wo?.Str("won");
             result["cmp"] = IsComplete(op);
-            result["woocc"] = $"{done:0.##} / {total:0.##}";
-            result["woocp"] = total == 0 ? 0 : Math.Round((double)(done * 100 / total), 1);
-            result["wohcc"] = $"{actual.TotalHours:0.##} / {estimated.TotalHours:0.##} h";
-            result["wohcp"] = estimated == TimeSpan.Zero ? 0 : Math.Round(actual.TotalHours * 100 / estimated.TotalHours, 1);
+            result["woocc"] = $"{Number(done)}/{Number(total)}";
+            result["woocp"] = Percent((double)done, (double)total);
+            result["pc"] = result["woocp"];
+            result["wohcc"] = $"{Number((decimal)actual.TotalHours)}/{Number((decimal)estimated.TotalHours)} hrs";
+            result["wohcp"] = Percent(actual.TotalHours, estimated.TotalHours);
+            if (result["on"] == null)
+                result["on"] = new JArray();
             return result;
         }
 
@@ -179,13 +187,13 @@ namespace WebApi
             }
             result["wotoc"] = ops.Count;
             result["wococ"] = completed;
-            result["woocc"] = $"{completed} / {ops.Count}";
-            result["woocp"] = ops.Count == 0 ? 0 : Math.Round(completed * 100.0 / ops.Count, 1);
+            result["woocc"] = $"{completed}/{ops.Count}";
+            result["woocp"] = Percent(completed, ops.Count);
             result["woqc"] = ops.Count == 0 ? 0 : ops[ops.Count - 1].Dec("qc");
             result["woeh"] = estimated.ToString("c");
             result["woah"] = actual.ToString("c");
-            result["wohcc"] = $"{actual.TotalHours:0.##} / {estimated.TotalHours:0.##} h";
-            result["wohcp"] = estimated == TimeSpan.Zero ? 0 : Math.Round(actual.TotalHours * 100 / estimated.TotalHours, 1);
+            result["wohcc"] = $"{Number((decimal)actual.TotalHours)}/{Number((decimal)estimated.TotalHours)} hrs";
+            result["wohcp"] = Percent(actual.TotalHours, estimated.TotalHours);
             return result;
         }
 
@@ -201,12 +209,33 @@ namespace WebApi
         {
             ["wo"] = WorksOrderOut(WorksOrderOr404(worksOrderID)),
             ["op"] = new JArray(OperationsOf(worksOrderID).Select(OperationOut)),
-            ["mat"] = new JArray()
+            ["mat"] = new JArray(Production.Materials.Where(m => m.Long("woid") == worksOrderID).Select(Production.MaterialWire))
         };
 
         /// <summary>
+        /// The works orders not yet complete, earliest due first, from the position given on
+        /// (0 and 1 both start at the first).
+        /// </summary>
+        public JArray GetCurrentWorkOrders(int indexNo) =>
+            new JArray(WorksOrders.Where(w => !SfdcProduction.IsComplete(w)).OrderBy(w => w.Date("wodd")).Skip(Math.Max(indexNo - 1, 0)).Select(WorksOrderOut));
+
+        /// <summary>The works order whose number is the text searched for (any case); an empty object (woid 0) when none is.</summary>
+        public JObject FindWorksOrder(string search)
+        {
+            var text = (search ?? "").Trim();
+            var worksOrder = WorksOrders.FirstOrDefault(w => string.Equals(w.Str("wono"), text, StringComparison.OrdinalIgnoreCase));
+            return worksOrder == null ? new JObject() : WorksOrderOut(worksOrder);
+        }
+
+        /// <summary>The unfinished operations of works orders not yet complete on the user's work-to list, earliest due first.</summary>
+        public JArray FindUserOperations(long userID) =>
+            new JArray(Operations.Where(o => !IsComplete(o) && o.Array("_UserIDs").Any(u => (string)u == userID.ToString()))
+                .Where(o => WorksOrders.Any(w => w.Long("woid") == o.Long("woid") && !SfdcProduction.IsComplete(w)))
+                .OrderBy(o => o.Date("dd")).Select(OperationOut));
+
+        /// <summary>
         /// The works order's operations of a type ("Machine", "Labour"; empty for all) and, when a
-        /// user's employee number is given, only those assigned to that employee.
+        /// user's employee number is given, only those given to that employee.
         /// </summary>
         public JArray GetWorksOrderOperations(long worksOrderID, string lineTypeFilter, long userIDFilter)
         {
@@ -217,7 +246,7 @@ namespace WebApi
             if (userIDFilter != 0)
             {
                 var employee = Employees.FirstOrDefault(e => e.Str("en") == userIDFilter.ToString());
-                ops = ops.Where(o => employee != null && o.Str("_UserID") == employee.Str("id"));
+                ops = ops.Where(o => employee != null && o.Array("_UserIDs").Any(u => (string)u == employee.Str("id")));
             }
             return new JArray(ops.Select(OperationOut));
         }

@@ -92,6 +92,9 @@ namespace WebApi
         public List<JObject> Employees { get; private set; }
         public List<JObject> ClockIns { get; private set; }
 
+        /// <summary>Stock and the works orders' material lines and finished items (SfdcProduction.cs).</summary>
+        public SfdcProduction Production { get; private set; }
+
         internal static SfdcCompanyData Load(JObject data)
         {
             List<JObject> Records(string key) => (data[key] as JArray ?? new JArray()).OfType<JObject>().ToList();
@@ -112,6 +115,7 @@ namespace WebApi
                 ClockIns = Records("ClockIns")
             };
             company.LoadOperations(data);
+            company.Production = SfdcProduction.Load(data, company.WorksOrders);
             return company;
         }
 
