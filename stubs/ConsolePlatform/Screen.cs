@@ -182,6 +182,10 @@ namespace ConsolePlatform
                 case TimePicker time:
                     AddField(time, "time", time.Time.ToString(@"hh\:mm"), v => { if (TimeSpan.TryParse(v, out var t)) time.Time = t; }, _lastLabel + " time");
                     return;
+                case WebView web:
+                    // A console shows no web page: the address it would load is shown.
+                    Lines.Add("  web page: " + ((web.Source as UrlWebViewSource)?.Url ?? ""));
+                    return;
                 case ActivityIndicator busy:
                     if (busy.IsRunning) Lines.Add("  (busy)");
                     return;
@@ -256,6 +260,14 @@ namespace ConsolePlatform
                 AddToggle(element, on, () => isChecked.SetValue(element, !on));
                 return true;
             }
+            // A number box: typing a number sets its Value.
+            var value = type.GetProperty("Value");
+            if (value != null && value.CanWrite && element is VisualElement box)
+            {
+                var numberType = value.PropertyType == typeof(object) ? typeof(double) : value.PropertyType;
+                AddField(box, null, value.GetValue(element)?.ToString(), v => value.SetValue(element, Convert.ChangeType(v, numberType, System.Globalization.CultureInfo.InvariantCulture)));
+                return true;
+            }
             return false;
         }
 
@@ -278,7 +290,10 @@ namespace ConsolePlatform
             if (binding == null) return item?.ToString();
             var probe = new Label { BindingContext = item };
             probe.SetBinding(Label.TextProperty, binding);
-            return probe.Text;
+            var text = probe.Text;
+            // The picker's own binding is lent to the probe: it is taken back so the next item can use it.
+            probe.RemoveBinding(Label.TextProperty);
+            return text;
         }
 
         private void DrawListView(ListView list)
@@ -357,18 +372,27 @@ namespace ConsolePlatform
                 case TextCell text: return OneLine(string.Join(" | ", new[] { text.Text, text.Detail }.Where(t => !string.IsNullOrWhiteSpace(t))));
                 case SwitchCell sw: return (sw.On ? "[x] " : "[ ] ") + sw.Text;
                 case EntryCell entry: return entry.Label + ": [" + entry.Text + "]";
-                case ViewCell vc: return ViewText(vc.View);
+                case ViewCell vc: return RowText(vc.View);
                 default: return cell?.ToString();
             }
+        }
+
+        /// <summary>The text of a row's view; a button in the row is tapped by its text, as a finger on the phone taps it.</summary>
+        private string RowText(View view)
+        {
+            var inner = new Screen();
+            inner.Draw(view);
+            Taps.AddRange(inner.Taps);
+            var row = (Rows.Count + 1) + ". ";
+            RowTaps.AddRange(inner.Taps.Select(t => (row + t.Text, t.Tap)));
+            RowFields.AddRange(inner.Fields.Select(f => (f.Names.Select(n => row + n).ToList(), f.Set)));
+            return string.Join(" | ", inner.Lines.Select(l => l.Trim()).Where(l => l.Length > 0));
         }
 
         private string ViewText(View view)
         {
             var inner = new Screen();
             inner.Draw(view);
-            var row = (Rows.Count + 1) + ". ";
-            RowTaps.AddRange(inner.Taps.Select(t => (row + t.Text, t.Tap)));
-            RowFields.AddRange(inner.Fields.Select(f => (f.Names.Select(n => row + n).ToList(), f.Set)));
             return string.Join(" | ", inner.Lines.Select(l => l.Trim()).Where(l => l.Length > 0));
         }
 
@@ -404,7 +428,7 @@ namespace ConsolePlatform
             if (view == null) return;
             view.BindingContext = item;
             view.Parent = owner;
-            var text = ViewText(view);
+            var text = RowText(view);
             // Rows of a repeater are not picked as a whole: their switches and buttons take the taps.
             if (select == null)
             {
@@ -461,7 +485,7 @@ namespace ConsolePlatform
 
         internal void AddButton(VisualElement element, string text, Action tap)
         {
-            var caption = text ?? element.StyleId ?? element.AutomationId ?? IconCaption();
+            var caption = (string.IsNullOrEmpty(text) ? null : text) ?? element.StyleId ?? element.AutomationId ?? IconCaption();
             Lines.Add("  [ " + caption + " ]" + (element.IsEnabled ? "" : " (disabled)"));
             if (element.IsEnabled) Taps.Add((caption, tap));
         }

@@ -73,7 +73,8 @@ namespace ConsolePlatform
                 case SfComboBox combo:
                     var choices = (combo.DataSource ?? new object[0]).Cast<object>().ToList();
                     var names = choices.Select(c => Member(c, combo.DisplayMemberPath)).ToList();
-                    screen.AddSettable(combo, string.IsNullOrEmpty(combo.Watermark) ? combo.Text : combo.Watermark, Member(combo.SelectedItem, combo.DisplayMemberPath) + (names.Count > 0 ? "  (one of: " + string.Join(" | ", names) + ")" : ""), v =>
+                    // Without a watermark, the text shown while nothing is chosen is the combo's prompt.
+                    screen.AddSettable(combo, string.IsNullOrEmpty(combo.Watermark) ? (combo.SelectedItem == null ? combo.Text : null) : combo.Watermark, Member(combo.SelectedItem, combo.DisplayMemberPath) + (names.Count > 0 ? "  (one of: " + string.Join(" | ", names) + ")" : ""), v =>
                     {
                         var index = names.FindIndex(n => string.Equals(n, v, StringComparison.OrdinalIgnoreCase));
                         if (index < 0) throw new InvalidOperationException("no item '" + v + "' in the list");

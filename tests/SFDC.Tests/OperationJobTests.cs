@@ -202,14 +202,14 @@ namespace SFDC.Tests
         public void SFDC25_ShowsTheUsersActiveOperations()
         {
             using var s = ShopFloor.Start("0427", PlainStart);
-            var screen = s.Do("tap User Activity (1)");
+            var screen = s.Do("tap User Activity (2)");
             Assert.Contains("== Active Operations ==", screen);
             Assert.Contains("WO-5002 | ", screen);
             Assert.Contains("PRESS - PRS-FLD - Fold", screen);
 
             screen = s.Until(Stoppable, s.Do("pick 1"));
             Assert.Contains("OP20", screen);
-            Assert.Contains("6 / 20", screen);
+            Assert.Contains("6/20", screen);
         }
     }
 }
