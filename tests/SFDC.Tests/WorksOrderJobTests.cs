@@ -13,7 +13,7 @@ namespace SFDC.Tests
     public class WorksOrderJobTests
     {
         /// <summary>The camera button of the dashboard, an icon.</summary>
-        private const string Camera = "tap (icon)";
+        private const string Camera = "tap (icon 2)";
 
         private static SfdcProduction Production(Session s) => s.Server.Store.Sfdc.Company(1).Production;
 
