@@ -193,11 +193,12 @@ namespace SFDC.Tests
             var repo = AppContainer.Container.Resolve<IAsyncLocalRepository>();
             // The list reloads and the name is kept on tasks the console's idle wait does not see.
             Assert.True(Eventually(() => repo.SingleOrDefault<Setting>(c => c.Key == "LastBTDevice").Result?.Value == "Honeywell 1902"));
-            Assert.True(page.ViewModel.ListItems.Single(d => d.Name == "Honeywell 1902").IsConnected);
+            Assert.True(Forms.Invoke(() => page.ViewModel.ListItems.Single(d => d.Name == "Honeywell 1902").IsConnected));
 
             Forms.Invoke(() => DependencyService.Get<IBluetoothHandler>().Cancel());
             Assert.False(AppState.ScannerAttached);
-            Assert.True(Eventually(() => !page.ViewModel.ListItems.Any(d => d.IsConnected)));
+            // The list is changed on the UI thread, so it is read there.
+            Assert.True(Eventually(() => Forms.Invoke(() => !page.ViewModel.ListItems.Any(d => d.IsConnected))));
         }
     }
 }
