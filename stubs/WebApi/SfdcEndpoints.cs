@@ -80,4 +80,14 @@ namespace WebApi
         private static void Get(RouteGroupBuilder group, string pattern, Func<ApiCall, SfdcCall> from, Func<SfdcCall, object> handler) =>
             group.MapGet(pattern, context => Api.Run(context, call => handler(from(call))));
     }
+
+    /// <summary>Routes of the SFDC endpoint files that a logged-in user calls.</summary>
+    internal static class SfdcRoutes
+    {
+        internal static void Get(RouteGroupBuilder group, string pattern, Func<SfdcCall, object> handler) =>
+            group.MapGet(pattern, context => Api.Run(context, call => handler(SfdcCall.LoggedIn(call))));
+
+        internal static void Post(RouteGroupBuilder group, string pattern, Func<SfdcCall, object> handler) =>
+            group.MapPost(pattern, context => Api.Run(context, call => handler(SfdcCall.LoggedIn(call))));
+    }
 }

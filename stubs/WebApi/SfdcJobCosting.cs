@@ -10,6 +10,7 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
 using Newtonsoft.Json.Linq;
+using static WebApi.SfdcRoutes;
 
 namespace WebApi
 {
@@ -27,13 +28,9 @@ namespace WebApi
             Get(jobCosting, "/GetJobSubOperations", c => c.Data.GetJobSubOperations(c.Call.QueryLong("operationHeaderID"), c.Call.QueryLong("userID")));
             Get(jobCosting, "/GetCostRates", c => c.Data.GetCostRates(c.Call.QueryLong("userID")));
             Get(jobCosting, "/GetJobOperationDetails", c => c.Data.GetJobOperationDetails(c.Call.Query("barcode"), c.Call.QueryLong("userID")));
-            jobCosting.MapPost("/PostJobCostingActivity", context => Api.Run(context, call =>
-                SfdcCall.LoggedIn(call).Data.PostJobCostingActivity(call.BodyObject)));
+            Post(jobCosting, "/PostJobCostingActivity", c => c.Data.PostJobCostingActivity(c.Call.BodyObject));
 
         }
-
-        private static void Get(RouteGroupBuilder group, string pattern, Func<SfdcCall, object> handler) =>
-            group.MapGet(pattern, context => Api.Run(context, call => handler(SfdcCall.LoggedIn(call))));
     }
 
     /// <summary>

@@ -18,6 +18,7 @@ using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
 using Newtonsoft.Json.Linq;
+using static WebApi.SfdcRoutes;
 
 namespace WebApi
 {
@@ -62,11 +63,6 @@ namespace WebApi
         private static List<JObject> BodyList(SfdcCall c) =>
             (c.Call.Body as JArray ?? throw ApiError.BadRequest("A JSON array body is required.")).OfType<JObject>().ToList();
 
-        private static void Get(RouteGroupBuilder group, string pattern, Func<SfdcCall, object> handler) =>
-            group.MapGet(pattern, context => Api.Run(context, call => handler(SfdcCall.LoggedIn(call))));
-
-        private static void Post(RouteGroupBuilder group, string pattern, Func<SfdcCall, object> handler) =>
-            group.MapPost(pattern, context => Api.Run(context, call => handler(SfdcCall.LoggedIn(call))));
     }
 
     public sealed partial class SfdcCompanyData

@@ -6,6 +6,7 @@ using System;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
+using static WebApi.SfdcRoutes;
 
 namespace WebApi
 {
@@ -41,11 +42,5 @@ namespace WebApi
             Get(stock, "/GetTraceableItems", c => c.Data.Production.GetTraceableItems(
                 c.Call.QueryLong("stockItemID"), c.Call.Query("binName"), c.Call.QueryLong("warehouseID"), c.Call.Query("allocationIDs")));
         }
-
-        private static void Get(RouteGroupBuilder group, string pattern, Func<SfdcCall, object> handler) =>
-            group.MapGet(pattern, context => Api.Run(context, call => handler(SfdcCall.LoggedIn(call))));
-
-        private static void Post(RouteGroupBuilder group, string pattern, Func<SfdcCall, object> handler) =>
-            group.MapPost(pattern, context => Api.Run(context, call => handler(SfdcCall.LoggedIn(call))));
     }
 }
