@@ -290,6 +290,7 @@ namespace Obbezo.Xam.SM
                     if (oldPage is MasterDetailPage)
                     {
                         var mdp = oldPage as MasterDetailPage;
+                        (mdp as IDisposable)?.Dispose();
 
                         if (mdp.BindingContext is IDisposable contextDisposable)
                         {

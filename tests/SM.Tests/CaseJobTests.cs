@@ -110,6 +110,10 @@ namespace SM.Tests
             Shows("== CASE-5001 ==", MenuItem(s, "Departure Signature"));
             Shows("== CASE-5001 ==", s.Do("tap Travel (Departure)"));
             Shows("== Appointments ==", s.Do("tap Home"));
+            s.Do("tap Air conditioning not cooling");
+            MenuItem(s, "Service items");
+            s.Do("pick 1");
+            Shows("== Service Items ==", s.Do("back"));
         }
 
         [Fact]
@@ -176,9 +180,9 @@ namespace SM.Tests
                 OpenTodaysVisit(s);
                 var screen = MenuItem(s, "Arrival Signature");
                 Shows("I confirm that the engineer has arrived on site.", screen);
-                s.Do("type Name Jane Smith");
-                Shows("[ Submit ] (disabled)", s.Screen);
                 s.Do("type signature Jane Smith");
+                Shows("[ Submit ] (disabled)", s.Screen);
+                s.Do("type Name Jane Smith");
                 screen = s.Do("tap Submit");
                 Shows("== Appointment Questions ==", screen);
 
@@ -311,9 +315,9 @@ namespace SM.Tests
         }
 
         [Theory]
-        [InlineData("Break", "Break")]
-        [InlineData("End Day", "No Active Job")]
-        public void SM28_TheCurrentActivityIsShownOpenedAndEndedForABreakOrTheEndOfTheDay(string next, string shown)
+        [InlineData("Break", "Break", true)]
+        [InlineData("End Day", "No Active Job", false)]
+        public void SM28_TheCurrentActivityIsShownOpenedAndEndedForABreakOrTheEndOfTheDay(string next, string shown, bool fromCase)
         {
             using var s = Session.Start();
             OpenTodaysVisit(s);
@@ -325,7 +329,8 @@ namespace SM.Tests
             Shows("Work Briefing | Service the boiler", s.Do("tap (icon 3)"));
 
             MenuItem(s, "Home");
-            s.Do("tap 13:00 | CASE-5002");
+            if (fromCase)
+                s.Do("tap 13:00 | CASE-5002");
             Shows("Case CASE-5001", s.Do("menu"));
             Shows("Have you finished your current work?", s.Do("tap (icon 4)"));
             Shows("(Continue (Appointments)) (Break) (End Day)", s.Do("answer Yes"));

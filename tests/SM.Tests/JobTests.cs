@@ -80,6 +80,8 @@ namespace SM.Tests
             Assert.Equal(newUrl, SMAppContext.Instance.CurrentWebAPIURL);
             Assert.Equal(newUrl, s.Repo.QueryList<UserLogin>().Single().WebAPIURL);
             Assert.Equal(("Custom", 60), (Preferences.Get("PictureQuality", ""), Preferences.Get("JpegCompressRate", 0)));
+            s.Do("menu");
+            Assert.Contains("== Settings ==", s.Do("tap Options"));
         }
 
         [Fact]

@@ -16,6 +16,7 @@ namespace SM.Tests
         [Theory]
         [InlineData("alice", "wrong", null, "Invalid username or password for this company.")]
         [InlineData("bob", "bob123", "111111", "Invalid / Expired code entered")]
+        [InlineData("bob", "bob123", "Cancel", "Please enter your 6 digit code")]
         public void AWrongPasswordOrTwoFactorCodeKeepsTheUserOut(string username, string password, string pin, string refusal)
         {
             using var s = Session.Start();
@@ -27,6 +28,7 @@ namespace SM.Tests
             Assert.Contains("== Login ==", s.Do("answer " + (pin == null ? "Ok" : "OK")));
             Assert.Empty(s.Repo.QueryList<WorkAppointment>());
             Assert.Null(SecureStorage.GetAsync("SecureAuthenticationKey").Result);
+            Assert.Contains("== Login ==", s.Restart());
         }
 
         [Fact]

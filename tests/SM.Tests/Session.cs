@@ -23,13 +23,19 @@ namespace SM.Tests
     public sealed class Session : IDisposable
     {
         public RunningServer Server { get; }
-        public App App { get; }
+        public App App { get; private set; }
         public string DataFolder { get; }
 
         private Session(RunningServer server)
         {
             Server = server;
             DataFolder = Path.Combine(Path.GetTempPath(), "sm-tests-" + Guid.NewGuid().ToString("N"));
+            Restart();
+        }
+
+        /// <summary>Starts the app on the session's data folder: first, and again as a user does after quitting it.</summary>
+        public string Restart()
+        {
             // The app keeps its context, and two coordinators the repository they first get, for the
             // life of the process, as a phone does; each run starts from a new data folder, so they
             // are let go and pointed at the new app's repository.
@@ -37,6 +43,7 @@ namespace SM.Tests
             App = Obbezo.Xam.SM.Host.Program.Start(DataFolder);
             typeof(AppointmentCoordinator).GetField("LocalRepo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Repo);
             typeof(EquipmentCoordinator).GetProperty("LocalRepo", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Repo);
+            return Screen;
         }
 
         public static Session Start(bool withServer = true) =>

@@ -421,6 +421,8 @@ namespace Obbezo.Xam.SM.Models.UoW
             var res =  LocalRepo.CreateUpdateRecord<TrackingNote>(note=>note.TrackingNoteID == trackingNote.TrackingNoteID, (note) =>
             {
                 note.Status = trackingNote.Status;
+                note.StatusID = trackingNote.StatusID;
+                note.ObbezoAppointmentID = trackingNote.ObbezoAppointmentID;
                 note.SiSMCaseID = trackingNote.SiSMCaseID;
                 note.Case = trackingNote.Case;
                 note.Time = trackingNote.Time;

@@ -214,6 +214,11 @@ namespace Obbezo.Xam.SM.ViewModels
             }
         });
 
+        public ICommand ChangeActivityCommand => new Command(() =>
+        {
+            ActivityUICoordinator.EndActivity(CurrentActivity, true);
+        });
+
         private LoginCoordinator LoginCoord;
         private IActivityUICoordinator _activityUICoordinator;
         private string _versionNo;

@@ -5,6 +5,7 @@ using Obbezo.Xam.SM.DeviceFeatures;
 using Obbezo.Xam.SM.DevicesFeatures;
 using Obbezo.Xam.SM.Helpers;
 using Obbezo.Xam.SM.Models;
+using Obbezo.Xam.SM.Models.Context;
 using Obbezo.Xam.SM.Models.Coordinators;
 using Obbezo.Xam.SM.Models.Interfaces;
 using Obbezo.Xam.SM.Models.Objects;
@@ -529,6 +530,7 @@ namespace Obbezo.Xam.SM.ViewModels.Infrastructure
                                             Cancel = "OK"
                                         });
 
+                                        SMAppContext.Instance.CurrentUserLogin = null;
                                         return;
                                     }
                                 }
@@ -541,6 +543,7 @@ namespace Obbezo.Xam.SM.ViewModels.Infrastructure
                                         Cancel = "OK"
                                     });
 
+                                    SMAppContext.Instance.CurrentUserLogin = null;
                                     return;
                                 }
                                 
@@ -585,6 +588,7 @@ namespace Obbezo.Xam.SM.ViewModels.Infrastructure
             }
             catch (Exception ex)
             {
+                SMAppContext.Instance.CurrentUserLogin = null;
                 ErrorHandler.HandleError(ex, "", false);
             }
         }

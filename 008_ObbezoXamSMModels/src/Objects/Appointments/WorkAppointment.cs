@@ -16,6 +16,7 @@ namespace Obbezo.Xam.SM.Models.Objects
     public class WorkAppointment : CaseAppointment
     {
         private string _arrivalSignature;
+        private string _arrivalSignedBy;
         private string _departureSignature;
         private string _workDescription;
         private string _furtherAction;
@@ -38,7 +39,11 @@ namespace Obbezo.Xam.SM.Models.Objects
             set => SetProperty(ref _arrivalSignature, value);
         }
 
-        public string ArrivalSignedBy { get; set; }
+        public string ArrivalSignedBy
+        {
+            get => _arrivalSignedBy;
+            set => SetProperty(ref _arrivalSignedBy, value);
+        }
 
         public string DepartureSignature
         {
