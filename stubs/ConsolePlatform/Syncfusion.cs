@@ -99,8 +99,12 @@ namespace ConsolePlatform
                         Shown.Add(schedule, schedule);
                         Device.BeginInvokeOnMainThread(() => schedule.RaiseVisibleDatesChanged(DateTime.Today));
                     }
-                    // The month's appointments in the order of the days, each as its time and subject.
-                    screen.Lines.Add("  month: " + (schedule.VisibleDates.Count > 0 ? schedule.VisibleDates[0].ToString("MMMM yyyy") : ""));
+                    // The month's appointments in the order of the days, each as its time and subject;
+                    // a tap on "< month" or "month >" moves it a month back or on, as a swipe does.
+                    var month = schedule.VisibleDates.Count > 0 ? schedule.VisibleDates[0] : DateTime.Today;
+                    screen.Lines.Add("  month: " + (schedule.VisibleDates.Count > 0 ? month.ToString("MMMM yyyy") : ""));
+                    screen.AddButton(schedule, "< month", () => schedule.RaiseVisibleDatesChanged(month.AddMonths(-1)));
+                    screen.AddButton(schedule, "month >", () => schedule.RaiseVisibleDatesChanged(month.AddMonths(1)));
                     var entries = (schedule.DataSource ?? new object[0]).Cast<object>().OrderBy(a => (a as ScheduleAppointment)?.StartTime).ToList();
                     screen.DrawRows(schedule, entries, ScheduleRow, schedule.RaiseMonthInlineAppointmentTapped);
                     return true;

@@ -84,9 +84,18 @@ namespace SM.Tests
             var screen = s.Until("09:00 - 11:00 | CASE-5001 (1) Acme Offices Ltd");
             Shows("month: " + DateTime.Today.ToString("MMMM yyyy"), screen);
             Shows("08:30 - 09:00 | CASE-5001 (1)", screen);
-            if (DateTime.Today.AddDays(-21).Month != DateTime.Today.Month)
+            var lastMonth = DateTime.Today.AddDays(-21).Month != DateTime.Today.Month;
+            if (lastMonth)
                 Assert.DoesNotContain("CASE-4990", screen);
 
+            // A month back, then on again, as a swipe does: each month loads its own appointments.
+            s.Do("tap < month");
+            screen = s.Until(lastMonth ? "09:00 - 11:00 | CASE-4990 (1) Acme Offices Ltd" : "month: " + DateTime.Today.AddMonths(-1).ToString("MMMM yyyy"));
+            Shows("month: " + DateTime.Today.AddMonths(-1).ToString("MMMM yyyy"), screen);
+            if (lastMonth)
+                Assert.DoesNotContain("CASE-5001", screen);
+            s.Do("tap month >");
+            Shows("month: " + DateTime.Today.ToString("MMMM yyyy"), s.Until("09:00 - 11:00 | CASE-5001 (1) Acme Offices Ltd"));
             screen = s.Do("tap 09:00 - 11:00 | CASE-5001");
             Shows("== Overview ==", screen);
             Shows("Work Briefing | Service the boiler", screen);
