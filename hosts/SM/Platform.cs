@@ -1,9 +1,14 @@
 // The platform services an SM head supplies through DependencyService, for this console: the
-// database file, the device's id and the app's version.
+// database file, the device's id and the app's version; and the positions of addresses for the map.
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using SQLite;
+using Xamarin.Forms.Maps;
 
 namespace Obbezo.Xam.SM.Host
 {
@@ -41,5 +46,23 @@ namespace Obbezo.Xam.SM.Host
         public Uri UpdateLink { get; set; }
 
         public string UpdateVersion { get; set; }
+    }
+
+    /// <summary>
+    /// No map service here. The positions found for an address are the ones the console user
+    /// gives, one "ADDRESS;LAT,LON" a line, in positions.txt in the data folder (none until then);
+    /// the address is matched whole, case aside.
+    /// </summary>
+    internal class Positions
+    {
+        private readonly string _file;
+
+        public Positions(string dataFolder) { _file = Path.Combine(dataFolder, "positions.txt"); }
+
+        public Task<IEnumerable<Position>> For(string address) => Task.FromResult<IEnumerable<Position>>(
+            (File.Exists(_file) ? File.ReadAllLines(_file) : new string[0]).Select(l => l.Split(';'))
+                .Where(p => p.Length == 2 && string.Equals(p[0].Trim(), address?.Trim(), StringComparison.OrdinalIgnoreCase))
+                .Select(p => p[1].Split(',').Select(n => double.Parse(n, CultureInfo.InvariantCulture)).ToArray())
+                .Select(n => new Position(n[0], n[1])).ToList());
     }
 }

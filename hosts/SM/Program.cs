@@ -1,6 +1,7 @@
 // The start program of SM on the console platform: does what the Android head's MainActivity
 // does — the plugins' set-up, the platform services a head supplies, the location tracking
-// subscription — then loads the app and runs the console.
+// subscription — and gives the map's geocoder the positions in DATA/positions.txt, then loads the
+// app and runs the console.
 // Usage: dotnet run --project hosts/SM [-- DATA_FOLDER]   (or OBBEZO_DATA; default ./data/SM)
 using System;
 using System.IO;
@@ -30,6 +31,7 @@ namespace Obbezo.Xam.SM.Host
             DependencyService.RegisterSingleton<Models.Dependency.ISQLite>(new SQLiteDatabase(Path.Combine(dataFolder, "SM.db3")));
             DependencyService.RegisterSingleton<Models.Dependency.IDeviceInfo>(new DeviceId(dataFolder));
             DependencyService.RegisterSingleton<Dependency.IVersionNo>(new VersionNo());
+            Xamarin.Forms.Maps.Geocoder.PositionsForAddress = new Positions(dataFolder).For;
 
             // The phone's tracking service logs each position it gets; this console has one, the
             // position OBBEZO_LOCATION gives, logged once when tracking starts.

@@ -186,6 +186,11 @@ namespace ConsolePlatform
                     // A console shows no web page: the address it would load is shown.
                     Lines.Add("  web page: " + ((web.Source as UrlWebViewSource)?.Url ?? ""));
                     return;
+                case Xamarin.Forms.Maps.Map map:
+                    // A console shows no map: the places pinned on it are shown.
+                    foreach (var pin in map.Pins)
+                        Lines.Add(FormattableString.Invariant($"  map pin: {pin.Label} ({pin.Address}) at {pin.Position.Latitude},{pin.Position.Longitude}"));
+                    return;
                 case ActivityIndicator busy:
                     if (busy.IsRunning) Lines.Add("  (busy)");
                     return;

@@ -1,6 +1,6 @@
 // Stand-in for the Xam.Plugins.Messaging package (not served here): phone calls, SMS and e-mail.
-// None of them is available here, so every Can... answers false; a call made anyway only writes
-// one line to the console saying what it would have done.
+// There is no phone or mail client here, yet every Can... answers true: a call, text or e-mail the
+// app starts writes one line to the console saying what it would have done, with the app's value.
 using System;
 
 namespace Plugin.Messaging
@@ -41,9 +41,9 @@ namespace Plugin.Messaging
         public ISmsTask SmsMessenger => this;
         public IEmailTask EmailMessenger => this;
 
-        public bool CanMakePhoneCall => false;
-        public bool CanSendSms => false;
-        public bool CanSendEmail => false;
+        public bool CanMakePhoneCall => true;
+        public bool CanSendSms => true;
+        public bool CanSendEmail => true;
 
         public void MakePhoneCall(string number) =>
             Console.WriteLine($"[Plugin.Messaging] no phone: would call {number}");

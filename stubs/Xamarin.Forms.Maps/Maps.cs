@@ -1,6 +1,6 @@
 // Stand-in for the Xamarin.Forms.Maps package (not served here): a map view with pins, and a
 // geocoder that turns an address into positions. There is no map service here: the platform
-// draws a Map from its VisibleRegion and Pins, and Geocoder answers only through
+// draws a Map as its Pins, and Geocoder answers only through
 // Geocoder.PositionsForAddress when the platform sets it; unset, it writes one line to the console
 // and finds no position.
 using System;

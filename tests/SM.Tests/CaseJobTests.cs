@@ -148,18 +148,39 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM10_CaseContactShowsWhoToContactAndSaysWhenThePhoneCannotCall()
+        public void SM10_CaseContactCallsEmailsAndShowsTheWayToThePostcodesPosition()
         {
             using var s = Session.Start();
+            var positions = Path.Combine(s.DataFolder, "positions.txt");
+            File.WriteAllText(positions, "YO1 7HH;53.9590,-1.0815\n");
             OpenTodaysVisit(s);
             var screen = MenuItem(s, "Contact Info");
             Shows("Jane Smith", screen);
             Shows("0113 496 0001", screen);
             Shows("jane.smith@acme.example", screen);
             Shows("Plant room, basement / Acme Offices / 12 High Street / Leeds / West Yorkshire / LS1 4AB", screen);
+            Shows("the location could not be determined", screen);
 
-            screen = s.Do("tap (icon)");
-            Shows("Unable to start a phone call, it may not be supported by your device.", screen);
+            var stdout = Console.Out;
+            var printed = new StringWriter();
+            File.AppendAllText(positions, "LS1 4AB;53.7997,-1.5492\n");
+            try
+            {
+                Console.SetOut(printed);
+                s.Do("tap (icon)");
+                s.Do("tap (icon 2)");
+                s.Do("tap (icon 3)");
+            }
+            finally
+            {
+                Console.SetOut(stdout);
+            }
+            Shows("would call 01134960001", printed.ToString());
+            Shows("would write to jane.smith@acme.example", printed.ToString());
+            Shows("at 53.7997,-1.5492", printed.ToString());
+
+            MenuItem(s, "Case Overview");
+            Shows("map pin: Acme Offices Ltd (LS1 4AB) at 53.7997,-1.5492", MenuItem(s, "Contact Info"));
         }
 
         [Fact]
