@@ -84,9 +84,18 @@ namespace SM.Tests
             var screen = s.Until("09:00 - 11:00 | CASE-5001 (1) Acme Offices Ltd");
             Shows("month: " + DateTime.Today.ToString("MMMM yyyy"), screen);
             Shows("08:30 - 09:00 | CASE-5001 (1)", screen);
-            if (DateTime.Today.AddDays(-21).Month != DateTime.Today.Month)
+            var lastMonth = DateTime.Today.AddDays(-21).Month != DateTime.Today.Month;
+            if (lastMonth)
                 Assert.DoesNotContain("CASE-4990", screen);
 
+            // A month back, then on again, as a swipe does: each month loads its own appointments.
+            s.Do("tap < month");
+            screen = s.Until(lastMonth ? "09:00 - 11:00 | CASE-4990 (1) Acme Offices Ltd" : "month: " + DateTime.Today.AddMonths(-1).ToString("MMMM yyyy"));
+            Shows("month: " + DateTime.Today.AddMonths(-1).ToString("MMMM yyyy"), screen);
+            if (lastMonth)
+                Assert.DoesNotContain("CASE-5001", screen);
+            s.Do("tap month >");
+            Shows("month: " + DateTime.Today.ToString("MMMM yyyy"), s.Until("09:00 - 11:00 | CASE-5001 (1) Acme Offices Ltd"));
             screen = s.Do("tap 09:00 - 11:00 | CASE-5001");
             Shows("== Overview ==", screen);
             Shows("Work Briefing | Service the boiler", screen);
@@ -143,18 +152,39 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM10_CaseContactShowsWhoToContactAndSaysWhenThePhoneCannotCall()
+        public void SM10_CaseContactCallsEmailsAndShowsTheWayToThePostcodesPosition()
         {
             using var s = Session.Start();
+            var positions = Path.Combine(s.DataFolder, "positions.txt");
+            File.WriteAllText(positions, "YO1 7HH;53.9590,-1.0815\n");
             OpenTodaysVisit(s);
             var screen = MenuItem(s, "Contact Info");
             Shows("Jane Smith", screen);
             Shows("0113 496 0001", screen);
             Shows("jane.smith@acme.example", screen);
             Shows("Plant room, basement / Acme Offices / 12 High Street / Leeds / West Yorkshire / LS1 4AB", screen);
+            Shows("the location could not be determined", screen);
 
-            screen = s.Do("tap (icon)");
-            Shows("Unable to start a phone call, it may not be supported by your device.", screen);
+            var stdout = Console.Out;
+            var printed = new StringWriter();
+            File.AppendAllText(positions, "LS1 4AB;53.7997,-1.5492\n");
+            try
+            {
+                Console.SetOut(printed);
+                s.Do("tap (icon)");
+                s.Do("tap (icon 2)");
+                s.Do("tap (icon 3)");
+            }
+            finally
+            {
+                Console.SetOut(stdout);
+            }
+            Shows("would call 01134960001", printed.ToString());
+            Shows("would write to jane.smith@acme.example", printed.ToString());
+            Shows("at 53.7997,-1.5492", printed.ToString());
+
+            MenuItem(s, "Case Overview");
+            Shows("map pin: Acme Offices Ltd (LS1 4AB) at 53.7997,-1.5492", MenuItem(s, "Contact Info"));
         }
 
         [Fact]
