@@ -117,7 +117,8 @@ namespace WebApi
         public JObject FindOperation(string barcode)
         {
             barcode = barcode?.Trim();
-            return string.IsNullOrEmpty(barcode) ? null : Operations.FirstOrDefault(o => string.Equals(Barcode(o), barcode, StringComparison.OrdinalIgnoreCase));
+            return string.IsNullOrEmpty(barcode) ? null : Operations.FirstOrDefault(o => string.Equals(Barcode(o), barcode, StringComparison.OrdinalIgnoreCase))
+                ?? Operations.FirstOrDefault(o => o.Long("opid").ToString() == barcode);
         }
 
         private string Label(JObject op) => $"{op.Str("id")} of {WorksOrders.FirstOrDefault(w => w.Long("woid") == op.Long("woid"))?.Str("wono")}";

@@ -210,6 +210,12 @@ namespace SFDC.Tests
             screen = s.Until(Stoppable, s.Do("pick 1"));
             Assert.Contains("OP20", screen);
             Assert.Contains("6/20", screen);
+
+            // The operation is asked for by its ID, which is not its barcode.
+            s.Do("back");
+            screen = s.Until(Stoppable, s.Do("pick 2"));
+            Assert.Contains("Assemble", screen);
+            Assert.Contains("1/3", screen);
         }
     }
 }
