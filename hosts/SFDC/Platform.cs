@@ -1,12 +1,15 @@
 // The platform services an SFDC head supplies through DependencyService, for this console: the
 // database file, the device's id, the app's version, sound, and Bluetooth without a radio: the
-// scanners the console user has paired, by name.
+// scanners the console user has paired, by name. Also the head's delivery of the phone's scanner
+// and NFC reads to the page, typed as console commands.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
+using Autofac;
+using Obbezo.Xam.SFDC.Models.Infrastructure;
 using Obbezo.Xam.SFDC.Models.Objects.Infrastructure;
 using SQLite;
 
@@ -99,5 +102,32 @@ namespace Obbezo.Xam.SFDC.Host
 
         public IEnumerable<BluetoothDevice> GetDevices(bool suppressExceptions = true) =>
             Paired().Select(name => new BluetoothDevice { Name = name, IsConnected = name == _connected }).ToList();
+    }
+
+    /// <summary>
+    /// The phone's readers, typed at the console. `scan CODE` is a read of its scanner (built in or
+    /// the paired Bluetooth one), `scan qr CODE` of a QR symbol: the code resolved by the barcode
+    /// service and handed to the page the user sees (the top modal page, else the current page) if
+    /// it handles scans, a QR code the service does not know typed as a login QR code, as
+    /// App.ScanToolbarButtonClick does. `nfc TEXT [TEXT…]` is a tag's records, handed to that page
+    /// if it handles NFC. A page that handles neither ignores the read.
+    /// </summary>
+    internal static class Readers
+    {
+        public static bool Take(string verb, string rest)
+        {
+            if (verb == "scan" && App.CurrentPage is Classses.IScanHandler scans) Scan(scans, rest);
+            else if (verb == "nfc" && App.CurrentPage is Classses.INfcHandler tags) tags.HandleNfc(rest.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+            return verb == "scan" || verb == "nfc";
+        }
+
+        private static async void Scan(Classses.IScanHandler page, string code)
+        {
+            var qr = code.StartsWith("qr ");
+            var barcode = await Models.AppContainer.Container.Resolve<Models.Interfaces.IBarcodeService>().Resolve(qr ? code.Substring(3).Trim() : code, null);
+            if (barcode.Type == BarcodeType.Unknown && qr)
+                barcode.Type = BarcodeType.QRPin;
+            await page.HandleScan(barcode);
+        }
     }
 }

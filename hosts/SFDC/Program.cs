@@ -1,5 +1,6 @@
 // The start program of SFDC on the console platform: does what a phone head does — the platform
-// services SFDC gets from DependencyService — then loads the app and runs the console.
+// services SFDC gets from DependencyService, the scanner and NFC reads — then loads the app and
+// runs the console.
 // Usage: dotnet run --project hosts/SFDC [-- DATA_FOLDER]   (or OBBEZO_DATA; default ./data/SFDC)
 using System;
 using System.IO;
@@ -32,6 +33,8 @@ namespace Obbezo.Xam.SFDC.Host
             DependencyService.RegisterSingleton<Dependency.IVersionNo>(new VersionNo());
             DependencyService.RegisterSingleton<Dependency.IAudio>(new Speaker());
             DependencyService.RegisterSingleton<Classses.IBluetoothHandler>(new NoBluetooth(dataFolder));
+            if (!ConsoleForms.Commands.Contains(Readers.Take))
+                ConsoleForms.Commands.Add(Readers.Take);
 
             // The serial popup is the app asking the user: the work that awaits its answer is not
             // waited for before the screen is shown.

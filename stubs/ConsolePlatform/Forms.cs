@@ -10,6 +10,7 @@
 //   back              the hardware back button
 //   menu              shows or hides the master page
 //   network off|on    the phone loses or regains its network
+//   (a head's own)    the commands a head adds through Commands (SFDC: scan, nfc)
 //   quit
 using System;
 using System.Collections.Generic;
@@ -194,6 +195,7 @@ namespace ConsolePlatform
                     Xamarin.Essentials.Connectivity.Change(rest == "on" ? Xamarin.Essentials.NetworkAccess.Internet : Xamarin.Essentials.NetworkAccess.None);
                     return;
                 default:
+                    if (Commands.Any(c => c(verb, rest))) return;
                     throw new InvalidOperationException("unknown command '" + verb + "': tap, type, pick, answer, back, menu, network, quit");
             }
         }
@@ -223,6 +225,9 @@ namespace ConsolePlatform
             if (top != null && top != app.MainPage) await app.MainPage.Navigation.PopModalAsync();
             else Dialogs.Notice("back: the app would close");
         }
+
+        /// <summary>Commands a head adds for the phone's own readers (verb, then the rest of the line): true when it took the command.</summary>
+        public static readonly List<Func<string, string, bool>> Commands = new List<Func<string, string, bool>>();
 
         /// <summary>Stand-ins that take the back button first (a popup stack): true when they handled it.</summary>
         public static readonly List<Func<bool>> BackHandlers = new List<Func<bool>>();

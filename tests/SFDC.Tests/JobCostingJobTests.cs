@@ -56,14 +56,6 @@ namespace SFDC.Tests
             return s;
         }
 
-        /// <summary>A code read by a paired scanner: resolved by the barcode service and handed to the page on screen.</summary>
-        internal static string Scan(Session s, string code)
-        {
-            var barcode = AppContainer.Container.Resolve<IBarcodeService>().Resolve(code, null).Result;
-            Forms.Invoke(() => ((IScanHandler)App.CurrentPage).HandleScan(barcode));
-            return s.Screen;
-        }
-
         /// <summary>
         /// Taps the text once it is on screen, and gives the screen once it shows what is awaited:
         /// the levels and their operations load on tasks the console's idle wait does not see.
@@ -147,7 +139,7 @@ namespace SFDC.Tests
             Forms.Invoke(() => App.PushDetailAsync(new ProjectActivityList(operations)));
             Assert.Contains("JO-9501", s.Until("JO-9501"));
 
-            var screen = Scan(s, "14");
+            var screen = s.Do("scan 14");
             Assert.DoesNotContain("JO-9501", screen);
             Assert.Contains("JO-9502", screen);
 
@@ -170,7 +162,7 @@ namespace SFDC.Tests
             Assert.DoesNotContain("PRESS-02", screen);
 
             s.Do("type Search ");
-            screen = Scan(s, "press-02");
+            screen = s.Do("scan press-02");
             Assert.Contains("1. PRESS-02", screen);
             Assert.DoesNotContain("CNC-05", screen);
         }

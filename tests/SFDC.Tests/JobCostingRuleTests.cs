@@ -89,7 +89,7 @@ namespace SFDC.Tests
             using var s = LicensedHome();
             Tap(s, "Machines", "PRESS-02");
 
-            var screen = Scan(s, code);
+            var screen = s.Do("scan " + code);
             if (warning != null)
             {
                 Assert.Contains(warning, screen);

@@ -116,6 +116,9 @@ namespace SFDC.Tests
 
             Assert.Contains("User PIN Invalid", s.Until("User PIN Invalid", s.TypePin("9999")));
             Assert.Null(AppContext.Instance.CurrentUserLogin);
+            // Scanned as a login QR code, the PIN logs in as typed.
+            Assert.Contains("Emma Shaw is not enabled", s.Until("License Issue", s.Do("scan qr 0427")));
+            s.Do("answer OK");
 
             // A PIN with a leading zero is found, and the server's licences refuse the user.
             var screen = s.Until("License Issue", s.TypePin("0427"));
