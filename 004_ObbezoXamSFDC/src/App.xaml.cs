@@ -387,14 +387,7 @@ namespace Obbezo.Xam.SFDC
                             await PopDetailModalAsync();
 
                             if (scanHandler != null)
-                            {
-                                var barcode = await AppContainer.Container.Resolve<IBarcodeService>().Resolve(result.Text, null);
-                                // A QR code the barcode service does not know is a login QR code
-                                // (a web API URL on the connection pages, a PIN or tag at sign-in).
-                                if (barcode.Type == BarcodeType.Unknown && result.BarcodeFormat == ZXing.BarcodeFormat.QR_CODE)
-                                    barcode.Type = BarcodeType.QRPin;
-                                await scanHandler.HandleScan(barcode);
-                            }
+                                await HandleScan(scanHandler, result.Text, result.BarcodeFormat == ZXing.BarcodeFormat.QR_CODE);
                         }
                         catch (Exception ex)
                         {
@@ -409,6 +402,19 @@ namespace Obbezo.Xam.SFDC
             {
                 AppContainer.Container.Resolve<IErrorHandler>().HandleError(ex, "Scanning");
             }
+        }
+
+        /// <summary>
+        /// Hands a code read to a page that handles scans, resolved by the barcode service. A QR
+        /// code the service does not know is a login QR code (a web API URL on the connection
+        /// pages, a PIN or tag at sign-in).
+        /// </summary>
+        public static async Task HandleScan(IScanHandler scanHandler, string code, bool qr)
+        {
+            var barcode = await AppContainer.Container.Resolve<IBarcodeService>().Resolve(code, null);
+            if (barcode.Type == BarcodeType.Unknown && qr)
+                barcode.Type = BarcodeType.QRPin;
+            await scanHandler.HandleScan(barcode);
         }
 
         /// <summary>

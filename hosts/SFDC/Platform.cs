@@ -8,8 +8,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
-using Autofac;
-using Obbezo.Xam.SFDC.Models.Infrastructure;
 using Obbezo.Xam.SFDC.Models.Objects.Infrastructure;
 using SQLite;
 
@@ -124,10 +122,7 @@ namespace Obbezo.Xam.SFDC.Host
         private static async void Scan(Classses.IScanHandler page, string code)
         {
             var qr = code.StartsWith("qr ");
-            var barcode = await Models.AppContainer.Container.Resolve<Models.Interfaces.IBarcodeService>().Resolve(qr ? code.Substring(3).Trim() : code, null);
-            if (barcode.Type == BarcodeType.Unknown && qr)
-                barcode.Type = BarcodeType.QRPin;
-            await page.HandleScan(barcode);
+            await App.HandleScan(page, qr ? code.Substring(3).Trim() : code, qr);
         }
     }
 }
