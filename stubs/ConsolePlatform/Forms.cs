@@ -88,13 +88,15 @@ namespace ConsolePlatform
             return error == null ? screen : "! " + error + Environment.NewLine + screen;
         }
 
-        /// <summary>Waits until the app is idle, sends appearing/disappearing to the pages that came and went, and draws the screen.</summary>
+        /// <summary>Waits until the app is idle, sends appearing/disappearing to the pages that came and went, and draws the screen.
+        /// Each round draws before it waits, so the work a first draw queues (a calendar's layout) is done before printing; it leaves the notices to the printed draw.</summary>
         public static string Show(Application app)
         {
             // As on a phone, a page that has gone hears so at once: work may be waiting for it.
             Ui.Invoke(() => UpdateAppearing(app));
             for (var round = 0; round < 10; round++)
             {
+                Ui.Invoke(() => Screen.Draw(app, false));
                 Ui.WaitIdle(() => WaitingForUser.Any(w => w()));
                 if (!Ui.Invoke(() => UpdateAppearing(app))) break;
             }

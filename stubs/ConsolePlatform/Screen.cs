@@ -35,10 +35,10 @@ namespace ConsolePlatform
 
         public override string ToString() => string.Join(Environment.NewLine, Lines);
 
-        internal static Screen Draw(Application app)
+        internal static Screen Draw(Application app, bool takeNotices = true)
         {
             var screen = new Screen();
-            foreach (var notice in Dialogs.TakeNotices()) screen.Lines.Add("* " + notice);
+            foreach (var notice in takeNotices ? Dialogs.TakeNotices() : new List<string>()) screen.Lines.Add("* " + notice);
             var dialog = Dialogs.Top;
             if (dialog != null)
             {

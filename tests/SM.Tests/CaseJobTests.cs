@@ -80,8 +80,8 @@ namespace SM.Tests
         {
             using var s = Session.Start();
             s.LogIn();
-            s.Do("tap Calendar");
-            var screen = s.Until("09:00 - 11:00 | CASE-5001 (1) Acme Offices Ltd");
+            var screen = s.Do("tap Calendar");
+            Shows("09:00 - 11:00 | CASE-5001 (1) Acme Offices Ltd", screen);
             Shows("month: " + DateTime.Today.ToString("MMMM yyyy"), screen);
             Shows("08:30 - 09:00 | CASE-5001 (1)", screen);
             var lastMonth = DateTime.Today.AddDays(-21).Month != DateTime.Today.Month;
