@@ -318,7 +318,6 @@ namespace ConsolePlatform
                         var gi = g; var ii = i; var cell = group[i];
                         AddRow(CellText(cell), () => TapRow(cell, () => list.NotifyRowTapped(gi, ii, cell)));
                         AddContextActions(cell);
-                        AddPartTaps(cell);
                     }
                 }
             }
@@ -329,7 +328,6 @@ namespace ConsolePlatform
                     var index = i; var cell = templated[i];
                     AddRow(CellText(cell), () => TapRow(cell, () => list.NotifyRowTapped(index, cell)));
                     AddContextActions(cell);
-                    AddPartTaps(cell);
                 }
             }
             if (list.Footer is View footer) Draw(footer);
@@ -346,18 +344,6 @@ namespace ConsolePlatform
                 view = (view as ContentView)?.Content;
             if (view == null) rowTapped();
             else foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList()) Fire(tap, view);
-        }
-
-        /// <summary>
-        /// A row made of several parts that each take taps (a grid of questions): each part is
-        /// tapped by its text.
-        /// </summary>
-        private void AddPartTaps(Cell cell)
-        {
-            if (!(cell is ViewCell vc) || vc.View == null || TapGesturesBelow(vc.View).Count() < 2) return;
-            var inner = new Screen();
-            inner.Draw(vc.View);
-            Taps.AddRange(inner.Taps);
         }
 
         /// <summary>A row's context actions (a long press on a phone), tapped as "ACTION N".</summary>
@@ -434,13 +420,6 @@ namespace ConsolePlatform
             view.BindingContext = item;
             view.Parent = owner;
             var text = RowText(view);
-            // Rows of a repeater are not picked as a whole: their switches and buttons take the taps.
-            if (select == null)
-            {
-                var inner = new Screen();
-                inner.Draw(view);
-                Taps.AddRange(inner.Taps);
-            }
             AddRow(text, () =>
             {
                 select?.Invoke(item);
