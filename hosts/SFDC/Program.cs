@@ -11,8 +11,6 @@ namespace Obbezo.Xam.SFDC.Host
 {
     public static class Program
     {
-        private static bool serialPopupWaits;
-
         public static void Main(string[] args)
         {
             var data = args.Length > 0 ? args[0] : Environment.GetEnvironmentVariable("OBBEZO_DATA") ?? Path.Combine("data", "SFDC");
@@ -38,13 +36,14 @@ namespace Obbezo.Xam.SFDC.Host
 
             // The serial popup is the app asking the user: the work that awaits its answer is not
             // waited for before the screen is shown.
-            if (!serialPopupWaits)
-                ConsoleForms.WaitingForUser.Add(() => App.CurrentPage is Views.Stock.SerialRequiredPopup);
-            serialPopupWaits = true;
+            if (!ConsoleForms.WaitingForUser.Contains(SerialPopupOpen))
+                ConsoleForms.WaitingForUser.Add(SerialPopupOpen);
 
             var app = ConsoleForms.Invoke(() => new App());
             ConsoleForms.LoadApplication(app);
             return app;
         }
+
+        private static bool SerialPopupOpen() => App.CurrentPage is Views.Stock.SerialRequiredPopup;
     }
 }
