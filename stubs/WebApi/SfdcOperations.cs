@@ -102,9 +102,6 @@ namespace WebApi
         private JObject EmployeeOr422(string userID) =>
             Employees.FirstOrDefault(e => e.Str("id") == userID) ?? throw ApiError.Rule($"User {userID} is not known.");
 
-        private JObject WorksOrderOr404(long id) =>
-            WorksOrders.FirstOrDefault(w => w.Long("woid") == id) ?? throw ApiError.NotFound($"Works order {id} was not found.");
-
         public JObject OperationOr404(long id) =>
             Operations.FirstOrDefault(o => o.Long("opid") == id) ?? throw ApiError.NotFound($"Operation {id} was not found.");
 
@@ -198,13 +195,13 @@ namespace WebApi
         public JObject OperationDetails(JObject op) => new JObject
         {
             ["op"] = OperationOut(op),
-            ["wo"] = WorksOrderOut(WorksOrderOr404(op.Long("woid"))),
+            ["wo"] = WorksOrderOut(Production.WorksOrder(op.Long("woid"))),
             ["opl"] = new JArray(OperationsOf(op.Long("woid")).Select(OperationOut))
         };
 
         public JObject GetWorksOrderDetails(long worksOrderID) => new JObject
         {
-            ["wo"] = WorksOrderOut(WorksOrderOr404(worksOrderID)),
+            ["wo"] = WorksOrderOut(Production.WorksOrder(worksOrderID)),
             ["op"] = new JArray(OperationsOf(worksOrderID).Select(OperationOut)),
             ["mat"] = new JArray(Production.Materials.Where(m => m.Long("woid") == worksOrderID).Select(Production.MaterialWire))
         };
@@ -236,7 +233,7 @@ namespace WebApi
         /// </summary>
         public JArray GetWorksOrderOperations(long worksOrderID, string lineTypeFilter, long userIDFilter)
         {
-            WorksOrderOr404(worksOrderID);
+            Production.WorksOrder(worksOrderID);
             var ops = OperationsOf(worksOrderID);
             if (!string.IsNullOrEmpty(lineTypeFilter))
                 ops = ops.Where(o => (o.Str("ot") ?? "").StartsWith(lineTypeFilter, StringComparison.OrdinalIgnoreCase));
@@ -259,7 +256,7 @@ namespace WebApi
             return new JArray(OpenActivitiesOf(userID).OrderBy(a => a.Date("sd")).Select(activity =>
             {
                 var op = OperationOut(OperationOr404(activity.Long("_OperationID")));
-                var wo = WorksOrderOut(WorksOrderOr404(op.Long("woid")));
+                var wo = WorksOrderOut(Production.WorksOrder(op.Long("woid")));
                 var result = new JObject();
                 foreach (var key in new[] { "wono", "won", "woid", "c", "so", "wodc", "wodd", "wotq", "wotoc", "wococ", "woeh", "woqc", "woah", "woocp", "wohcp", "woocc", "wohcc" })
                     result[key] = wo[key];
@@ -555,7 +552,7 @@ namespace WebApi
             var user = EmployeeOr422(task.Long("uid").ToString());
             var assigned = TCMUsers.FirstOrDefault(u => u.Long("id") == task.Long("auid"))
                            ?? throw ApiError.Rule($"TCM user {task.Long("auid")} is not known.");
-            var wo = WorksOrderOr404(task.Long("woid"));
+            var wo = Production.WorksOrder(task.Long("woid"));
             var op = OperationOr404(task.Long("oid"));
             if (op.Long("woid") != wo.Long("woid"))
                 throw ApiError.NotFound($"Operation {op.Long("opid")} is not on works order {wo.Long("woid")}.");
