@@ -407,7 +407,7 @@ namespace Obbezo.Xam.SFDC.Views.WorksOrder
 
                                 ViewModel.AddTraceableQuantity(item);
 
-                                ViewModel.SelectedTraceableItems = new System.Collections.ObjectModel.ObservableCollection<TraceableItem>(ViewModel.SelectedTraceableItems.OrderBy(x => x.IdentificationNo));
+                                ViewModel.SelectedTraceableItems.OrderBy(x => x.IdentificationNo);
                             }
                         }
 
