@@ -35,8 +35,9 @@ namespace Obbezo.Xam.SM.Models.Coordinators
             bool unansweredEquipQs = false;
             bool unansweredEquipRQs = false;
             bool workflowRQs = false;
-            // The returned setting value is discarded, so this call has no effect on the result.
-            SMAppContext.Instance.GetSettingValue<bool>(AppSettings.CheckEquipment);
+            // Nothing is checked when the setting or the caller turns equipment checks off.
+            if (!CheckEquipmentQuestions || !SMAppContext.Instance.GetSettingValue<bool>(AppSettings.CheckEquipment))
+                return (workflowRQs, unansweredEquipRQs, unansweredEquipQs);
             // GetAppointmentEquipments already stamps every item with this appointment's ID, so
             // this filter keeps every item it returns.
             var equips = GetAppointmentEquipments(workApp)
