@@ -68,7 +68,8 @@ namespace Obbezo.Xam.SM.Models.Coordinators
 							   where c.WorkflowItem.ConditionItemID > 0
 							   select c.WorkflowItem.ConditionItemID.Value).Distinct())
 			{
-				ConditionedQuestions.Add(KeyedWorkflowItems[i].AnswerObj);
+				if (KeyedWorkflowItems.ContainsKey(i))
+					ConditionedQuestions.Add(KeyedWorkflowItems[i].AnswerObj);
 			}
 
 			// The root nodes are the items whose ParentItemID is null. Children come from
@@ -329,7 +330,7 @@ namespace Obbezo.Xam.SM.Models.Coordinators
 				}
 				set
 				{
-					if (_isActive == value)
+					if (IsActive == value)
 					{
 						return;
 					}
