@@ -13,9 +13,9 @@ namespace Obbezo.Xam.SM.Models.Tools
                 K root_id = default(K))
         {
             // Roots are items whose parent id equals root_id; with the default, that is null for
-            // reference ids or zero for numeric ids. Equals is called on the selector result, so a
-            // null parent id throws.
-            foreach (var c in collection.Where(c => parent_id_selector(c).Equals(root_id)))
+            // reference ids or zero for numeric ids. The default equality comparer is used, so a
+            // null parent id is compared safely.
+            foreach (var c in collection.Where(c => EqualityComparer<K>.Default.Equals(parent_id_selector(c), root_id)))
             {
                 yield return new TreeItem<T>
                 {
