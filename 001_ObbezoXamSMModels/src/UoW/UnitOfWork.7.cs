@@ -192,9 +192,9 @@ namespace Obbezo.Xam.SM.Models.UoW
                         {
                             if (user.UserRoles.Any(c => c.ObjectType == ObjectTypes.Site && c.Enabled))
                             {
-                                // The query uses the site timestamp stored by a previous sync,
-                                // read before this transaction commits.
-                                var siteChangeRequest = CreateRequest(HttpMethod.Get, "SMAppChange/GetChangedSites", new Dictionary<string, string> { { "LastUpdated", SMAppContext.Instance.GetSetting(AppSettings.SiteLastUpdated) } });
+                                // The query asks for every site, because this sync clears the
+                                // whole Site table before inserting.
+                                var siteChangeRequest = CreateRequest(HttpMethod.Get, "SMAppChange/GetChangedSites", new Dictionary<string, string> { { "LastUpdated", DateTime.MinValue.ToString(DateTimeExtensions.ServerDateTimeFormat) } });
                                 var siteChangeResult = await RequestData<SiteUpdates>(siteChangeRequest).ConfigureAwait(false);
                                 var siteResult = siteChangeResult.Sites;
                                 // The clear is only awaited when sites were returned. With no
@@ -237,9 +237,9 @@ namespace Obbezo.Xam.SM.Models.UoW
                         try
                         {
                             if (user.UserRoles.Any(c => c.ObjectType == ObjectTypes.Case && c.Enabled)) { 
-                                // A missing or unparsable stamp falls back to DateTime.MinValue,
-                                // which requests every case assigned to the user.
-                                var caseChangeRequest = CreateRequest(HttpMethod.Get, "SMAppChange/GetChangedCases", new Dictionary<string, string> {{ "LastUpdated", SMAppContext.Instance.GetSetting(AppSettings.CaseLastUpdated, DateTime.MinValue, DateTimeExtensions.TryParseExactServer).ToString(DateTimeExtensions.ServerDateTimeFormat) },
+                                // DateTime.MinValue requests every case assigned to the user,
+                                // because this sync clears the whole Case table before inserting.
+                                var caseChangeRequest = CreateRequest(HttpMethod.Get, "SMAppChange/GetChangedCases", new Dictionary<string, string> {{ "LastUpdated", DateTime.MinValue.ToString(DateTimeExtensions.ServerDateTimeFormat) },
                                                                                                                                                     {"assignedUserId", user.UserID.ToString() } });
                                 var caseChangeResult = await RequestData<CaseUpdates>(caseChangeRequest).ConfigureAwait(false);
 
