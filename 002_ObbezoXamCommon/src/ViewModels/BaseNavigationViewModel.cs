@@ -196,8 +196,8 @@ namespace Obbezo.Xam.Common.ViewModels
                 { "Page", page.GetType().Name },
             });
             var tcs = new TaskCompletionSource<bool>();
-            // If a navigation is already under way, this call is dropped and tcs is never
-            // completed, so the awaiting caller waits forever.
+            // If a navigation is already under way, this call is dropped and tcs is
+            // completed with false, so the awaiting caller does not wait.
             if (!navigating)
             {
                 navigating = true;
@@ -223,6 +223,10 @@ namespace Obbezo.Xam.Common.ViewModels
                     }
                 });
             }
+            else
+            {
+                tcs.TrySetResult(false);
+            }
             await tcs.Task;
         }
         public async Task<Page> PopAsync()
@@ -235,7 +239,7 @@ namespace Obbezo.Xam.Common.ViewModels
         /// </summary>
         public async Task<Page> PopAsync(bool animate=true)
         {
-            var topStack = NavigationStack.LastOrDefault();
+            var topStack = NavigationStack?.LastOrDefault();
             if (topStack != null)
             {
                 Analytics.TrackEvent("Popping Page", new Dictionary<string, string>
@@ -285,6 +289,10 @@ namespace Obbezo.Xam.Common.ViewModels
                     }
                 });
             }
+            else
+            {
+                tcs.TrySetResult(false);
+            }
             await tcs.Task;
         }
 
@@ -300,9 +308,9 @@ namespace Obbezo.Xam.Common.ViewModels
         //   Pops a Page off the modal stack
         public async Task<Page> PopModalAsync()
         {
-            // ModalStack is read without a null check, so this throws when the main page yields no
+            // ModalStack is read with a null check, so this returns null when the main page yields no
             // navigation.
-            if (_Navigation.ModalStack.Count > 0)
+            if ((_Navigation?.ModalStack?.Count ?? 0) > 0)
             {
                 var task = _Navigation?.PopModalAsync();
                 Page page;
@@ -336,7 +344,7 @@ namespace Obbezo.Xam.Common.ViewModels
         //   Pops a Page off the modal stack
         public async Task<Page> PopModalAsync(bool animated)
         {
-            var topStack = ModalStack.LastOrDefault();
+            var topStack = ModalStack?.LastOrDefault();
             if (topStack != null)
             {
                 Analytics.TrackEvent("Popping Modal", new Dictionary<string, string>
@@ -368,7 +376,7 @@ namespace Obbezo.Xam.Common.ViewModels
 
         /// <summary>
         /// Both stacks are null when no navigation is available, and PopAsync copes with that
-        /// through LastOrDefault only if the stack is not null.
+        /// by checking the stack for null before LastOrDefault.
         /// </summary>
         public IReadOnlyList<Page> NavigationStack => _Navigation?.NavigationStack;
 
