@@ -35,7 +35,6 @@ namespace Obbezo.Xam.Common.Models.Classes
         {
             var result = -1;
             var enumerator = self.GetEnumerator();
-            enumerator.Reset();
             var counter = 0;
             while (enumerator.MoveNext())
             {
