@@ -42,7 +42,7 @@ namespace Obbezo.Xam.SFDC.Controls
                 {
                     // Minutes and seconds are zero-padded to match the "00"–"59" items in their
                     // columns.
-                    SelectedItem = new ObservableCollection<object> { value.Value.Days.ToString(), value.Value.Hours.ToString().PadLeft(2, '0'), value.Value.Minutes.ToString().PadLeft(2, '0'), value.Value.Seconds.ToString().PadLeft(2, '0') };
+                    SelectedItem = new ObservableCollection<object> { value.Value.Days.ToString(), value.Value.Hours.ToString(), value.Value.Minutes.ToString().PadLeft(2, '0'), value.Value.Seconds.ToString().PadLeft(2, '0') };
                 }
 
                 OnPropertyChanged(nameof(SelectedTimePeriod));
