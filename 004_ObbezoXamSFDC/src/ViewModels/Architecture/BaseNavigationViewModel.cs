@@ -206,6 +206,8 @@ namespace Obbezo.Xam.SFDC.ViewModels.Architecture
                     }
                 });
             }
+            else
+                tcs.TrySetResult(false);
             await tcs.Task;
         }
 
@@ -217,7 +219,7 @@ namespace Obbezo.Xam.SFDC.ViewModels.Architecture
         public async Task<Page> PopAsync(bool animate = true)
         {
             // The page logged is the top of the stack before the pop.
-            var p = NavigationStack.LastOrDefault();
+            var p = NavigationStack?.LastOrDefault();
             if (p != null)
             {
                 Analytics.TrackEvent("Popping Page", new Dictionary<string, string> { { "Page", p.GetType().Name } });
@@ -269,6 +271,8 @@ namespace Obbezo.Xam.SFDC.ViewModels.Architecture
                     }
                 });
             }
+            else
+                tcs.TrySetResult(false);
             await tcs.Task;
         }
 
@@ -286,7 +290,7 @@ namespace Obbezo.Xam.SFDC.ViewModels.Architecture
         public async Task<Page> PopModalAsync()
         {
             // When the modal stack is empty, this returns null without asking navigation to pop.
-            if (_Navigation.ModalStack.Count > 0)
+            if (_Navigation?.ModalStack?.Count > 0)
             {
                 var x = _Navigation?.PopModalAsync(true);
                 return x != null ? await x : await Task.FromResult<Page>(null);
@@ -319,7 +323,7 @@ namespace Obbezo.Xam.SFDC.ViewModels.Architecture
         /// </summary>
         public async Task<Page> PopModalAsync(bool animated)
         {
-            var p = ModalStack.LastOrDefault();
+            var p = ModalStack?.LastOrDefault();
             if (p != null)
             {
                 Analytics.TrackEvent("Popping Modal", new Dictionary<string, string> { { "Page", p.GetType().Name } });
