@@ -468,14 +468,14 @@ namespace Obbezo.Xam.SFDC.ViewModels.Dashboard
 
 
         /// <summary>
-        /// The 500 ms delay runs before the empty check. An empty search returns with IsBusy still
-        /// true.
+        /// The 500 ms delay runs before the empty check. An empty search clears IsBusy and
+        /// returns.
         /// </summary>
         public async Task SearchWorksOrder()
         {
             IsBusy = true;
             await Task.Delay(500);
-            if (string.IsNullOrEmpty(SearchText)) return;
+            if (string.IsNullOrEmpty(SearchText)) { IsBusy = false; return; }
             {
                 try
                 {
