@@ -638,12 +638,20 @@ namespace Obbezo.Xam.SFDC.ViewModels.Infrastructure
         /// </summary>
         public async void SetupClockIn()
         {
-            //Setup default location dictionary
-            var locations = await DataService.GetLocations(userLogin.WebAPIURL, CompanyID);
-            LocationList = new ObservableCollection<Location>();
-            foreach (var pair in locations)
+            try
             {
-                LocationList.Add(new Location { LocationID = int.Parse(pair.Key), LocationName = pair.Value });
+                //Setup default location dictionary
+                var locations = await DataService.GetLocations(userLogin.WebAPIURL, CompanyID);
+                LocationList = new ObservableCollection<Location>();
+                foreach (var pair in locations)
+                {
+                    LocationList.Add(new Location { LocationID = int.Parse(pair.Key), LocationName = pair.Value });
+                }
+            }
+            catch (Exception)
+            {
+                RequestAlert("Location Error", "Unable to collect locations. Check connection and try again.", "OK");
+                return;
             }
 
             var instantlogin = Preferences.Get("Instantlogin", false);
@@ -738,6 +746,8 @@ namespace Obbezo.Xam.SFDC.ViewModels.Infrastructure
                     BackgroundColor = (System.Drawing.Color)(Xamarin.Forms.Color)Application.Current.Resources["ObbezoRed"],
                     Duration = TimeSpan.FromSeconds(4)
                 });
+                BtnClockedIn = true;
+                MainStackVisible = true;
                 return;
             }
 
@@ -758,13 +768,22 @@ namespace Obbezo.Xam.SFDC.ViewModels.Infrastructure
                 IsBusy = true;
 
                 var clockInUser = false;
-                // The boolean reply is stored, but the overlay and navigation below follow
-                // whatever it returns. Only an exception takes the error path.
+                // The boolean reply is stored. A false reply or an exception takes the error
+                // path.
                 await LoadAction(async () =>
                 {
                     var response = await DataService.ClockInUser(userLogin, SelectedLocation.LocationID.ToString());
                     clockInUser = response;
                 }, "Clocking In...");
+
+                if (!clockInUser)
+                {
+                    IsBusy = false;
+                    BtnClockedIn = true;
+                    MainStackVisible = true;
+                    RequestAlert("Clock In Error", "The clock in was not accepted. Please try again.", "OK");
+                    return;
+                }
 
                 OverlayStackVisible = true;
                 ClockedInLayout = true;
@@ -800,9 +819,11 @@ namespace Obbezo.Xam.SFDC.ViewModels.Infrastructure
             }
             catch(Exception)
             {
-                // Clears the busy flag set above, but MainStackVisible stays false after a
+                // Clears the busy flag set above and shows the main stack again after a
                 // failure.
                 IsBusy = false;
+                BtnClockedIn = true;
+                MainStackVisible = true;
                 RequestAlert("Clock In Error", "Unable to clock in. Check connection and try again.", "OK");
             }
         }
@@ -830,6 +851,8 @@ namespace Obbezo.Xam.SFDC.ViewModels.Infrastructure
                         BackgroundColor = (System.Drawing.Color)(Xamarin.Forms.Color)Application.Current.Resources["ObbezoRed"],
                         Duration = TimeSpan.FromSeconds(4)
                     });
+                    BtnClockedOut = true;
+                    MainStackVisible = true;
                     return;
                 }
                 else
@@ -918,6 +941,15 @@ namespace Obbezo.Xam.SFDC.ViewModels.Infrastructure
                         clockOutUser = response;
                     }, "Clocking Out...");
 
+                    if (!clockOutUser)
+                    {
+                        IsBusy = false;
+                        BtnClockedOut = true;
+                        MainStackVisible = true;
+                        RequestAlert("Clock Out Error", "The clock out was not accepted. Please try again.", "OK");
+                        return;
+                    }
+
                     OverlayStackVisible = true;
                     ClockedOutLayout = true;
 
@@ -952,6 +984,11 @@ namespace Obbezo.Xam.SFDC.ViewModels.Infrastructure
                 // A failed auto clock-out also lands here. CheckAttendance then continues to the
                 // clock-in setup anyway.
                 IsBusy = false;
+                if (!autoClockOut)
+                {
+                    BtnClockedOut = true;
+                    MainStackVisible = true;
+                }
                 RequestAlert("Clock Out Error", "Unable to clock out. Check connection and try again.", "OK");
                 
             }
