@@ -244,7 +244,7 @@ namespace Obbezo.Xam.SFDC.ViewModels.Infrastructure
             {
                 AddSubscription("AttendanceUpdated", new Action<object>((service) =>
                 {
-                    PIN = string.Empty;
+                    ClearPIN.Execute(null);
                 }));
             }
             catch (Exception ex)
@@ -266,7 +266,7 @@ namespace Obbezo.Xam.SFDC.ViewModels.Infrastructure
                 }
                 else
                 {
-                    PIN = string.Empty;
+                    ClearPIN.Execute(null);
                     bool connected = await CheckConnection();
                     if (connected)
                     {
