@@ -432,9 +432,9 @@ namespace Obbezo.Xam.SFDC.ViewModels.Infrastructure
         {
             try
             {
-                // The work runs on a pool thread, so Locations and DefaultLocation are set and
-                // raise PropertyChanged off the UI thread.
-                await Task.Run(async () =>
+                // The work runs on the main thread, so Locations and DefaultLocation are set and
+                // raise PropertyChanged on the UI thread.
+                await Device.InvokeOnMainThreadAsync(async () =>
                 {
                     var dataService = await DataService.GetLocations(CurrentWebAPIURL, CurrentCompanyID);
 
@@ -466,9 +466,9 @@ namespace Obbezo.Xam.SFDC.ViewModels.Infrastructure
         {
             try
             {
-                // This follows the same pattern as GetLocations: it runs off the UI thread, and a
+                // This follows the same pattern as GetLocations: it runs on the UI thread, and a
                 // parse or network failure leaves Reasons partly filled without any alert.
-                await Task.Run(async () =>
+                await Device.InvokeOnMainThreadAsync(async () =>
                 {
                     var dataService = await DataService.GetReasons(CurrentWebAPIURL, CurrentCompanyID);
 
