@@ -291,6 +291,11 @@ namespace Obbezo.Xam.SFDC.ViewModels.Infrastructure
         {
             // The company and URL are saved before moving to the pin page, so that page runs
             // against the new settings.
+            if (SelectedCompany == null)
+            {
+                RequestAlert("Error", "Please select a company.", "OK");
+                return;
+            }
             await AppContext.Instance.SetCurrentCompanyID(SelectedCompany.Number.ToString());
             
             await AppContext.Instance.SetCurrentWebAPIURL(CurrentWebAPIURL);
