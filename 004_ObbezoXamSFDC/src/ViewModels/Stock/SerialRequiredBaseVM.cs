@@ -717,8 +717,8 @@ namespace Obbezo.Xam.SFDC.ViewModels.Stock
                 // valid at once and given a finished task.
                 if (!match.Validated && ValidateItemFunction != null)
                 {
-                    // The continuation runs on a thread-pool thread, so its property changes and
-                    // removal happen off the UI thread.
+                    // The continuation runs on a thread-pool thread; list and quantity changes on
+                    // failure are passed to the UI thread.
                     validationTask = ValidateItemFunction(match).ContinueWith(c =>
                     {
                         if (c.Result == false)
@@ -727,11 +727,14 @@ namespace Obbezo.Xam.SFDC.ViewModels.Stock
                             // kept; otherwise it is removed from the list.
                             if (match.QuantitySelected > match.QuantityInStock)
                             {
-                                match.QuantitySelected = match.QuantityInStock;
-                                match.Validated = c.Result;
+                                Device.BeginInvokeOnMainThread(() =>
+                                {
+                                    match.QuantitySelected = match.QuantityInStock;
+                                    match.Validated = c.Result;
+                                });
                             }
                             else
-                                RemoveCommand.Execute(match);
+                                Device.BeginInvokeOnMainThread(() => RemoveCommand.Execute(match));
                         }
                         else
                         {
@@ -777,8 +780,8 @@ namespace Obbezo.Xam.SFDC.ViewModels.Stock
         /// <param name="matches"></param>
         protected async Task ValidateItems(List<TraceableItem> matches)
         {
-            // The check is on ValidateItemFunction, but the list function is the one invoked.
-            if (matches.Any(a => a.Validated == false) && ValidateItemFunction != null)
+            // The check is on the list function, which is the one invoked.
+            if (matches.Any(a => a.Validated == false) && ValidateItemsFunction != null)
             {
                 await ValidateItemsFunction(matches).ContinueWith(c =>
                 {
