@@ -12,7 +12,6 @@ using Obbezo.Xam.SFDC.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Syncfusion.ListView.XForms;
-using ItemTappedEventArgs = Syncfusion.ListView.XForms.ItemTappedEventArgs;
 using System.Threading.Tasks;
 using Obbezo.Xam.SFDC.Views.WorksOrder;
 using System.Runtime.CompilerServices;
@@ -192,7 +191,7 @@ namespace Obbezo.Xam.SFDC.Views
             }
         }
 
-        private void materialsListView_ItemTapped(object sender, ItemTappedEventArgs e)
+        private void materialsListView_ItemTapped(object sender, Syncfusion.ListView.XForms.ItemTappedEventArgs e)
         {
             try
             {
