@@ -361,6 +361,7 @@ namespace Obbezo.Xam.SFDC.Views.WorksOrder
                     {
                         ViewModel.SelectedTraceableItems.Remove(selected);
                         ViewModel.SelectedTraceableItem = null;
+                        ViewModel.UpdateQuantitySelected();
 
                         ViewModel.SelectedTraceableItems = new System.Collections.ObjectModel.ObservableCollection<TraceableItem>(ViewModel.SelectedTraceableItems.OrderBy(x => x.IdentificationNo));
                     }
