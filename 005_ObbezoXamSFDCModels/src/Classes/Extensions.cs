@@ -51,9 +51,10 @@ namespace Obbezo.Xam.SFDC.Models.Classes
         {
             if (page.GetType() == typeof(NavigationPage))
             {
-                // Casts every modal page to NavigationPage, so a plain page on the modal stack
-                // throws InvalidCastException here.
-                return ((NavigationPage)page).Navigation.ModalStack.Any((Page p) => ((NavigationPage)p).CurrentPage.Equals(page));
+                // Matches the navigation page itself, or a modal navigation page showing the same
+                // current page; plain pages on the modal stack are compared directly.
+                var current = ((NavigationPage)page).CurrentPage;
+                return ((NavigationPage)page).Navigation.ModalStack.Any((Page p) => p.Equals(page) || (p is NavigationPage && current != null && current.Equals(((NavigationPage)p).CurrentPage)));
             }
 
             return page.Navigation.ModalStack.Any((Page p) => p.Equals(page));
