@@ -216,7 +216,7 @@ namespace Obbezo.Xam.SFDC.Models.Infrastructure
         }
 
         /// <summary>
-        /// Parameters are joined without URL encoding. With none, the URL still ends in "?". The
+        /// Parameter values are URL-encoded; keys are not. With none, the URL still ends in "?". The
         /// result is then used as a format string: "{0}" becomes empty, and any other brace makes
         /// string.Format throw.
         /// </summary>
@@ -229,7 +229,7 @@ namespace Obbezo.Xam.SFDC.Models.Infrastructure
             {
                 foreach (var entry in parameters)
                 {
-                    aParams.Add(entry.Key + "=" + entry.Value);
+                    aParams.Add(entry.Key + "=" + System.Web.HttpUtility.UrlEncode($"{entry.Value}"));
                 }
             }
 
@@ -253,7 +253,7 @@ namespace Obbezo.Xam.SFDC.Models.Infrastructure
             {
                 foreach (var entry in parameters)
                 {
-                    aParams.Add(entry.Key + "=" + entry.Value);
+                    aParams.Add(entry.Key + "=" + System.Web.HttpUtility.UrlEncode($"{entry.Value}"));
                 }
             }
             if (parameters == null || !parameters.Keys.Contains("companyID"))
