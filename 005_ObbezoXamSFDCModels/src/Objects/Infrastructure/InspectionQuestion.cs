@@ -422,7 +422,7 @@ namespace Obbezo.Xam.SFDC.Models.Objects.Infrastructure
                 if (Equals(_imgSource, value))
                     return;
                 _imgSource = value;
-                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs("ImgSource"));
+                PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(nameof(ImgSourcce)));
             }
         }
 
