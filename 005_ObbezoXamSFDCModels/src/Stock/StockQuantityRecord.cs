@@ -491,7 +491,7 @@ namespace Obbezo.Xam.SFDC.Models.Stock
             // enough are recorded already; the quantity check only limits the first and last
             // branches. StockItem must be non-null here, since it is read without a null check.
             if ((RequiresSerialsOnAdd && QuantitySelected > serialsQuantitySelected)
-                || (StockItem.TraceableType != TraceableType.None
+                || (StockItem.TraceableType != TraceableType.NonTraceable
                     || ((GoodsType == GoodsTypes.StocktakeExistingStock || GoodsType == GoodsTypes.StocktakeGoodsIn)
                         && StockItem.IsTraceable && QuantitySelected > serialsQuantitySelected)))
             {

@@ -23,7 +23,6 @@ namespace Obbezo.Xam.SFDC.Models.Objects.WorksOrders
         Serial = 1,
         Batch = 2,
         // Other names the callers use for the same three values.
-        None = NonTraceable,
         Non = NonTraceable,
         Normal = Serial,
         SerialNoRequired = Serial,

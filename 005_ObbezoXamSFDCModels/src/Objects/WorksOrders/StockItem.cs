@@ -78,10 +78,10 @@ namespace Obbezo.Xam.SFDC.Models.Objects.WorksOrders
         [JsonProperty("ouom")]
         public string OverrideUOMName { get; set; }
         /// <summary>
-        /// Any value other than TraceableType.None counts as traceable.
+        /// Any value other than TraceableType.NonTraceable counts as traceable.
         /// </summary>
         [JsonIgnore]
-        public bool IsTraceable { get { return TraceableType != TraceableType.None; } }
+        public bool IsTraceable { get { return TraceableType != TraceableType.NonTraceable; } }
         [JsonIgnore]
         public bool SerialEntryRequiredOnReceive { get { return IsTraceable && !AutoGenerateNo && RecordNosOnGoodsReceived; } }
         [JsonProperty("icw")]
