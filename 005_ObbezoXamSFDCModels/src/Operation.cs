@@ -231,6 +231,7 @@ namespace Obbezo.Xam.SFDC.Models
                 // The match is a case-sensitive prefix match, and "Machine" is tested before
                 // "Labour". Any other type gives null. OperationTypeBG and TrackColourBG use the
                 // same rules and must stay in step.
+                if (OperationType == null) return null;
                 if (OperationType.StartsWith("Machine"))
                 {
                     return Application.Current.Resources["ObbezoBlue"];
@@ -249,6 +250,7 @@ namespace Obbezo.Xam.SFDC.Models
         {
             get
             {
+                if (OperationType == null) return null;
                 if (OperationType.StartsWith("Machine"))
                 {
                     return Application.Current.Resources["ObbezoPaleBlue"];
@@ -266,6 +268,7 @@ namespace Obbezo.Xam.SFDC.Models
         {
             get
             {
+                if (OperationType == null) return null;
                 if (OperationType.StartsWith("Machine"))
                 {
                     return Application.Current.Resources["ObbezoTrackingBlue"];
@@ -317,7 +320,7 @@ namespace Obbezo.Xam.SFDC.Models
         {
             get
             {
-                using (var reader = new StringReader(Note))
+                using (var reader = new StringReader(Note ?? String.Empty))
                 {
                     return reader.ReadLine();
                 }
