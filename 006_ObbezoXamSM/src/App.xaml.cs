@@ -56,7 +56,7 @@ namespace Obbezo.Xam.SM
 
                 if (args.Override)
                 {
-                    await args.OverrideAction?.Invoke();
+                    await (args.OverrideAction?.Invoke() ?? Task.CompletedTask);
                     return false;
                 }
             }
