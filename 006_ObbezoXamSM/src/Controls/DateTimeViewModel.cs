@@ -37,8 +37,9 @@ namespace Obbezo.Xam.SM.Controls
 			var array = new ObservableCollection<object>();
 			array.Add(System.DateTime.Now.Date.Year.ToString());
 			// Keeps only the first three characters of the current culture's month name; a name
-			// shorter than three characters would throw.
-			array.Add(CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(System.DateTime.Now.Date.Month).Substring(0, 3));
+			// shorter than three characters is kept whole.
+			var monthName = CultureInfo.CurrentCulture.DateTimeFormat.GetMonthName(System.DateTime.Now.Date.Month);
+			array.Add(monthName.Substring(0, System.Math.Min(3, monthName.Length)));
 			// Values below ten get a leading zero to keep two digits.
 			if (System.DateTime.Now.Date.Day < 10)
 				array.Add("0" + System.DateTime.Now.Date.Day.ToString());
