@@ -363,6 +363,10 @@ namespace SM.Tests
                 s.Do("tap 13:00 | CASE-5002");
             Shows("Case CASE-5001", s.Do("menu"));
             Shows("Have you finished your current work?", s.Do("tap (icon 4)"));
+            // No keeps the work running and offers nothing next.
+            Assert.DoesNotContain("(Break)", s.Do("answer No"));
+            Assert.Null(s.Repo.SingleOrDefault<AppointmentTimeBooking>(b => b.ObbezoAppointmentID == 9001).EndTime);
+            s.Do("tap (icon 4)");
             Shows("(Continue (Appointments)) (Break) (End Day)", s.Do("answer Yes"));
             Shows("== Appointments ==", s.Do("answer " + next));
             Shows(shown, s.Do("menu"));

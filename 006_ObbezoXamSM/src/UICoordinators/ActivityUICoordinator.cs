@@ -195,9 +195,11 @@ namespace Obbezo.Xam.SM.UICoordinators
                 }
             }
 
-            // The next-action prompt is shown even when the user declined to end, so the menu
-            // appears either way.
-            await NextAction(timeBookingResult.Item1);
+            // The next-action prompt is shown only when the user agreed to end the activity.
+            if (continueEnd)
+            {
+                await NextAction(timeBookingResult.Item1);
+            }
         }
 
         async Task<bool> PromptForConfirm(CaseAppointment appointment)
