@@ -36,7 +36,7 @@ namespace Obbezo.Xam.SM.UICoordinators
         /// </summary>
         readonly ReadOnlyCollection<string> IMAGE_FILE_EXTENSIONS = new ReadOnlyCollection<string>(new List<string>
             {
-                ".JPG", ".JPE", ".BMP", ".GIF", ".PNG"
+                ".JPG", ".JPEG", ".JPE", ".BMP", ".GIF", ".PNG"
             });
 
         public async Task<FileResult> GetFilePath(String title, Obbezo.Xam.SM.Interfaces.GetFileTypes allowedFileTypes)
