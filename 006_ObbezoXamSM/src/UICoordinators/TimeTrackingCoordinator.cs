@@ -158,6 +158,7 @@ namespace Obbezo.Xam.SM.UICoordinators
                 _caseAppointment.ActualEndTime = _currentTimeBooking.EndTime;
 
                 await _uow.BookTime(_caseAppointment, _currentTimeBooking, null);
+                _currentTimeBooking = null;
                 MessagingService.Current.SendMessage("DisplayToast",
                     new ToastRequest(
                         ToastRequest.ToastType.Info, "Time Recording", "Time ended", ToastRequest.ToastLength.SuperShort));
