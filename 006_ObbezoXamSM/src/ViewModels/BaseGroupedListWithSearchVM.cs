@@ -429,9 +429,16 @@ namespace Obbezo.Xam.SM.ViewModels
                         Question = "Mandatory questions are incomplete, would you like to continue?",
                         OnCompleted = async (c) =>
                         {
-                            if (c)
+                            try
                             {
-                                await SaveAppointmentQuestions();
+                                if (c)
+                                {
+                                    await SaveAppointmentQuestions();
+                                }
+                            }
+                            catch (Exception ex)
+                            {
+                                ErrorHandler.HandleError(ex);
                             }
                         }
                     });
