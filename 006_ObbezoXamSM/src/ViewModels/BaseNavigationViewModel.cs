@@ -252,9 +252,8 @@ namespace Obbezo.Xam.SM.ViewModels
         /// </summary>
         public async Task<Page> PopAsync(bool animate = true)
         {
-            // NavigationStack is null when there is no navigation, and LastOrDefault would then
-            // throw.
-            Page lastPage = NavigationStack.LastOrDefault();
+            // NavigationStack is null when there is no navigation, and no page is tracked then.
+            Page lastPage = NavigationStack?.LastOrDefault();
             if (lastPage != null)
                 Microsoft.AppCenter.Analytics.Analytics.TrackEvent("Popping Page", new Dictionary<string, string> { { "Page", lastPage.GetType().Name } });
 
@@ -323,9 +322,9 @@ namespace Obbezo.Xam.SM.ViewModels
 
         public async Task<Page> PopModalAsync()
         {
-            // Reads _Navigation without a null check, so this throws when no navigation is
-            // available. An empty modal stack returns null without popping.
-            if (_Navigation.ModalStack.Count > 0)
+            // Returns null when no navigation is available. An empty modal stack returns null
+            // without popping.
+            if (_Navigation?.ModalStack?.Count > 0)
             {
                 Task<Page> popTask = _Navigation?.PopModalAsync(true);
                 if (popTask != null)
@@ -356,8 +355,8 @@ namespace Obbezo.Xam.SM.ViewModels
 
         public async Task<Page> PopModalAsync(bool animated)
         {
-            // ModalStack is null when there is no navigation, and this line would then throw.
-            Page lastPage = ModalStack.LastOrDefault();
+            // ModalStack is null when there is no navigation, and no page is tracked then.
+            Page lastPage = ModalStack?.LastOrDefault();
             if (lastPage != null)
                 Microsoft.AppCenter.Analytics.Analytics.TrackEvent("Popping Modal", new Dictionary<string, string> { { "Page", lastPage.GetType().Name } });
 
