@@ -79,8 +79,8 @@ namespace Obbezo.Xam.SM.ViewModels
             else
             {
                 // Default times
-                StartTime = DateTime.Now;
-                EndTime = DateTime.Today;
+                StartTime = DateTime.Today;
+                EndTime = DateTime.Now;
             }
 
             if (Appointment is WorkAppointment)
