@@ -221,20 +221,25 @@ namespace Obbezo.Xam.SM.ViewModels
             // Without a postcode the method returns (0,0) straight away and leaves IsBusy
             // untouched, so directions then go to that point.
             if (!HasAddress) return p;
-            // IsBusy is set back to false only after a successful lookup, so an exception from the
-            // geocoder leaves it true.
+            // IsBusy is set back to false once the lookup finishes, whether or not it succeeds.
             IsBusy = true;
-            await Task.Run(async () =>
+            try
             {
-                // The postcode is the only text sent to the geocoder; the result is only as
-                // precise as the postcode itself.
-                var address = string.Join(",", Case?.LocationPostCode);
-                // FirstOrDefault gives a default Position, latitude and longitude 0, when the
-                // geocoder finds nothing, so an unknown postcode still yields (0,0) rather than an
-                // error.
-                p = (await _Geocoder.GetPositionsForAddressAsync(address)).FirstOrDefault();
-            });
-            IsBusy = false;
+                await Task.Run(async () =>
+                {
+                    // The postcode is the only text sent to the geocoder; the result is only as
+                    // precise as the postcode itself.
+                    var address = string.Join(",", Case?.LocationPostCode);
+                    // FirstOrDefault gives a default Position, latitude and longitude 0, when the
+                    // geocoder finds nothing, so an unknown postcode still yields (0,0) rather than an
+                    // error.
+                    p = (await _Geocoder.GetPositionsForAddressAsync(address)).FirstOrDefault();
+                });
+            }
+            finally
+            {
+                IsBusy = false;
+            }
             return p;
         }
         #endregion
