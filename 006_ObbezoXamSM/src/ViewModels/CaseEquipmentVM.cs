@@ -229,14 +229,21 @@ namespace Obbezo.Xam.SM.ViewModels
                                     Title = "Confirm Removal",
                                     OnCompleted = async (result) =>
                                     {
-                                        if (result)
+                                        try
                                         {
-                                            // The cast assumes Appointment is a CaseAppointment
-                                            // and throws otherwise. This code runs after the try
-                                            // block has returned, so its exceptions are not passed
-                                            // to ErrorHandler.
-                                            await UoW.RemoveEquipmentFromCase(equip.Equipment, ((CaseAppointment)Appointment).Case);
-                                            await LoadData(true);
+                                            if (result)
+                                            {
+                                                // The cast assumes Appointment is a CaseAppointment
+                                                // and throws otherwise. This code runs after the outer
+                                                // try block has returned, so its exceptions are passed
+                                                // to ErrorHandler here.
+                                                await UoW.RemoveEquipmentFromCase(equip.Equipment, ((CaseAppointment)Appointment).Case);
+                                                await LoadData(true);
+                                            }
+                                        }
+                                        catch (Exception ex)
+                                        {
+                                            ErrorHandler.HandleError(ex);
                                         }
                                     }
                                 });
