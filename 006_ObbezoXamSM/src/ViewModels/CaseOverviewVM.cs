@@ -69,13 +69,13 @@ namespace Obbezo.Xam.SM.ViewModels
             // null and that row becomes null.
             WorkAppointment appt = Appointment as WorkAppointment;
 
-            // BookedStartTime and BookedEndTime are read with .Value, so an appointment without
-            // planned times throws here.
+            // BookedStartTime and BookedEndTime are optional; a missing planned time gives a null
+            // text and that row is dropped.
             var dataRows= new  List<FormDataDisplay>
             {
                 new FormDataDisplay("Summary", Case.Summary, MaterialIcons.Instance.DotsVertical),
-                new FormDataDisplay("Planned Start Time", Appointment.BookedStartTime.Value.ToString("dd/MM/yy HH:mm") , MaterialIcons.Instance.Calendar),
-                new FormDataDisplay("Planned End Time", Appointment.BookedEndTime.Value.ToString("dd/MM/yy HH:mm"), MaterialIcons.Instance.Calendar),
+                new FormDataDisplay("Planned Start Time", Appointment.BookedStartTime?.ToString("dd/MM/yy HH:mm") , MaterialIcons.Instance.Calendar),
+                new FormDataDisplay("Planned End Time", Appointment.BookedEndTime?.ToString("dd/MM/yy HH:mm"), MaterialIcons.Instance.Calendar),
                 new FormDataDisplay("Case Type", Case.CaseType, MaterialIcons.Instance.Wrench),
                 new FormDataDisplay("Customer Order Number", Case.CustomerOrderNumber, MaterialIcons.Instance.Numeric),
                 new FormDataDisplay("Fault Code", Case.FaultCode, MaterialIcons.Instance.AlertBoxOutline),
