@@ -131,11 +131,18 @@ namespace Obbezo.Xam.SM.ViewModels
                             {
                                 // Equipment is added and the page closed only on "Yes". "No"
                                 // leaves the list open with nothing changed.
-                                if (result)
+                                try
                                 {
-                                    // Add equipment to the case
-                                    await UoW.AddEquipmentToCase(equip, CaseModel);
-                                    await PopAsync();
+                                    if (result)
+                                    {
+                                        // Add equipment to the case
+                                        await UoW.AddEquipmentToCase(equip, CaseModel);
+                                        await PopAsync();
+                                    }
+                                }
+                                catch (Exception ex)
+                                {
+                                    ErrorHandler.HandleError(ex);
                                 }
                             }
                         });
