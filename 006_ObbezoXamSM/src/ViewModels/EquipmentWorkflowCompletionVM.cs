@@ -208,8 +208,8 @@ namespace Obbezo.Xam.SM.ViewModels
             if (e.PropertyName == nameof(QIDandA.HasAnswer))
             {
                 OnPropertyChanged(nameof(IsValid));
-                // ShowFailedOption is not refreshed here, so its binding may stay stale after an
-                // answer changes.
+                // ShowFailedOption depends on IsValid, so its binding is refreshed too.
+                OnPropertyChanged(nameof(ShowFailedOption));
                 OnPropertyChanged(nameof(ValidationCount));
             }
         }
