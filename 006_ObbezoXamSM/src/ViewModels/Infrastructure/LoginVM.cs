@@ -562,6 +562,18 @@ namespace Obbezo.Xam.SM.ViewModels.Infrastructure
                                     await AppUpdateUICoordinator.UpdateIfRequired(updateResult.ServerAPIVersion.Value, updateResult.UpdateURL);
                                 }
                             }
+                            else
+                            {
+                                MessagingService.Current.SendMessage("DisplayAlert", new MessagingServiceAlert
+                                {
+                                    Message = "Two-Factor Authentication failed",
+                                    Title = "Error",
+                                    Cancel = "OK"
+                                });
+
+                                SMAppContext.Instance.CurrentUserLogin = null;
+                                return;
+                            }
                         }
                         else
                         {
