@@ -340,6 +340,8 @@ namespace Obbezo.Xam.SM.ViewModels
             if (e.PropertyName == nameof(TraceableItem.QuantitySelected))
             {
                 OnPropertyChanged(nameof(TotalsText));
+                OnPropertyChanged(nameof(ValidSelection));
+                OnPropertyChanged(nameof(SubmitCommand));
             }
 
             if (e.PropertyName == nameof(WarehouseTraceableItem.QuantityInStock))
