@@ -34,7 +34,7 @@ namespace Obbezo.Xam.SM.ViewModels.Sync
 		{
 			_DeleteSyncItemCommand = new Command<SyncItem>(DeleteSyncItem);
 			_UploadIndividualItemCommand = new Command<SyncItem>(UploadIndividualItem);
-			// Subscribes on construction, so each instance adds its own handler for the refresh
+			// Subscribes on construction, replacing any earlier instance's handler for the refresh
 			// message.
 			RefreshView();
 		}
@@ -45,6 +45,7 @@ namespace Obbezo.Xam.SM.ViewModels.Sync
 
 		private void RefreshView()
 		{
+			FormsToolkit.MessagingService.Current.Unsubscribe<string>("RefreshSyncPage");
 			FormsToolkit.MessagingService.Current.Subscribe<string>("RefreshSyncPage", async (service, info) =>
 			{
 				await LoadData(true);
