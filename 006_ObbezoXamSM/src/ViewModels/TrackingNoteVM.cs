@@ -159,11 +159,18 @@ namespace Obbezo.Xam.SM.ViewModels
             {
                 // Uses the cached location rather than a fresh fix; when none is cached the note
                 // keeps its previous coordinates.
-                var location = await Geolocation.GetLastKnownLocationAsync();
-                if(location != null)
+                try
                 {
-                    note.Longtitude = location.Longitude;
-                    note.Latitude = location.Latitude;
+                    var location = await Geolocation.GetLastKnownLocationAsync();
+                    if(location != null)
+                    {
+                        note.Longtitude = location.Longitude;
+                        note.Latitude = location.Latitude;
+                    }
+                }
+                catch (Exception)
+                {
+                    // Location unavailable; the note keeps its previous coordinates.
                 }
 
 				// Fields are copied onto the note only inside the loading action, so the status,
