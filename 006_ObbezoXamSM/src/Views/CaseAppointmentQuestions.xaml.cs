@@ -19,9 +19,13 @@ namespace Obbezo.Xam.SM.Views
             InitializeComponent();
             // The factory ties the view model to this appointment.
             this.BindingContext = ViewModel = Models.AppContainer.Container.Resolve<AppointmentQuestionsVM.Factory>()(appEq);
-            // Constructors cannot await, so questions load in the background while the page is
+            // Constructors cannot await, so questions load asynchronously while the page is
             // already showing.
-            Task.Run(async () => await ViewModel.LoadData(true));
+            Device.BeginInvokeOnMainThread(async () =>
+            {
+                try { await ViewModel.LoadData(true); }
+                catch (Exception ex) { await DisplayAlert("Error", ex.Message, "OK"); }
+            });
         }
 
         async Task ReloadData() => await ViewModel.LoadData(true);
