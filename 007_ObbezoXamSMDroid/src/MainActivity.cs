@@ -136,7 +136,8 @@ namespace Obbezo.Xam.SM.Droid
 
         public override void OnBackPressed()
         {
-            Rg.Plugins.Popup.Popup.SendBackPressed(() => base.OnBackPressed());
+            if (Rg.Plugins.Popup.Popup.SendBackPressed())
+                return;
             // Wait blocks the UI thread until TryGoBack finishes; the activity's own back handling
             // runs only when it returns true.
             var task = ((App)Xamarin.Forms.Application.Current).TryGoBack();
