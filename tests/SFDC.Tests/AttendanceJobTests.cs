@@ -8,7 +8,7 @@ using Xunit;
 namespace SFDC.Tests
 {
     /// <summary>
-    /// Time and attendance behind the licence check (SFDC-7..9) and the rules they rest on.
+    /// Time and attendance behind the licence check and the rules they rest on.
     /// </summary>
     public class AttendanceJobTests
     {
@@ -16,7 +16,7 @@ namespace SFDC.Tests
             s.Server.Store.Sfdc.Company(1).ClockIns.SingleOrDefault(c => c.Str("_UserID") == userID && c.Date("_End") == null);
 
         [Fact]
-        public void SFDC7_ClocksInAtALocationAndOpensTheDashboard()
+        public void ClocksInAtALocationAndOpensTheDashboard()
         {
             using var s = Session.Start();
             s.LogIn("5678");
@@ -37,7 +37,7 @@ namespace SFDC.Tests
         [InlineData("manual")]
         [InlineData("instant")]
         [InlineData("previous day")]
-        public void SFDC8_ClocksOut(string how)
+        public void ClocksOut(string how)
         {
             using var s = Session.Start();
             var clockIns = s.Server.Store.Sfdc.Company(1).ClockIns;
@@ -84,7 +84,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC9_HolidayPageOpensTheRequestFormOfTheUser()
+        public void HolidayPageOpensTheRequestFormOfTheUser()
         {
             using var s = Session.Start();
             s.LogIn("1234");

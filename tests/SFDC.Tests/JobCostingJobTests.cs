@@ -86,7 +86,7 @@ namespace SFDC.Tests
             .SingleOrDefault(a => a.Long("_OperationID") == operationID && a.Date("_End") == null);
 
         [Fact]
-        public void SFDC26_ProjectsListShowsLiveOrCompleteProjects()
+        public void ProjectsListShowsLiveOrCompleteProjects()
         {
             using var s = LicensedHome();
 
@@ -106,7 +106,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC27_StartsAndStopsAJobOperationAtARate()
+        public void StartsAndStopsAJobOperationAtARate()
         {
             using var s = LicensedHome();
             var screen = s.Until("2 JO-9502", OpenEastWall(s));
@@ -130,7 +130,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC28_TeamScanNarrowsTheProjectActivityListAndOpensTheOperation()
+        public void TeamScanNarrowsTheProjectActivityListAndOpensTheOperation()
         {
             using var s = LicensedHome();
             // Nothing in the app opens the list; it is shown as a phone head would, with the user's
@@ -151,7 +151,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC29_MachinesListShowsEveryMachineToSearchOrScan()
+        public void MachinesListShowsEveryMachineToSearchOrScan()
         {
             using var s = LicensedHome();
 
@@ -168,7 +168,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC30_ConnectsAPairedScannerAndKeepsItsName()
+        public void ConnectsAPairedScannerAndKeepsItsName()
         {
             using var s = LicensedHome();
             Forms.Invoke(() => App.PushDetailAsync(new BluetoothDevices()));

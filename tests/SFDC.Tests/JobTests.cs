@@ -15,7 +15,7 @@ namespace SFDC.Tests
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void SFDC1_ConnectsToTheWebApiTypedOrScanned(bool scan)
+        public void ConnectsToTheWebApiTypedOrScanned(bool scan)
         {
             using var s = Session.Start();
             Assert.Contains("== ConnectToAPIPage ==", s.Screen);
@@ -36,7 +36,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC2_SetsUpTheConnectionAndChoosesTheCompany()
+        public void SetsUpTheConnectionAndChoosesTheCompany()
         {
             using var s = Session.Start();
             // Nothing in the app opens the set-up page; it is shown as a phone head would.
@@ -54,7 +54,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC3_PicksASavedLoginContext()
+        public void PicksASavedLoginContext()
         {
             using var s = Session.Start();
             s.Connect();
@@ -74,7 +74,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC4_SettingsKeepTheDefaultsAndResetTheLink()
+        public void SettingsKeepTheDefaultsAndResetTheLink()
         {
             using var s = Session.Start();
             s.Connect();
@@ -108,7 +108,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC5_PinLoginRefusesAWrongPinAndEndsInTheLicenceCheck()
+        public void PinLoginRefusesAWrongPinAndEndsInTheLicenceCheck()
         {
             using var s = Session.Start();
             s.Connect();
@@ -130,7 +130,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC6_FireListShowsWhoIsOnSite()
+        public void FireListShowsWhoIsOnSite()
         {
             using var s = Session.Start();
             s.Connect();

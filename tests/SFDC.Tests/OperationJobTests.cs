@@ -9,12 +9,12 @@ using static SFDC.Tests.ShopFloor;
 namespace SFDC.Tests
 {
     /// <summary>
-    /// The operation jobs (SFDC-17 to 25), behind the licence check, against the server stand-in.
+    /// The operation jobs, behind the licence check, against the server stand-in.
     /// </summary>
     public class OperationJobTests
     {
         [Fact]
-        public void SFDC17_OpensAnOperationAndStartsItOnAMachineOrAsRework()
+        public void OpensAnOperationAndStartsItOnAMachineOrAsRework()
         {
             using var s = ShopFloor.Start(settings: PlainStart);
             var screen = s.OpenOperation("5102");
@@ -39,7 +39,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC18_StartsChosenSupplementaryOperationsWithTheMainOne()
+        public void StartsChosenSupplementaryOperationsWithTheMainOne()
         {
             using var s = ShopFloor.Start(settings: "EnableInspectionQuestions=False");
             s.OpenOperation("5102");
@@ -60,7 +60,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC19_AnswersTheStartInspectionWithAPhoto()
+        public void AnswersTheStartInspectionWithAPhoto()
         {
             using var s = ShopFloor.Start(settings: "EnableSupplimentaryOperations=False");
             var photo = Path.Combine(s.DataFolder, "setup.jpg");
@@ -82,7 +82,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC20_StopsWithAQuantityAndReasonThenFullyCompletes()
+        public void StopsWithAQuantityAndReasonThenFullyCompletes()
         {
             using var s = ShopFloor.Start(settings: PlainStart.Append("FullyComplete=True").ToArray());
             s.OpenOperation("5102");
@@ -111,7 +111,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC21_MultiStartsCollectedAndScannedOperationsThenStopsThemAll()
+        public void MultiStartsCollectedAndScannedOperationsThenStopsThemAll()
         {
             using var s = ShopFloor.Start(settings: PlainStart);
             s.OpenOperation("5111");
@@ -143,7 +143,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC22_EndsTheActivityAndRaisesANonConformance()
+        public void EndsTheActivityAndRaisesANonConformance()
         {
             using var s = ShopFloor.Start(settings: PlainStart);
             s.OpenOperation("5102");
@@ -170,7 +170,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC23_SavesTheOperationComment()
+        public void SavesTheOperationComment()
         {
             using var s = ShopFloor.Start(settings: PlainStart);
             s.OpenOperation("5102");
@@ -180,7 +180,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC24_ListsTheNotesAndAddsOneWithATitle()
+        public void ListsTheNotesAndAddsOneWithATitle()
         {
             using var s = ShopFloor.Start(settings: PlainStart);
             s.OpenOperation("5102");
@@ -199,7 +199,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC25_ShowsTheUsersActiveOperations()
+        public void ShowsTheUsersActiveOperations()
         {
             using var s = ShopFloor.Start("0427", PlainStart);
             var screen = s.Do("tap User Activity (2)");

@@ -8,7 +8,7 @@ namespace SFDC.Tests
 {
     /// <summary>
     /// The dashboard, works orders and their materials and finished items, scanning and the menu
-    /// behind the licence check (SFDC-10..16, 31, 32), and the rules they rest on.
+    /// behind the licence check, and the rules they rest on.
     /// </summary>
     public class WorksOrderJobTests
     {
@@ -28,7 +28,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC10_DashboardFindsAWorksOrderByItsNumber()
+        public void DashboardFindsAWorksOrderByItsNumber()
         {
             using var s = Home();
             Assert.Contains("[ Holiday Request ]", s.Screen);
@@ -41,7 +41,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC11_WorksOrderListShowsTheCurrentOrdersAndOpensOne()
+        public void WorksOrderListShowsTheCurrentOrdersAndOpensOne()
         {
             using var s = Home();
 
@@ -53,7 +53,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC12_UserWorkToListShowsTheUsersOperations()
+        public void UserWorkToListShowsTheUsersOperations()
         {
             using var s = Home("0427");
 
@@ -65,7 +65,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC13_WorksOrderDetailShowsOperationsMaterialsAndProgress()
+        public void WorksOrderDetailShowsOperationsMaterialsAndProgress()
         {
             using var s = Home();
 
@@ -82,7 +82,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC14_BooksInFinishedItemsToABin()
+        public void BooksInFinishedItemsToABin()
         {
             using var s = Home();
             s.Do("type \"Works order\" WO-1002");
@@ -101,7 +101,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC15_IssuesAnAllocatedComponentAndAddsASerialComponentLine()
+        public void IssuesAnAllocatedComponentAndAddsASerialComponentLine()
         {
             using var s = Home();
             s.Do("type \"Works order\" WO-1001");
@@ -132,7 +132,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC16_SerialNumbersAreAskedForWhenBookingInASerialItem()
+        public void SerialNumbersAreAskedForWhenBookingInASerialItem()
         {
             using var s = Home();
             s.Do("type \"Works order\" WO-1001");
@@ -153,7 +153,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC31_AScannedCodeGoesToTheDashboardsScanHandler()
+        public void AScannedCodeGoesToTheDashboardsScanHandler()
         {
             using var s = Session.Start();
             // Without projects, a code found nowhere ends at the operation look-up.
@@ -172,7 +172,7 @@ namespace SFDC.Tests
         }
 
         [Fact]
-        public void SFDC32_MenuOpensThePagesAndLogsOut()
+        public void MenuOpensThePagesAndLogsOut()
         {
             using var s = Home();
 

@@ -51,7 +51,7 @@ namespace SM.Tests
         private static JObject ServerVisit(Session s, long appointmentID) => s.ServerData.Appointment(appointmentID);
 
         [Fact]
-        public void SM6_AppointmentsAreGroupedByDaySearchedAndFilteredOnPastAndComplete()
+        public void AppointmentsAreGroupedByDaySearchedAndFilteredOnPastAndComplete()
         {
             using var s = Session.Start();
             var screen = s.LogIn();
@@ -76,7 +76,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM7_CalendarListsTheMonthAndOpensTheTappedAppointment()
+        public void CalendarListsTheMonthAndOpensTheTappedAppointment()
         {
             using var s = Session.Start();
             s.LogIn();
@@ -103,7 +103,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM8_TheCaseMenuReachesEachPageAndKeepsDepartureClosedUntilTheWorkIsDone()
+        public void TheCaseMenuReachesEachPageAndKeepsDepartureClosedUntilTheWorkIsDone()
         {
             using var s = Session.Start();
             Shows("== Overview ==", OpenTodaysVisit(s));
@@ -126,7 +126,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM9_AnAdHocCaseIsEnteredAndCreatedOnTheServerBySync()
+        public void AnAdHocCaseIsEnteredAndCreatedOnTheServerBySync()
         {
             using var s = Session.Start();
             s.LogIn();
@@ -152,7 +152,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM10_CaseContactCallsEmailsAndShowsTheWayToThePostcodesPosition()
+        public void CaseContactCallsEmailsAndShowsTheWayToThePostcodesPosition()
         {
             using var s = Session.Start();
             var positions = Path.Combine(s.DataFolder, "positions.txt");
@@ -188,7 +188,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM11_CaseOverviewShowsTheCaseAndTheVisit()
+        public void CaseOverviewShowsTheCaseAndTheVisit()
         {
             using var s = Session.Start();
             var screen = OpenTodaysVisit(s);
@@ -201,7 +201,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM12_ArrivalIsSignedByTheCustomerAndSentBySync()
+        public void ArrivalIsSignedByTheCustomerAndSentBySync()
         {
             using var s = Session.Start();
             Environment.SetEnvironmentVariable("OBBEZO_LOCATION", "53.7997,-1.5492");
@@ -229,7 +229,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM12_ArrivalWithoutSignatureIsConfirmedWhereTheCompanyAsksForNone()
+        public void ArrivalWithoutSignatureIsConfirmedWhereTheCompanyAsksForNone()
         {
             using var s = Session.Start();
             s.LogIn("carol", "carol123", "Obbezo North Ltd");
@@ -244,7 +244,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM13_TrackTimeStartsAndEndsABookingListedOnTheTimeBookings()
+        public void TrackTimeStartsAndEndsABookingListedOnTheTimeBookings()
         {
             using var s = Session.Start();
             OpenTodaysVisit(s);
@@ -272,7 +272,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM13_BookTimeTakesTheTimesOnSiteAndSyncsThem()
+        public void BookTimeTakesTheTimesOnSiteAndSyncsThem()
         {
             using var s = Session.Start();
             s.LogIn("carol", "carol123", "Obbezo North Ltd");
@@ -290,7 +290,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM26_DepartureIsSignedWithASubStatusAndOpensTheReturnTravel()
+        public void DepartureIsSignedWithASubStatusAndOpensTheReturnTravel()
         {
             using var s = Session.Start();
             // The visit's time is booked, its questions answered and its work logged complete.
@@ -324,7 +324,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM27_TravelIsTrackedOnItsOwnMenuAndLeadsToItsWorkAppointment()
+        public void TravelIsTrackedOnItsOwnMenuAndLeadsToItsWorkAppointment()
         {
             using var s = Session.Start();
             s.LogIn();
@@ -347,7 +347,7 @@ namespace SM.Tests
         [Theory]
         [InlineData("Break", "Break", true)]
         [InlineData("End Day", "No Active Job", false)]
-        public void SM28_TheCurrentActivityIsShownOpenedAndEndedForABreakOrTheEndOfTheDay(string next, string shown, bool fromCase)
+        public void TheCurrentActivityIsShownOpenedAndEndedForABreakOrTheEndOfTheDay(string next, string shown, bool fromCase)
         {
             using var s = Session.Start();
             OpenTodaysVisit(s);
@@ -374,7 +374,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM29_AReleaseFoundIsOfferedOnTheMenuAndOpened()
+        public void AReleaseFoundIsOfferedOnTheMenuAndOpened()
         {
             using var s = Session.Start();
             var stdout = Console.Out;
@@ -397,7 +397,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM30_TheEngineersLocationIsLoggedWhenTrackingStartsAndAtEachBooking()
+        public void TheEngineersLocationIsLoggedWhenTrackingStartsAndAtEachBooking()
         {
             using var s = Session.Start();
             Environment.SetEnvironmentVariable("OBBEZO_LOCATION", "53.7997,-1.5492");
@@ -417,7 +417,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM31_ErrorsCapturedOfflineAreReportedWhenTheNetworkReturns()
+        public void ErrorsCapturedOfflineAreReportedWhenTheNetworkReturns()
         {
             using var s = Session.Start();
             s.LogIn();

@@ -16,7 +16,7 @@ namespace SM.Tests
     public class EquipmentJobTests
     {
         [Fact]
-        public void SM17_FillsInAWorkflowReportWhoseAnswersShowItsConditionalStepsAndSendsIt()
+        public void FillsInAWorkflowReportWhoseAnswersShowItsConditionalStepsAndSendsIt()
         {
             using var s = Session.Start();
             OpenCase(s, "Air conditioning not cooling");
@@ -56,7 +56,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM17_ListsTheReportsOfAnItemAndAddsAQuestionListReportWithAPhoto()
+        public void ListsTheReportsOfAnItemAndAddsAQuestionListReportWithAPhoto()
         {
             using var s = Session.Start();
             var photo = File(s, "certificate.png", Photo);
@@ -86,7 +86,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM18_ShowsTheEquipmentsEarlierVisitsWithTheirParts()
+        public void ShowsTheEquipmentsEarlierVisitsWithTheirParts()
         {
             using var s = Session.Start();
             OpenCase(s, "Annual boiler service");
@@ -103,7 +103,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM19_AddsTheCustomersEquipmentToTheCaseAndRemovesAnItem()
+        public void AddsTheCustomersEquipmentToTheCaseAndRemovesAnItem()
         {
             using var s = Session.Start();
             OpenCase(s, "Annual boiler service");

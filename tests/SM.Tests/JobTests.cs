@@ -35,7 +35,7 @@ namespace SM.Tests
             s.ServerData.Appointment(appointmentID).Objects("AppointmentTimeBookings");
 
         [Fact]
-        public void SM1_LogsInWithCompanyCredentialsAndTwoFactorCode()
+        public void LogsInWithCompanyCredentialsAndTwoFactorCode()
         {
             using var s = Session.Start();
             Assert.Contains("== Login ==", s.Screen);
@@ -58,7 +58,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM2_OptionsChangeTheServerUrlAndThePhotoQuality()
+        public void OptionsChangeTheServerUrlAndThePhotoQuality()
         {
             using var s = Session.Start();
             s.LogIn();
@@ -85,7 +85,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM3_LogOutIsRefusedWhileChangesAreQueued()
+        public void LogOutIsRefusedWhileChangesAreQueued()
         {
             using var s = Session.Start();
             s.LogIn();
@@ -111,7 +111,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM4_DownloadsTheEngineersData()
+        public void DownloadsTheEngineersData()
         {
             using var s = Session.Start();
             var screen = s.LogIn();
@@ -140,7 +140,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM5_SyncUploadsOneOrAllAndDeletesAQueuedChange()
+        public void SyncUploadsOneOrAllAndDeletesAQueuedChange()
         {
             using var s = Session.Start();
             s.LogIn();

@@ -43,7 +43,7 @@ namespace SM.Tests
         private static JObject Allocation(Session s, string guid) => s.ServerData.AllocatedStock.Single(a => a.Str("GUID") == guid);
 
         [Fact]
-        public void SM20_UsesAllocatedStockOnEquipmentOrLeavesPartOfItOnTheVehicle()
+        public void UsesAllocatedStockOnEquipmentOrLeavesPartOfItOnTheVehicle()
         {
             using var s = Session.Start();
             var screen = OpenParts(s);
@@ -75,7 +75,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM21_FindsStockBySearchAndAllocatesExistingSerialisedStock()
+        public void FindsStockBySearchAndAllocatesExistingSerialisedStock()
         {
             using var s = Session.Start();
             OpenParts(s);
@@ -107,7 +107,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM22_RecordsUsedStockAndReversesAnUnsyncedUse()
+        public void RecordsUsedStockAndReversesAnUnsyncedUse()
         {
             using var s = Session.Start();
             OpenParts(s);
@@ -141,7 +141,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM23_ShowsVanStockLevelsAndAnotherWarehousesStock()
+        public void ShowsVanStockLevelsAndAnotherWarehousesStock()
         {
             using var s = Session.Start();
             s.LogIn();
@@ -162,7 +162,7 @@ namespace SM.Tests
         }
 
         [Fact]
-        public void SM24_ReceivesTheTransferACaseAllocationIsInTransitOn()
+        public void ReceivesTheTransferACaseAllocationIsInTransitOn()
         {
             using var s = Session.Start();
             s.LogIn();
