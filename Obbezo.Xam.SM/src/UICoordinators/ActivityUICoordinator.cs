@@ -193,11 +193,8 @@ namespace Obbezo.Xam.SM.UICoordinators
                     // Clearing the context marks that no break or activity is running any more.
                     SMAppContext.Instance.CurrentUserActivity = null;
                 }
-            }
 
-            // The next-action prompt is shown only when the user agreed to end the activity.
-            if (continueEnd)
-            {
+                // The next-action prompt is shown only when the user agreed to end the activity.
                 await NextAction(timeBookingResult.Item1);
             }
         }
