@@ -133,6 +133,18 @@ namespace SFDC.Tests
             var screen = s.Do("tap Multi Stop/Pause Activities");
             Assert.Contains("1. WO-5001 | OP40", screen);
             Assert.Contains("2. WO-5002 | OP10", screen);
+            s.Do("type \"1. QA - QA-FIN - Final inspection\" ten");
+            Assert.Contains("is not valid", s.Do("tap Stop/Pause Activities"));
+            s.Do("answer OK");
+            // A stop without the network is reported and the operation stays shown.
+            s.Do("network off");
+            s.Do("tap STOP/PAUSE");
+            s.Do("tap Multi Stop/Pause Activities");
+            Assert.Contains("Failed to complete the end operations process", s.Do("tap Stop/Pause Activities"));
+            Assert.Contains("Comment:", s.Do("answer OK"));
+            s.Do("network on");
+            s.Do("tap STOP/PAUSE");
+            s.Do("tap Multi Stop/Pause Activities");
             s.Do("type \"1. QA - QA-FIN - Final inspection\" 10");
             s.Do("type \"2. LASER - LAS-CUT - Laser cut\" 8");
             s.Until("== Dashboard ==", s.Do("tap Stop/Pause Activities"));

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using WebApi;
@@ -14,6 +15,7 @@ namespace SFDC.Tests
         [Theory]
         [InlineData("-2", "Quantity entered can not be negative", "OK")]
         [InlineData("9", "Quantity entered is greater than total quantity of operation", "No")]
+        [InlineData("abc", "Quantity entered is not valid", "OK")]
         public void AStopQuantityBelowZeroOrPastTheTotalIsNotBooked(string quantity, string warning, string answer)
         {
             using var s = ShopFloor.Start(settings: PlainStart);
@@ -28,6 +30,39 @@ namespace SFDC.Tests
             Assert.Contains(Stoppable, s.Do("answer " + answer));
             Assert.NotNull(s.RunningActivity(5102));
             Assert.Equal(4m, s.Operation(5102).Dec("qc"));
+        }
+
+        [Fact]
+        public void AStopTheServerRefusesLeavesTheOperationShown()
+        {
+            using var s = ShopFloor.Start(settings: PlainStart);
+            s.OpenOperation("5102");
+            s.Until(Stoppable, s.Do("tap START"));
+            // Another device stops it first.
+            s.RunningActivity(5102)["_End"] = DateTime.Now;
+            s.Do("tap STOP/PAUSE");
+            s.Do("tap Stop/Pause Activity");
+            s.Do("tap Stop/Pause");
+
+            Assert.Contains("has no activity running", s.Until("has no activity running", s.Do("tap 1. Break")));
+            Assert.Contains("Comment:", s.Do("answer OK"));
+        }
+
+        [Fact]
+        public void AStopQuantityThatBringsTheTotalUpAsksTheCompletionQuestions()
+        {
+            using var s = ShopFloor.Start(settings: PlainStart);
+            s.OpenOperation("5102");
+            s.Until(Stoppable, s.Do("tap START"));
+            s.Do("tap STOP/PAUSE");
+            s.Do("tap Stop/Pause Activity");
+            s.Do("type \"Quantity Completed\" 6");
+            s.Do("tap Stop/Pause");
+
+            Assert.Contains("== Completion Inspection - WO-5001 ==", s.Do("tap 1. Break"));
+            s.Do("tap 1. Yes");
+            s.Until("== WorkOrderDetail ==", s.Do("tap CONFIRM"));
+            Assert.Equal(10m, s.Operation(5102).Dec("qc"));
         }
 
         [Theory]

@@ -757,7 +757,7 @@ namespace Obbezo.Xam.SFDC.ViewModels
 				if (WorkOrder == null)
 					await CollectWorksOrderDetails();
 
-				if (WorkOrder.Status == "Issued")
+				if (WorkOrder?.Status == "Issued")
                 {
 					// Booking is offered only on the last operation in OperationList and only once
 					// some quantity has been completed; OperationList must be non-empty here.
@@ -966,8 +966,16 @@ namespace Obbezo.Xam.SFDC.ViewModels
 
 			// Quantity checks are skipped for a full completion, since that quantity is derived
 			// rather than entered.
-			if (!fullyComplete && NewQuantityComplete != null)
+			if (!fullyComplete && !string.IsNullOrEmpty(NewQuantityComplete))
 			{
+				if (!decimal.TryParse(NewQuantityComplete, out _))
+				{
+					RequestAlert("Operation Warning", "Quantity entered is not valid", "OK", null);
+					IsBusy = false;
+					NewQuantityComplete = null;
+					return;
+				}
+
 				if (decimal.Parse(NewQuantityComplete) < 0)
 				{
                     RequestAlert("Operation Warning", "Quantity entered can not be negative", "OK", null);
@@ -999,6 +1007,14 @@ namespace Obbezo.Xam.SFDC.ViewModels
             {
 				if (!string.IsNullOrEmpty(op.QtyToComplete))
 				{
+					if (!decimal.TryParse(op.QtyToComplete, out _))
+					{
+						RequestAlert("Operation Warning", "Quantity entered for operation " + op.WONumber + " - " + op.ID + " (" + op.OperationDetails + ") is not valid", "OK", null);
+						IsBusy = false;
+						op.QtyToComplete = null;
+						return;
+					}
+
 					if (decimal.Parse(op.QtyToComplete) < 0)
 					{
 						RequestAlert("Operation Warning", "Quantity entered for operation " + op.WONumber + " - " + op.ID + " (" + op.OperationDetails + ") can not be negative", "OK", null);
@@ -1042,7 +1058,7 @@ namespace Obbezo.Xam.SFDC.ViewModels
 				}
 				else
 				{
-					if (NewQuantityComplete != null)
+					if (!string.IsNullOrEmpty(NewQuantityComplete))
 					{
 						// The entered amount is added to the local QuantityComplete before
 						// posting, so the model already shows the new total.
@@ -1055,10 +1071,10 @@ namespace Obbezo.Xam.SFDC.ViewModels
 					}
 				}
 
-				// Only an end that books the operation's full total, or a full completion, goes
-				// through the completion inspection questions; any other quantity ends the
-				// activity directly.
-				if (!fullyComplete && qtyToComplete != Operation.TotalQuantity)
+				// Only an end that brings the running total up to the operation's full total, or a
+				// full completion, goes through the completion inspection questions; any other
+				// quantity ends the activity directly.
+				if (!fullyComplete && (Operation.QuantityComplete < Operation.TotalQuantity || Operation.QuantityComplete - qtyToComplete >= Operation.TotalQuantity))
 				{ 
 					// NOT COMPLETED OPERATION
 					EndActivityAction(qtyToComplete);
@@ -1151,11 +1167,17 @@ namespace Obbezo.Xam.SFDC.ViewModels
 							});
 						}
 					}
+					else
+					{
+						RequestAlert("Operation End Error", "The operation failed to end. Please try again", "OK", null);
+						IsBusy = false;
+					}
 				});
 			}
 			catch (Exception ex)
 			{
                 RequestAlert("Operation Error", "Failed to end the operation\n\n" + ex, "OK", null);		
+				IsBusy = false;
 			}
 			finally
 			{
@@ -1195,10 +1217,16 @@ namespace Obbezo.Xam.SFDC.ViewModels
 					else
 						await App.PopDetailAsync();
 				}
+				else
+				{
+					RequestAlert("Multi Operation Error", "Failed to complete the end operations process", "OK", null);
+					IsBusy = false;
+				}
 			}
 			catch (Exception ex)
 			{
                 RequestAlert("Multi Operation Error", "Failed to complete the end operations process", "OK", null);
+				IsBusy = false;
 			}
 		}
 
