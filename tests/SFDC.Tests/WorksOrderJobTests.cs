@@ -204,6 +204,7 @@ namespace SFDC.Tests
         [InlineData("BOLT-M8", "461", "Scrap replacement", "No free stock available in selected warehouse")]
         [InlineData("BOLT-M8", "0", "Scrap replacement", "Quantity needs to be greater than zero")]
         [InlineData("BOLT-M8", "5", null, "You have not selected a reason to add a new component line")]
+        [InlineData("BOLT-M8", "five", "Scrap replacement", "Quantity is not valid")]
         public void AnAddedLineNeedsAReasonAndAQuantityInFreeStock(string item, string quantity, string reason, string refusal)
         {
             using var s = Home();
@@ -217,6 +218,23 @@ namespace SFDC.Tests
             Assert.Contains(refusal, s.Do("tap ADD"));
             Assert.Equal(5, Production(s).Materials.Count);
             Assert.Equal(500, Production(s).BinItems.Single(b => b.Long("bid") == 1003).Dec("qis"));
+        }
+
+        [Fact]
+        public void AnAddedLineTheServerRefusesCanBeAddedAgain()
+        {
+            using var s = Home();
+            s.Do("type \"Works order\" WO-1002");
+            s.Do("tap ADD");
+            s.Do("type \"Stock Item\" BOLT-M8");
+            s.Do("type Qty -1");
+            s.Do("type \"Change Reason\" Scrap replacement");
+            Assert.Contains("Works Order Line Error", s.Do("tap ADD"));
+            s.Do("answer OK");
+
+            s.Do("type Qty 5");
+            Assert.Contains("Material Issued Succesfully", s.Do("tap ADD"));
+            Assert.Equal(6, Production(s).Materials.Count);
         }
 
         [Fact]

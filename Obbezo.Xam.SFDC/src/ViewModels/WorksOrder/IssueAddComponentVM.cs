@@ -393,8 +393,8 @@ namespace Obbezo.Xam.SFDC.ViewModels.WorksOrder
                     return;
                 }
 
-                // A null quantity is rejected here, before the text is parsed.
-                if (NewMaterialQuantity == null)
+                // A quantity that is not a number is rejected here, before the text is parsed.
+                if (!decimal.TryParse(NewMaterialQuantity, out quantity))
                 {
                     errorMessage = "Quantity is not valid";
                 }
@@ -410,7 +410,7 @@ namespace Obbezo.Xam.SFDC.ViewModels.WorksOrder
                     return;
                 }
 
-                // The text is parsed only after the null check above.
+                // The text is parsed only after the number check above.
                 quantity = decimal.Parse(NewMaterialQuantity);
 
                 // Only an exact zero is rejected here.
@@ -516,11 +516,13 @@ namespace Obbezo.Xam.SFDC.ViewModels.WorksOrder
                     var toastConfig = new ToastConfig("Failed to add new component\n\nError: " + result.HttpCode);
                     toastConfig.BackgroundColor = (Color)Xamarin.Forms.Application.Current.Resources["ObbezoRed"];
                     UserDialogs.Instance.Toast(toastConfig);
+                    EnableAddComponent = true;
                 }
             }
             catch (Exception exc)
             {
                 RequestAlert("Works Order Line Error", "Failed during server Works order line quantity update.\n\n" + exc.Message, "OK");
+                EnableAddComponent = true;
             }
         }
 
