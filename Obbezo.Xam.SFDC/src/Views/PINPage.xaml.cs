@@ -229,6 +229,7 @@ namespace Obbezo.Xam.SFDC.Views
       VerticalOptions = LayoutOptions.Center,
       LineBreakMode = LineBreakMode.TailTruncation,
     };
+    Grid.SetColumn(valueLabel, 1);
 
     // The 2:1 star widths give two thirds of the row's width to the first column.
     Grid labelsGrid = new Grid()

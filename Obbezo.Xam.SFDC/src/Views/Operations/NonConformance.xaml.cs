@@ -60,8 +60,8 @@ namespace Obbezo.Xam.SFDC.Views.Operations
         }
 
         /// <summary>
-        /// Builds the page in code; root hides while IsBusy is true, and the busy layout added last
-        /// overlays everything.
+        /// Builds the page in code; the form hides while IsBusy is true, and the busy layout added
+        /// last overlays everything.
         /// </summary>
         private void InitializeComponent()
         {
@@ -103,8 +103,6 @@ namespace Obbezo.Xam.SFDC.Views.Operations
                 Padding = new Thickness(0),
                 Margin = new Thickness(0)
             };
-            root.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsBusy", converter: booleanInverter));
-
             var mainLayout = new StackLayout
             {
                 Margin = new Thickness(0),
@@ -113,6 +111,7 @@ namespace Obbezo.Xam.SFDC.Views.Operations
             };
             AbsoluteLayout.SetLayoutFlags(mainLayout, AbsoluteLayoutFlags.All);
             AbsoluteLayout.SetLayoutBounds(mainLayout, new Rectangle(0, 0, 1, 1));
+            mainLayout.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsBusy", converter: booleanInverter));
 
             var formLayout = new StackLayout
             {
@@ -356,8 +355,8 @@ namespace Obbezo.Xam.SFDC.Views.Operations
                 BackgroundColor = Color.White,
                 Opacity = 0.95
             };
-            AbsoluteLayout.SetLayoutFlags(buttonLayout, AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutBounds(buttonLayout, new Rectangle(0, 0, 1, 1));
+            AbsoluteLayout.SetLayoutFlags(buttonLayout, AbsoluteLayoutFlags.PositionProportional | AbsoluteLayoutFlags.WidthProportional);
+            AbsoluteLayout.SetLayoutBounds(buttonLayout, new Rectangle(0, 1, 1, AbsoluteLayout.AutoSize));
             buttonLayout.SetBinding(VisualElement.IsVisibleProperty, "ButtonsEnabled");
 
             var buttonGrid = new Grid();
