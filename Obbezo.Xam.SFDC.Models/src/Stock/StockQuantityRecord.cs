@@ -467,15 +467,15 @@ namespace Obbezo.Xam.SFDC.Models.Stock
                     Task.Run(() =>
                     {
                         var itemsArray = items.ToArray();
-                        // Task.WaitAll throws an AggregateException if any validation task faults.
-                        // That leaves the completion source unset and the caller waiting.
+                        // Task.WaitAll throws an AggregateException if any validation task faults,
+                        // and the caller then receives that exception.
                         Task.WaitAll(itemsArray);
                         var traceableItems = itemsArray.Select(c => c.Result).Where(c => c.Validated);
                         Device.BeginInvokeOnMainThread(() => AddValidatedSerialsToCollection(traceableItems, includesExistingItems));
                         // The result can be set before the posted merge has run, so a caller may
                         // see true while TraceableItems is not yet updated.
                         taskCompletionSource.TrySetResult(true);
-                    });
+                    }).ContinueWith(t => taskCompletionSource.TrySetException(t.Exception.InnerExceptions), TaskContinuationOptions.OnlyOnFaulted);
                 }
                 else
                 {
@@ -487,12 +487,11 @@ namespace Obbezo.Xam.SFDC.Models.Stock
 
             var serialsQuantitySelected = TraceableItems.Sum(c => c.QuantitySelected);
 
-            // Serials are requested whenever the stock item has any traceable type, even when
-            // enough are recorded already; the quantity check only limits the first and last
-            // branches. StockItem must be non-null here, since it is read without a null check.
+            // Serials are requested only while fewer are recorded than the quantity selected.
+            // StockItem must be non-null here, since it is read without a null check.
             if ((RequiresSerialsOnAdd && QuantitySelected > serialsQuantitySelected)
                 || (StockItem.TraceableType != TraceableType.NonTraceable
-                    || ((GoodsType == GoodsTypes.StocktakeExistingStock || GoodsType == GoodsTypes.StocktakeGoodsIn)
+                    && ((GoodsType == GoodsTypes.StocktakeExistingStock || GoodsType == GoodsTypes.StocktakeGoodsIn)
                         && StockItem.IsTraceable && QuantitySelected > serialsQuantitySelected)))
             {
                 // When assigning of unassigned traceables is allowed, the caller's action is
@@ -614,14 +613,15 @@ namespace Obbezo.Xam.SFDC.Models.Stock
                 if (existingTi != null)
                 {
                     // A repeated batch is validated on the combined quantity, for example 3
-                    // existing plus 2 new gives 5. The result is not checked, and the later
+                    // existing plus 2 new gives 5. A rejected batch is not added, and the later
                     // per-item server validation is skipped.
-                    await ServerValidateSerial(new TraceableItem()
+                    if (!await ServerValidateSerial(new TraceableItem()
                     {
                         IdentificationNo = existingTi.IdentificationNo,
                         QuantitySelected = ti.QuantitySelected + existingTi.QuantitySelected,
                         TraceableTypeEnum = TraceableType.Batch
-                    });
+                    }))
+                        return false;
 
                     serverValidate = false;
                 }
@@ -632,8 +632,8 @@ namespace Obbezo.Xam.SFDC.Models.Stock
                 AddValidatedSerialsToCollection(new List<TraceableItem>() { ti });
             }
 
-            // This always returns true, even when server validation rejects the item and nothing
-            // is added.
+            // Past the repeated batch check this returns true, even when server validation rejects
+            // the item and nothing is added.
             return true;
         }
 
@@ -661,7 +661,7 @@ namespace Obbezo.Xam.SFDC.Models.Stock
                             var traceableItems = itemsArray.Select(c => c.Result).Where(c => c.Validated);
                             Device.BeginInvokeOnMainThread(() => AddValidatedSerialsToCollection(traceableItems, includesExistingSerials));
                             taskCompletionSource.TrySetResult(true);
-                        });
+                        }).ContinueWith(t => taskCompletionSource.TrySetException(t.Exception.InnerExceptions), TaskContinuationOptions.OnlyOnFaulted);
                     else
                     {
                         taskCompletionSource.TrySetResult(false);
@@ -724,7 +724,7 @@ namespace Obbezo.Xam.SFDC.Models.Stock
                                 var traceableItems = itemsArray.Select(c => c.Result).Where(c => c.Validated);
                                 Device.BeginInvokeOnMainThread(() => AddValidatedSerialsToCollection(traceableItems, includesExistingItems));
                                 taskCompletionSource.TrySetResult(true);
-                            });
+                            }).ContinueWith(t => taskCompletionSource.TrySetException(t.Exception.InnerExceptions), TaskContinuationOptions.OnlyOnFaulted);
                         }
                         else
                         {
@@ -891,8 +891,9 @@ namespace Obbezo.Xam.SFDC.Models.Stock
                                                                        && c.AlternateReference == traceableItem.AlternateReference);
                         }
 
-                        // selectedSerial is null if neither match succeeds, and that case throws.
-                        traceableItem.QuantitySelected = selectedSerial.QuantitySelected;
+                        // An entry that neither match finds keeps its quantity.
+                        if (selectedSerial != null)
+                            traceableItem.QuantitySelected = selectedSerial.QuantitySelected;
                     }
 
                 }

@@ -36,7 +36,7 @@ namespace Obbezo.Xam.SFDC.Models.Objects.JobCosting
         /// Job Header
         /// </summary>
         [JsonProperty("jh")]
-        public JobCostingActivity JobHeader { get; set; }
+        public JobCostingHeader JobHeader { get; set; }
 
         /// <summary>
         /// Job Operation
