@@ -345,9 +345,10 @@ namespace SM.Tests
         }
 
         [Theory]
-        [InlineData("Break", "Break", true)]
-        [InlineData("End Day", "No Active Job", false)]
-        public void TheCurrentActivityIsShownOpenedAndEndedForABreakOrTheEndOfTheDay(string next, string shown, bool fromCase)
+        [InlineData("Break", "== Appointments ==", "Break", true)]
+        [InlineData("End Day", "== Appointments ==", "No Active Job", false)]
+        [InlineData("Cancel", "== alice ==", "No Active Job", false)]
+        public void TheCurrentActivityIsShownOpenedAndEndedForABreakOrTheEndOfTheDay(string next, string page, string shown, bool fromCase)
         {
             using var s = Session.Start();
             OpenTodaysVisit(s);
@@ -368,8 +369,10 @@ namespace SM.Tests
             Assert.Null(s.Repo.SingleOrDefault<AppointmentTimeBooking>(b => b.ObbezoAppointmentID == 9001).EndTime);
             s.Do("tap (icon 4)");
             Shows("(Continue (Appointments)) (Break) (End Day)", s.Do("answer Yes"));
-            Shows("== Appointments ==", s.Do("answer " + next));
-            Shows(shown, s.Do("menu"));
+            screen = s.Do("answer " + next);
+            Shows(page, screen);
+            // Cancel leaves the main menu open.
+            Shows(shown, next == "Cancel" ? screen : s.Do("menu"));
             Assert.NotNull(s.Repo.SingleOrDefault<AppointmentTimeBooking>(b => b.ObbezoAppointmentID == 9001).EndTime);
         }
 

@@ -170,13 +170,11 @@ namespace Obbezo.Xam.SM.Models.UoW
                             transContext.InsertAll(optionsResult.Select(c => new Setting() { Key = c.Key, Value = c.Value }));
                             //END SMApp Option
 
-                            if (optionsResult.TryGetValue(AppSettings.EnableVerboseStockShortage.ToString(), out string enabled) && bool.TryParse(enabled, out bool enabledBool) && enabledBool) {
-                                //Statuses
-                                //Stays up to date with Web API
-                                var statusRequest = CreateRequest(HttpMethod.Get, "SMAppData/GetTrackingStatuses");
-                                var statusResult = await RequestData<IEnumerable<CaseTrackingStatus>>(statusRequest, token).ConfigureAwait(false);
-                                transContext.InsertAll(statusResult);
-                            }
+                            //Statuses
+                            //Stays up to date with Web API
+                            var statusRequest = CreateRequest(HttpMethod.Get, "SMAppData/GetTrackingStatuses");
+                            var statusResult = await RequestData<IEnumerable<CaseTrackingStatus>>(statusRequest, token).ConfigureAwait(false);
+                            transContext.InsertAll(statusResult);
                         }
                         catch (Exception ex)
                         {

@@ -156,8 +156,7 @@ namespace Obbezo.Xam.SM.UICoordinators
                     }
                     break;
                 default:
-                    // Cancel is never produced by PromptForNextAction, so this branch does
-                    // nothing.
+                    // Cancel dismisses the prompt and does nothing more.
                     break;
 
             }
@@ -261,8 +260,11 @@ namespace Obbezo.Xam.SM.UICoordinators
                                  completionSource.TrySetResult(NextActivityState.Break);
                                  break;
 
-                             // Anything else, including the Cancel button, is treated as ending
-                             // the day, so Cancel never comes back.
+                             case CANCEL:
+                                 completionSource.TrySetResult(NextActivityState.Cancel);
+                                 break;
+
+                             // Anything else is treated as ending the day.
                              default:
                                  completionSource.TrySetResult(NextActivityState.EndDay);
                                  break;

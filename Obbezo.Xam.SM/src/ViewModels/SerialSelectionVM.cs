@@ -295,7 +295,7 @@ namespace Obbezo.Xam.SM.ViewModels
             {
                 var helper = new TraceableStockAllocationHelper(LocalRepo);
 
-                SerialList = helper.GetSerials(WHItemLevel, TraceableStockAllocationHelper.IncludeAllocatedEnum.UnallocatedOnly, Appointment.CaseNumber);
+                SerialList = helper.GetSerials(WHItemLevel, TraceableStockAllocationHelper.IncludeAllocatedEnum.UnallocatedOnly, Appointment?.CaseNumber);
             }
 
             foreach (var i in SerialList)
