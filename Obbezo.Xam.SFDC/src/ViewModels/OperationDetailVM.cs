@@ -968,7 +968,7 @@ namespace Obbezo.Xam.SFDC.ViewModels
 			// rather than entered.
 			if (!fullyComplete && !string.IsNullOrEmpty(NewQuantityComplete))
 			{
-				if (!decimal.TryParse(NewQuantityComplete, out _))
+				if (!decimal.TryParse(NewQuantityComplete, out var quantity))
 				{
 					RequestAlert("Operation Warning", "Quantity entered is not valid", "OK", null);
 					IsBusy = false;
@@ -976,7 +976,7 @@ namespace Obbezo.Xam.SFDC.ViewModels
 					return;
 				}
 
-				if (decimal.Parse(NewQuantityComplete) < 0)
+				if (quantity < 0)
 				{
                     RequestAlert("Operation Warning", "Quantity entered can not be negative", "OK", null);
                     IsBusy = false;
@@ -986,7 +986,7 @@ namespace Obbezo.Xam.SFDC.ViewModels
 
 				// A total above the planned quantity is allowed only after the user confirms; e.g.
 				// 8 complete plus 5 entered against 10 asks first.
-				if (decimal.Parse(NewQuantityComplete) + Operation.QuantityComplete > Operation.TotalQuantity)
+				if (quantity + Operation.QuantityComplete > Operation.TotalQuantity)
 				{
 					if (!await RequestYesNo("Operation Warning", "\n\nQuantity entered is greater than total quantity of operation. \n\nDo you wish to continue?"))
 					{
@@ -1007,7 +1007,7 @@ namespace Obbezo.Xam.SFDC.ViewModels
             {
 				if (!string.IsNullOrEmpty(op.QtyToComplete))
 				{
-					if (!decimal.TryParse(op.QtyToComplete, out _))
+					if (!decimal.TryParse(op.QtyToComplete, out var quantity))
 					{
 						RequestAlert("Operation Warning", "Quantity entered for operation " + op.WONumber + " - " + op.ID + " (" + op.OperationDetails + ") is not valid", "OK", null);
 						IsBusy = false;
@@ -1015,7 +1015,7 @@ namespace Obbezo.Xam.SFDC.ViewModels
 						return;
 					}
 
-					if (decimal.Parse(op.QtyToComplete) < 0)
+					if (quantity < 0)
 					{
 						RequestAlert("Operation Warning", "Quantity entered for operation " + op.WONumber + " - " + op.ID + " (" + op.OperationDetails + ") can not be negative", "OK", null);
 						IsBusy = false;
@@ -1023,7 +1023,7 @@ namespace Obbezo.Xam.SFDC.ViewModels
 						return;
 					}
 
-					if (decimal.Parse(op.QtyToComplete) + op.QuantityComplete > op.TotalQuantity)
+					if (quantity + op.QuantityComplete > op.TotalQuantity)
 					{
 						if (!await RequestYesNo("Operation Warning", "Quantity entered for operation " + op.WONumber + " - " + op.ID + " (" + op.OperationDetails + ") is greater than total quantity of operation. \n\nDo you wish to continue?"))
 						{

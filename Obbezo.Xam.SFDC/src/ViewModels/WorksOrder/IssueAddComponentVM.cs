@@ -393,12 +393,12 @@ namespace Obbezo.Xam.SFDC.ViewModels.WorksOrder
                     return;
                 }
 
-                // A quantity that is not a number is rejected here, before the text is parsed.
+                // A quantity that is not a number is rejected here.
                 if (!decimal.TryParse(NewMaterialQuantity, out quantity))
                 {
                     errorMessage = "Quantity is not valid";
                 }
-                else if (SelectedWarehouse.FreeStock < decimal.Parse(NewMaterialQuantity))
+                else if (SelectedWarehouse.FreeStock < quantity)
                 {
                     errorMessage = "No free stock available in selected warehouse";
                 }
@@ -409,9 +409,6 @@ namespace Obbezo.Xam.SFDC.ViewModels.WorksOrder
                     EnableAddComponent = true;
                     return;
                 }
-
-                // The text is parsed only after the number check above.
-                quantity = decimal.Parse(NewMaterialQuantity);
 
                 // Only an exact zero is rejected here.
                 if (quantity == decimal.Zero)
