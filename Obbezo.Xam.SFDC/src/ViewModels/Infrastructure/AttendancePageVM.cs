@@ -486,13 +486,16 @@ namespace Obbezo.Xam.SFDC.ViewModels.Infrastructure
                             // Filled before either branch. The auto clock-out falls back to
                             // LeavingList.First() and the instant logout looks up the default
                             // reason in it.
-                            LeavingList = new ObservableCollection<LeavingReason>();
+                            // Filled before it is assigned, as the page's binding reads it on the
+                            // main thread while this runs on the pool.
+                            var reasonList = new ObservableCollection<LeavingReason>();
                             foreach (var pair in leaveReasons)
                             {
                                 // Reason keys must parse as integers. A non-numeric key throws and
                                 // aborts the whole check.
-                                LeavingList.Add(new LeavingReason { ReasonID = int.Parse(pair.Key), Reason = pair.Value });
+                                reasonList.Add(new LeavingReason { ReasonID = int.Parse(pair.Key), Reason = pair.Value });
                             }
+                            LeavingList = reasonList;
 
                             // Any start date other than today's counts as a session left open from
                             // an earlier day.
@@ -642,11 +645,13 @@ namespace Obbezo.Xam.SFDC.ViewModels.Infrastructure
             {
                 //Setup default location dictionary
                 var locations = await DataService.GetLocations(userLogin.WebAPIURL, CompanyID);
-                LocationList = new ObservableCollection<Location>();
+                // Filled before it is assigned, as the picker's binding reads it on the main thread.
+                var locationItems = new ObservableCollection<Location>();
                 foreach (var pair in locations)
                 {
-                    LocationList.Add(new Location { LocationID = int.Parse(pair.Key), LocationName = pair.Value });
+                    locationItems.Add(new Location { LocationID = int.Parse(pair.Key), LocationName = pair.Value });
                 }
+                LocationList = locationItems;
             }
             catch (Exception)
             {
